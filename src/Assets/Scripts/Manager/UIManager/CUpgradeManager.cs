@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class CUpgradeManager : CSingletonMonobehaviour< CUpgradeManager > 
+{    
+    public  const int COST    = 4;
+
+    public  delegate    void    CUpgradeManagerDelegate();
+
+    public  static      CUpgradeManagerDelegate OnUpgradeFinished;
+
+    void    Awake()
+    {
+
+    }
+
+    public  void    upgrade( RefItem item )
+    {
+        CSingleton<CUserManager>.Instance.owner.update_rune( -4 );
+
+        CSingleton<CUserManager>.Instance.owner.item_manager.set_item( item.idx, 1 );
+
+        string message      = CSingleton<CUserManager>.Instance.owner.ToString();
+
+        CSingleton<CSaveFileManager>.Instance.save( message );
+
+        if( OnUpgradeFinished != null )
+        {
+            OnUpgradeFinished();
+        }
+    }
+
+}

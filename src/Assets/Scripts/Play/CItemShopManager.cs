@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CItemShopManager : CSingletonMonobehaviour<CItemShopManager> 
+{
+    void Awake()
+    {
+    }
+
+    public void initialize()
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CCameraRoot : MonoBehaviour {
+
+    public static Transform trans;
+
+    void Awake() {
+
+        trans = this.transform;
+    }
+}

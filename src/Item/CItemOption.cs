@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CItemOption {
+
+    public short exp;
+
+    public CItemOption() {
+
+        exp = 0;
+    }
+}
