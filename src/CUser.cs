@@ -167,7 +167,7 @@ public class CUser {
             item_manager.set_item(101009, 1);
             item_manager.set_item(500001, 1);
 
-            item_manager.equip(ITEM_TYPE.CHAR, 101009);
+            item_manager.equip(ITEM_TYPE.CHARACTER, 101009);
             item_manager.equip(ITEM_TYPE.BAT, 500001);
             
             // Option
@@ -284,7 +284,7 @@ public class CUser {
 
     public void update_item_exp(int add_exp)
     {
-        int item_char = item_manager.mount_items[ITEM_TYPE.CHAR];
+        int item_char = item_manager.mount_items[ITEM_TYPE.CHARACTER];
         int item_bat = item_manager.mount_items[ITEM_TYPE.BAT];
 
         if (item_char != 101009)
@@ -676,9 +676,9 @@ public class CUser {
 
         // 인벤토리 : user_mount_info
         Hashtable user_mount_info = (Hashtable)data[key_user_mount_info];
-        if (user_mount_info.ContainsKey(ITEM_TYPE.CHAR.ToString()))
+        if (user_mount_info.ContainsKey(ITEM_TYPE.CHARACTER.ToString()))
         {
-            item_manager.mount_items[ITEM_TYPE.CHAR] = int.Parse(CTableManager.get_data(user_mount_info, ITEM_TYPE.CHAR.ToString()).ToString());
+            item_manager.mount_items[ITEM_TYPE.CHARACTER] = int.Parse(CTableManager.get_data(user_mount_info, ITEM_TYPE.CHARACTER.ToString()).ToString());
         }
         if (user_mount_info.ContainsKey(ITEM_TYPE.BAT.ToString()))
         {

@@ -387,7 +387,7 @@ public class CItemSelect : MonoBehaviour {
 		if (shop_type == SHOP_TYPE.CHARACTER)
 		{
 			number_all.text = slots_character.Count.ToString();
-			number_no.text = CSingleton<CUserManager>.Instance.owner.item_manager.inventory.have_count(ITEM_TYPE.CHAR).ToString();
+			number_no.text = CSingleton<CUserManager>.Instance.owner.item_manager.inventory.have_count(ITEM_TYPE.CHARACTER).ToString();
 		}
 		else
 		{
@@ -427,7 +427,7 @@ public class CItemSelect : MonoBehaviour {
 
 			if (shop_type == SHOP_TYPE.CHARACTER)
 			{
-				CSingleton<CUserManager>.Instance.owner.item_manager.equip(ITEM_TYPE.CHAR, item_info.idx);
+				CSingleton<CUserManager>.Instance.owner.item_manager.equip(ITEM_TYPE.CHARACTER, item_info.idx);
 			}
 			else if (shop_type == SHOP_TYPE.BAT)
 			{
@@ -571,7 +571,7 @@ public class CItemSelect : MonoBehaviour {
 		int focus_idx = 0;
 		if (shop_type == SHOP_TYPE.CHARACTER)
 		{
-			int mount_idx = CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ITEM_TYPE.CHAR];
+			int mount_idx = CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ITEM_TYPE.CHARACTER];
 			focus_idx = CSingletonMonobehaviour<CTableManager>.Instance.shop_character.FindIndex(x => x.idx == mount_idx);
 		}
 		else if (shop_type == SHOP_TYPE.BAT)

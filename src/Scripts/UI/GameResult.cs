@@ -335,7 +335,7 @@ public class CGameResult : MonoBehaviour
 		{
 			CMain.show();
 			
-			int		item_id		= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ITEM_TYPE.HITTER];
+			int		item_id		= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ITEM_TYPE.CHARACTER];
 			CSingletonMonobehaviour<CPlayManager>.Instance.update_hitter_size(item_id);
 			CSingletonMonobehaviour<CGameManager>.Instance.camera_animation(CCameraAnimation.CAMERA_ACTION.MAIN_VIEW);
 			

@@ -45,7 +45,7 @@ public class CGachaObject : MonoBehaviour
 	{
 		ITEM_TYPE type = ref_item.item_type;
 		
-		if (type == ITEM_TYPE.CHAR)
+		if (type == ITEM_TYPE.CHARACTER)
 		{
 			if (this.character.ref_object != null)
 			{

@@ -47,7 +47,7 @@ public class CMain : MonoBehaviour
         int character_idx = CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ITEM_TYPE.CHARACTER];
         info_character.refresh(character_idx);
 
-        int bat_idx = CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ITEM_TYPE.FURNITURE];
+        int bat_idx = CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ITEM_TYPE.BAT];
         info_bat.refresh(bat_idx);
 
 

@@ -592,7 +592,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
 
     public void instance_hitter()
     {
-        int char_idx = CUserManager.Instance.owner.item_manager.mount_items[ITEM_TYPE.CHAR];
+        int char_idx = CUserManager.Instance.owner.item_manager.mount_items[ITEM_TYPE.CHARACTER];
         int bat_idx = CUserManager.Instance.owner.item_manager.mount_items[ITEM_TYPE.BAT];
         CCharacter new_hitter = CCharacterManager.Instance.create_hitter(char_idx, bat_idx);
 
@@ -718,7 +718,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
     public float calculate_hit_speed(CHittingManager.HIT_TIMING hit_timing)
     {
         int bat_idx = CUserManager.Instance.owner.item_manager.mount_items[ITEM_TYPE.BAT];
-        int char_idx = CUserManager.Instance.owner.item_manager.mount_items[ITEM_TYPE.CHAR];
+        int char_idx = CUserManager.Instance.owner.item_manager.mount_items[ITEM_TYPE.CHARACTER];
         int bat_power = RefItem.get_power(bat_idx);
         int char_power = RefItem.get_power(char_idx);
 
@@ -903,7 +903,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
         {
             CMain.show();
 
-            int hitter_idx = CUserManager.Instance.owner.item_manager.mount_items[ITEM_TYPE.CHAR];
+            int hitter_idx = CUserManager.Instance.owner.item_manager.mount_items[ITEM_TYPE.CHARACTER];
             CPlayManager.Instance.update_hitter_size(hitter_idx);
             CPlayManager.Instance.update_hitter_animation(ANIMATION_TYPE.MAIN_IDLE);
             CGameManager.Instance.camera_animation(CCameraAnimation.CAMERA_ACTION.MAIN_VIEW);            
@@ -1104,7 +1104,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
         CLeaderboardManager.sumbit_score(LEADERBOARD_TYPE.GAME_TOTAL_CRITICAL_COUNT, CUserManager.Instance.owner.total_hit_critical);        
         CLeaderboardManager.sumbit_score(LEADERBOARD_TYPE.ONE_OUT_MODE_BEST_HOMERUN, CUserManager.Instance.owner.mode_one_out_high_score);
         CLeaderboardManager.sumbit_score(LEADERBOARD_TYPE.SPEED_MODE_BEST_HOMERUN, CUserManager.Instance.owner.mode_100_ball_high_score);
-        CLeaderboardManager.sumbit_score(LEADERBOARD_TYPE.HIGHEST_PLAYER_ITEM_LEVEL, CUserManager.Instance.owner.item_manager.inventory.get_highest_level(ITEM_TYPE.CHAR));
+        CLeaderboardManager.sumbit_score(LEADERBOARD_TYPE.HIGHEST_PLAYER_ITEM_LEVEL, CUserManager.Instance.owner.item_manager.inventory.get_highest_level(ITEM_TYPE.CHARACTER));
         CLeaderboardManager.sumbit_score(LEADERBOARD_TYPE.HIGHEST_BAT_ITEM_LEVEL, CUserManager.Instance.owner.item_manager.inventory.get_highest_level(ITEM_TYPE.BAT));
         CLeaderboardManager.sumbit_score(LEADERBOARD_TYPE.HIGHEST_USER_LEVEL, CUserManager.Instance.owner.level);
                  
@@ -1179,7 +1179,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
         CGameResult.show();
         CSoundManager.Instance.play("FX_GAME_RESULT");
 
-        if (RefLevelItem.is_level_up(CUserManager.Instance.owner.item_manager.mount_items[ITEM_TYPE.CHAR]) == true ||
+        if (RefLevelItem.is_level_up(CUserManager.Instance.owner.item_manager.mount_items[ITEM_TYPE.CHARACTER]) == true ||
             RefLevelItem.is_level_up(CUserManager.Instance.owner.item_manager.mount_items[ITEM_TYPE.BAT]) == true
             )
         {

@@ -79,7 +79,7 @@ public class RefGacha
 
         for(int i = 0; i < CSingletonMonobehaviour<CTableManager>.Instance.gacha_pool_char_bat.Count; i++) {
             int idx = CSingletonMonobehaviour<CTableManager>.Instance.gacha_pool_char_bat[i].ref_idx;
-            if( CSingletonMonobehaviour<CTableManager>.Instance.items[idx].item_type != ITEM_TYPE.CHAR ) {
+            if( CSingletonMonobehaviour<CTableManager>.Instance.items[idx].item_type != ITEM_TYPE.CHARACTER ) {
                 continue;
             }
 

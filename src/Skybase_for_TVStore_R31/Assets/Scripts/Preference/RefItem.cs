@@ -6,7 +6,7 @@ public class RefItem
 	public RefItem(Hashtable row)
 	{
 		idx = int.Parse (CTableManager.get_data (row, "idx").ToString ());
-		item_type = (ITEM_TYPE)CTableManager.find_matched_type (row, "item_type", ITEM_TYPE.CHAR);
+		item_type = (ITEM_TYPE)CTableManager.find_matched_type (row, "item_type", ITEM_TYPE.CHARACTER);
 		slot_num = int.Parse (CTableManager.get_data (row, "slot_num").ToString ());
 		buy_type = (BUY_TYPE)(byte.Parse (CTableManager.get_data (row, "buy_type").ToString ()));
 		name = CTableManager.get_data (row, "name").ToString ();

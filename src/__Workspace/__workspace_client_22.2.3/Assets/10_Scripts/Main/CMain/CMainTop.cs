@@ -63,8 +63,8 @@ public class CMainTop : MonoBehaviour
 		this.level.value		= (float)cur_exp / (float)max_exp;
 		this.num_coin.text		= CSingleton<CUserManager>.Instance.owner.gold.ToString( "N0" );
 
-		int mount_hitter_power		= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ ITEM_TYPE.BET ];
-		int mount_hitter_accessory	= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ ITEM_TYPE.COLLECTION ];
+		int mount_hitter_power		= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ ITEM_TYPE.BAT ];
+		int mount_hitter_accessory	= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ ITEM_TYPE.CHARACTER ];
 
 		int power_item		= RefItem.get_power( mount_hitter_power );						// 파워
 		int power_accessory	= RefItem.get_power( mount_hitter_accessory );					// 파워

@@ -1,0 +1,6 @@
+public enum SOUND_TYPE : byte
+{
+    BG,
+    BGM,
+    FX,
+}

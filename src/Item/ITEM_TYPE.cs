@@ -1,0 +1,7 @@
+public enum ITEM_TYPE : byte
+{
+    CHARACTER,
+    BAT,
+    ITEM,
+    BUFF,
+}

@@ -1,0 +1,8 @@
+public enum ACHIEVEMENT_TYPE : byte
+{
+    NONE,
+    BEST_DISTANCE,
+    BEST_COMBO,
+    TOTAL_DISTANCE,
+    TOTAL_HOMERUN,
+}

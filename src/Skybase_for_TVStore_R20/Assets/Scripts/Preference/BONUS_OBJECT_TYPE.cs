@@ -1,0 +1,4 @@
+public enum BONUS_OBJECT_TYPE : byte
+{
+    GO_LEFT,
+}

@@ -1,0 +1,5 @@
+public enum GACHA_POOL_TYPE : byte
+{
+    CHAR_BAT,
+    ITEM,
+}

@@ -1,0 +1,109 @@
+// Stand-in for Unity's Component, Behaviour and MonoBehaviour: messages (Awake, OnEnable, Start,
+// Update) are run by the Engine's frame loop; coroutines and Invoke are scheduled there too.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        public GameObject gameObject { get; internal set; }
+        public Transform transform { get { return gameObject.transform; } }
+        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public bool CompareTag(string t) { return gameObject.CompareTag(t); }
+
+        public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
+        public Component GetComponent(string type_name) { return gameObject.GetComponent(type_name); }
+        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
+        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool include_inactive) { return gameObject.GetComponentsInChildren<T>(include_inactive); }
+        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
+        public void SendMessage(string method) { gameObject.SendMessage(method); }
+        public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
+        public void SendMessage(string method, object value, SendMessageOptions options) { gameObject.SendMessage(method, value, options); }
+        public void BroadcastMessage(string method, object value = null) { gameObject.BroadcastMessage(method, value); }
+    }
+
+    public class Behaviour : Component
+    {
+        [NonSerialized] bool is_enabled = true;
+        [NonSerialized] internal bool awoken, started;
+
+        public bool enabled
+        {
+            get { return is_enabled; }
+            set
+            {
+                if (is_enabled == value) return;
+                is_enabled = value;
+                if (!awoken || !gameObject.activeInHierarchy) return;
+                Engine.invoke(this, value ? "OnEnable" : "OnDisable", null);
+            }
+        }
+        public bool isActiveAndEnabled { get { return is_enabled && gameObject != null && gameObject.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        public bool useGUILayout { get; set; }
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.start_coroutine(this, routine, null); }
+        public Coroutine StartCoroutine(string method) { return StartCoroutine(method, null); }
+        public Coroutine StartCoroutine(string method, object value)
+        {
+            var m = Engine.find_method(GetType(), method);
+            if (m == null) { Debug.LogError("Coroutine '" + method + "' couldn't be started!"); return null; }
+            object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
+            return Engine.start_coroutine(this, (IEnumerator)m.Invoke(this, args), method);
+        }
+        public void StopCoroutine(string method) { Engine.stop_coroutines(this, c => c.method == method); }
+        public void StopCoroutine(IEnumerator routine) { Engine.stop_coroutines(this, c => c.root == routine); }
+        public void StopCoroutine(Coroutine routine) { Engine.stop_coroutines(this, c => c == routine); }
+        public void StopAllCoroutines() { Engine.stop_coroutines(this, c => true); }
+
+        public void Invoke(string method, float delay) { StartCoroutine(Engine.invoke_later(this, method, delay, -1f)); }
+        public void InvokeRepeating(string method, float delay, float rate) { StartCoroutine(Engine.invoke_later(this, method, delay, rate)); }
+        public void CancelInvoke() { Engine.stop_coroutines(this, c => c.invoke != null); }
+        public void CancelInvoke(string method) { Engine.stop_coroutines(this, c => c.invoke == method); }
+
+        public static void print(object message) { Debug.Log(message); }
+    }
+
+    /// What StartCoroutine returns; a coroutine may wait for another by yielding it.
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal IEnumerator root;
+        internal string method, invoke;
+        internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
+        internal object waiting;
+        internal float wake_time;
+        internal int wake_frame;
+        internal bool done;
+    }
+
+    public class YieldInstruction { }
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        readonly float until;
+        public WaitForSecondsRealtime(float seconds) { until = Time.realtimeSinceStartup + seconds; }
+        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
+    }
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current { get { return null; } }
+        public bool MoveNext() { return keepWaiting; }
+        public void Reset() { }
+    }
+}

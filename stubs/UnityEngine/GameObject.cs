@@ -1,0 +1,162 @@
+// Stand-in for Unity's GameObject: components, active state over the hierarchy, Find, SendMessage.
+// A placeholder object stands for a part of a scene or prefab that is not written: it answers
+// GetComponent<T>() by adding T, and its transform answers FindChild(name) with a new placeholder child.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool self_active = true, asset;
+        public bool placeholder;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, true) { }
+        public GameObject(string name, params Type[] types) : this(name, true)
+        {
+            foreach (Type t in types) AddComponent(t);
+        }
+        internal GameObject(string name, bool register)
+        {
+            this.name = name;
+            transform = new Transform();
+            attach(transform);
+            if (register) Engine.objects.Add(this);
+        }
+
+        /// A blank stand-in for an unwritten scene part or prefab.
+        public static GameObject create_placeholder(string name)
+        {
+            return new GameObject(name) { placeholder = true };
+        }
+
+        /// A prefab that Resources.Load found no file for: a placeholder outside the scene, whose
+        /// components wake only in its copies.
+        internal static GameObject create_asset(string name)
+        {
+            return new GameObject(name, false) { placeholder = true, asset = true };
+        }
+
+        public Transform transform { get; private set; }
+        public GameObject gameObject { get { return this; } }
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+        public bool activeSelf { get { return self_active; } }
+        public bool activeInHierarchy
+        {
+            get { return self_active && !destroyed && !asset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+        }
+        public bool CompareTag(string t) { return tag == t; }
+
+        public void SetActive(bool value)
+        {
+            if (self_active == value) return;
+            bool was = activeInHierarchy;
+            self_active = value;
+            if (was && !activeInHierarchy) Engine.on_deactivated(this);
+            else if (!was && activeInHierarchy) Engine.wake(this);
+        }
+
+        internal void attach(Component c)
+        {
+            c.gameObject = this;
+            components.Add(c);
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type type)
+        {
+            Component c = (Component)Activator.CreateInstance(type, true);
+            attach(c);
+            Engine.prepare(c);
+            if (activeInHierarchy) Engine.wake_component(c);
+            return c;
+        }
+
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in components)
+                if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+            if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
+            return null;
+        }
+        public Component GetComponent(string type_name)
+        {
+            return components.FirstOrDefault(c => c.GetType().Name == type_name && !c.destroyed);
+        }
+        public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
+        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool include_inactive)
+        {
+            var found = new List<T>();
+            collect(found, include_inactive);
+            return found.ToArray();
+        }
+        void collect<T>(List<T> found, bool include_inactive)
+        {
+            if (!include_inactive && !activeInHierarchy) return;
+            found.AddRange(GetComponents<T>());
+            foreach (Transform child in transform.children.ToArray()) child.gameObject.collect(found, include_inactive);
+        }
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                T c = t.gameObject.GetComponents<T>().FirstOrDefault();
+                if (c != null) return c;
+            }
+            return default(T);
+        }
+
+        public static GameObject Find(string name)
+        {
+            string[] path = name.Split('/');
+            foreach (GameObject go in Engine.objects)
+            {
+                if (go.destroyed || !go.activeInHierarchy || go.name != path[path.Length - 1]) continue;
+                Transform t = go.transform;
+                bool match = true;
+                for (int i = path.Length - 2; i >= 0 && match; i--)
+                {
+                    t = t.parent;
+                    match = t != null && t.name == path[i];
+                }
+                if (match) return go;
+            }
+            return null;
+        }
+        public static GameObject FindWithTag(string tag)
+        {
+            return Engine.objects.FirstOrDefault(go => !go.destroyed && go.activeInHierarchy && go.tag == tag);
+        }
+
+        public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
+        public void SendMessage(string method, object value, SendMessageOptions options)
+        {
+            bool received = false;
+            foreach (Component c in components.ToArray())
+            {
+                if (!(c is MonoBehaviour) || c.destroyed) continue;
+                received |= Engine.invoke(c, method, value);
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + method + " has no receiver!");
+        }
+        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
+            foreach (Transform child in transform.children.ToArray())
+                if (child.gameObject.activeInHierarchy) child.gameObject.BroadcastMessage(method, value, options);
+        }
+    }
+}

@@ -1,0 +1,129 @@
+// Stand-in for Unity's UnityEngine.Object: names, destroy at the end of the frame, Instantiate
+// of a whole hierarchy, FindObjectOfType, and Unity's "a destroyed object equals null".
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        string own_name;
+        internal bool destroyed;
+
+        public virtual string name { get { return own_name; } set { own_name = value; } }
+
+        public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
+        public static bool operator ==(Object a, Object b)
+        {
+            bool a_null = ReferenceEquals(a, null) || a.destroyed, b_null = ReferenceEquals(b, null) || b.destroyed;
+            if (a_null || b_null) return a_null && b_null;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public override bool Equals(object o) { return o is Object other ? this == other : (o == null && destroyed); }
+        public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
+        public override string ToString() { return name + " (" + GetType().Name + ")"; }
+        public int GetInstanceID() { return GetHashCode(); }
+
+        public static void Destroy(Object o) { Destroy(o, 0f); }
+        public static void Destroy(Object o, float delay)
+        {
+            if (o == null) return;
+            if (delay > 0f) Engine.destroy_later(o, Time.time + delay);
+            else Engine.destroy_at_end_of_frame(o);
+        }
+        public static void DestroyImmediate(Object o) { if (o != null) Engine.destroy_now(o); }
+        public static void DontDestroyOnLoad(Object o) { }
+
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var found = new List<Object>();
+            foreach (GameObject go in Engine.objects.ToArray())
+            {
+                if (go.destroyed || !go.activeInHierarchy) continue;
+                if (type.IsAssignableFrom(typeof(GameObject))) found.Add(go);
+                foreach (Component c in go.components)
+                    if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
+            }
+            return found.ToArray();
+        }
+
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Instantiate((Object)original, position, rotation);
+        }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            Object copy = Instantiate(original);
+            Transform t = copy is GameObject g ? g.transform : ((Component)copy).transform;
+            t.position = position;
+            t.rotation = rotation;
+            return copy;
+        }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            T copy = Instantiate(original);
+            (copy is GameObject g ? g.transform : (copy as Component).transform).SetParent(parent, false);
+            return copy;
+        }
+
+        /// Clones a GameObject with its children and components; references inside the copied
+        /// hierarchy point at the copies, as in Unity. Awake runs on the copy's active components.
+        public static Object Instantiate(Object original)
+        {
+            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+            if (!(original is GameObject) && !(original is Component)) return original;
+            GameObject source = original is GameObject go ? go : ((Component)original).gameObject;
+            var map = new Dictionary<object, object>();
+            GameObject copy = clone_tree(source, null, map);
+            copy.name = source.name + "(Clone)";
+            copy.transform.position = source.transform.position;
+            copy.transform.rotation = source.transform.rotation;
+            foreach (var pair in map)
+                if (pair.Key is Component c && !(c is Transform)) copy_fields(c, (Component)pair.Value, map);
+            Engine.wake(copy);
+            return original is GameObject ? copy : (Object)map[original];
+        }
+
+        static GameObject clone_tree(GameObject source, Transform parent, Dictionary<object, object> map)
+        {
+            var copy = new GameObject(source.name, true);
+            copy.placeholder = source.placeholder;
+            copy.self_active = source.self_active;
+            copy.tag = source.tag;
+            copy.layer = source.layer;
+            map[source] = copy;
+            map[source.transform] = copy.transform;
+            Transform t = copy.transform, s = source.transform;
+            t.localPosition = s.localPosition; t.localRotation = s.localRotation; t.localScale = s.localScale;
+            if (parent != null) t.SetParent(parent, false);
+            foreach (Component c in source.components)
+            {
+                if (c is Transform || c.destroyed) continue;
+                Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
+                map[c] = cc;
+                copy.attach(cc);
+            }
+            foreach (Transform child in s.children.ToArray()) clone_tree(child.gameObject, t, map);
+            return copy;
+        }
+
+        static void copy_fields(Component from, Component to, Dictionary<object, object> map)
+        {
+            for (Type type = from.GetType(); type != null && type != typeof(Component); type = type.BaseType)
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
+                    object v = f.GetValue(from);
+                    if (v != null && map.TryGetValue(v, out object mapped)) v = mapped;
+                    f.SetValue(to, v);
+                }
+        }
+    }
+}

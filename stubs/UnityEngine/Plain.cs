@@ -1,0 +1,372 @@
+// Stand-ins for Unity's rendering, audio, animation and physics. Rendering, audio and animation are
+// plain: they keep their state and return, nothing is drawn or heard. Physics moves rigidbodies
+// under gravity and answers Raycast/Linecast against the box colliders in the world.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public static Camera main
+        {
+            get
+            {
+                Camera found = null;
+                foreach (GameObject go in Engine.objects)
+                    if (!go.destroyed && go.activeInHierarchy && go.tag == "MainCamera" && (found = go.GetComponents<Camera>().FirstOrDefault()) != null) break;
+                return found;
+            }
+        }
+        public float fieldOfView { get; set; } = 60f;
+        public float orthographicSize { get; set; } = 1f;
+        public bool orthographic { get; set; }
+        public int cullingMask { get; set; } = -1;
+        public float depth { get; set; }
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
+        public Color backgroundColor { get; set; }
+        public RenderTexture targetTexture { get; set; }
+        public void Render() { }
+
+        public Vector3 WorldToViewportPoint(Vector3 p)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+            if (orthographic) return new Vector3(0.5f + local.x / (2f * orthographicSize * aspect), 0.5f + local.y / (2f * orthographicSize), local.z);
+            float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * Mathf.Max(local.z, 1e-4f);
+            return new Vector3(0.5f + local.x / (2f * h * aspect), 0.5f + local.y / (2f * h), local.z);
+        }
+        public Vector3 ViewportToWorldPoint(Vector3 v)
+        {
+            Vector3 local;
+            if (orthographic) local = new Vector3((v.x - 0.5f) * 2f * orthographicSize * aspect, (v.y - 0.5f) * 2f * orthographicSize, v.z);
+            else
+            {
+                float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * v.z;
+                local = new Vector3((v.x - 0.5f) * 2f * h * aspect, (v.y - 0.5f) * 2f * h, v.z);
+            }
+            return transform.position + transform.rotation * local;
+        }
+        public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
+        public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z)); }
+    }
+
+    public struct LayerMask
+    {
+        static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        public int value;
+        public static implicit operator int(LayerMask m) { return m.value; }
+        public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
+        public static int NameToLayer(string name)
+        {
+            if (string.IsNullOrEmpty(name)) return -1;
+            if (!names.Contains(name)) names.Add(name);
+            return names.IndexOf(name);
+        }
+        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Count ? names[layer] : ""; }
+        public static int GetMask(params string[] layer_names)
+        {
+            int mask = 0;
+            foreach (string n in layer_names) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
+            return mask;
+        }
+    }
+
+    public class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+    public class Material : Object
+    {
+        public Material() { }
+        public Material(Shader shader) { this.shader = shader; }
+        public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; }
+        public Shader shader { get; set; }
+        public Texture mainTexture { get; set; }
+        public Color color { get; set; } = Color.white;
+        public void SetColor(string property, Color c) { color = c; }
+        public void SetTexture(string property, Texture t) { mainTexture = t; }
+        public void SetFloat(string property, float v) { }
+        public void SetTextureOffset(string property, Vector2 v) { }
+        public void SetTextureScale(string property, Vector2 v) { }
+    }
+    public class Renderer : Component
+    {
+        Material[] own_materials = { new Material() };
+        public bool enabled { get; set; } = true;
+        public Material material { get { return own_materials[0]; } set { own_materials[0] = value; } }
+        public Material sharedMaterial { get { return material; } set { material = value; } }
+        public Material[] materials { get { return own_materials; } set { own_materials = value; } }
+        public Material[] sharedMaterials { get { return own_materials; } set { own_materials = value; } }
+    }
+    public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { }
+    public class LineRenderer : Renderer
+    {
+        public int positionCount { get; set; }
+        public void SetPosition(int index, Vector3 p) { }
+        public void SetVertexCount(int count) { positionCount = count; }
+    }
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public enum TextureFormat { ARGB32, RGB24, RGBA32 }
+    public class Texture : Object
+    {
+        public int width { get; protected set; }
+        public int height { get; protected set; }
+    }
+    /// A texture keeps its size; its pixels are blank, and it encodes to a plain image file.
+    public class Texture2D : Texture
+    {
+        public Texture2D() : this(2, 2) { }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+        public void ReadPixels(Rect source, int x, int y) { }
+        public void Apply() { }
+        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
+        /// A blank image of the texture's size in the netpbm format, which needs no codec.
+        public byte[] EncodeToPNG() { return encode(); }
+        public byte[] EncodeToJPG(int quality = 75) { return encode(); }
+        byte[] encode()
+        {
+            byte[] head = System.Text.Encoding.ASCII.GetBytes(string.Format("P6 {0} {1} 255\n", width, height));
+            return head.Concat(new byte[width * height * 3]).ToArray();
+        }
+    }
+    public class RenderTexture : Texture
+    {
+        public static RenderTexture active { get; set; }
+        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+    }
+    public static class GL
+    {
+        public static void Clear(bool depth, bool color, Color background, float depth_value = 1f) { }
+    }
+    public class TextMesh : Component
+    {
+        public string text { get; set; } = "";
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class AudioClip : Object
+    {
+        public float length { get; set; } = 1f;
+    }
+    /// Keeps what a player would: the clip, volume and whether it plays.
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public float pitch { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public bool playOnAwake { get; set; } = true;
+        public bool isPlaying { get; private set; }
+        public float time { get; set; }
+        public void Play() { isPlaying = clip != null; }
+        public void PlayDelayed(float delay) { Play(); }
+        public void PlayOneShot(AudioClip c, float volume = 1f) { }
+        public void Stop() { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+        public void UnPause() { Play(); }
+    }
+    public class AudioListener : Behaviour
+    {
+        public static float volume { get; set; } = 1f;
+    }
+
+    public class RuntimeAnimatorController : Object { }
+    public struct AnimatorStateInfo
+    {
+        public float length { get; internal set; }
+        public float normalizedTime { get; internal set; }
+        internal string state;
+        public bool IsName(string name) { return state == name; }
+    }
+    /// Keeps the state it was told to play; each state lasts one second.
+    public class Animator : Behaviour
+    {
+        string state = "";
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
+        public float speed { get; set; } = 1f;
+        public void Play(string name) { Play(name, 0, 0f); }
+        public void Play(string name, int layer, float normalized_time) { state = name; }
+        public void Stop() { state = ""; }
+        public void SetTrigger(string name) { }
+        public void SetBool(string name, bool value) { }
+        public void SetFloat(string name, float value) { }
+        public void SetInteger(string name, int value) { }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { length = 1f, state = state }; }
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return new AnimatorStateInfo { length = 0f, state = "" }; }
+    }
+    public class AnimationState
+    {
+        public float speed { get; set; } = 1f;
+        public float length { get; set; } = 1f;
+        public float time { get; set; }
+    }
+    public class Animation : Behaviour
+    {
+        public string playing { get; private set; }
+        public bool isPlaying { get { return playing != null; } }
+        public AnimationState this[string name] { get { return new AnimationState(); } }
+        public bool Play() { playing = "default"; return true; }
+        public bool Play(string name) { playing = name; return true; }
+        public void Stop() { playing = null; }
+    }
+
+    public static class Handheld
+    {
+        public static int vibrations { get; private set; }
+        public static void Vibrate() { vibrations++; }
+    }
+
+    // ---- physics ----
+
+    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+        internal virtual Vector3 world_center { get { return transform.position; } }
+        internal virtual Vector3 world_extents { get { return Vector3.zero; } }
+        internal bool contains(Vector3 p)
+        {
+            Vector3 c = world_center, e = world_extents;
+            return Mathf.Abs(p.x - c.x) <= e.x && Mathf.Abs(p.y - c.y) <= e.y && Mathf.Abs(p.z - c.z) <= e.z;
+        }
+    }
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; } = Vector3.zero;
+        public Vector3 size { get; set; } = Vector3.one;
+        internal override Vector3 world_center { get { return transform.TransformPoint(center); } }
+        internal override Vector3 world_extents
+        {
+            get { Vector3 s = Vector3.Scale(size, transform.lossyScale) * 0.5f; return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)); }
+        }
+    }
+    public class SphereCollider : Collider
+    {
+        public float radius { get; set; } = 0.5f;
+        internal override Vector3 world_extents { get { return Vector3.one * radius; } }
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point { get; internal set; }
+        public Vector3 normal { get; internal set; }
+        public float distance { get; internal set; }
+        public Collider collider { get; internal set; }
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+    }
+
+    public class Rigidbody : Component
+    {
+        public bool isKinematic { get; set; }
+        public bool useGravity { get; set; } = true;
+        public Vector3 velocity { get; set; }
+        public float mass { get; set; } = 1f;
+        public float drag { get; set; }
+        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+        public void AddForce(Vector3 force, ForceMode mode)
+        {
+            if (mode == ForceMode.VelocityChange) velocity += force;
+            else if (mode == ForceMode.Impulse) velocity += force / mass;
+            else velocity += force / mass * Time.fixedDeltaTime;
+        }
+        internal readonly HashSet<Collider> inside = new HashSet<Collider>();
+    }
+
+    public static class Physics
+    {
+        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+        public const int DefaultRaycastLayers = -5;
+
+        static IEnumerable<Collider> colliders(int mask)
+        {
+            foreach (GameObject go in Engine.objects.ToArray())
+                if (!go.destroyed && go.activeInHierarchy && (mask & (1 << go.layer)) != 0)
+                    foreach (Component c in go.components)
+                        if (c is Collider col && col.enabled) yield return col;
+        }
+
+        /// Moves each free rigidbody under gravity and sends OnTriggerEnter when it enters a trigger.
+        internal static void simulate(float dt)
+        {
+            if (dt <= 0f) return;
+            foreach (GameObject go in Engine.objects.ToArray())
+            {
+                if (go.destroyed || !go.activeInHierarchy) continue;
+                Rigidbody body = go.components.OfType<Rigidbody>().FirstOrDefault();
+                if (body == null || body.isKinematic) continue;
+                if (body.useGravity) body.velocity += gravity * dt;
+                body.position += body.velocity * dt;
+                foreach (Collider col in colliders(-1).Where(c => c.isTrigger && c.gameObject != go).ToArray())
+                {
+                    bool now = col.contains(body.position);
+                    if (now && body.inside.Add(col)) go.SendMessage("OnTriggerEnter", col, SendMessageOptions.DontRequireReceiver);
+                    else if (!now) body.inside.Remove(col);
+                }
+            }
+        }
+
+        public static bool Raycast(Ray ray, out RaycastHit hit, float max_distance = Mathf.Infinity, int mask = DefaultRaycastLayers)
+        {
+            return Raycast(ray.origin, ray.direction, out hit, max_distance, mask);
+        }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float max_distance = Mathf.Infinity, int mask = DefaultRaycastLayers)
+        {
+            hit = new RaycastHit();
+            direction = direction.normalized;
+            float best = max_distance;
+            bool found = false;
+            foreach (Collider col in colliders(mask))
+            {
+                if (!intersect(origin, direction, col.world_center, col.world_extents, out float d) || d > best) continue;
+                best = d;
+                found = true;
+                hit = new RaycastHit { point = origin + direction * d, distance = d, collider = col, normal = -direction };
+            }
+            return found;
+        }
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int mask = DefaultRaycastLayers)
+        {
+            return Raycast(start, end - start, out hit, (end - start).magnitude, mask);
+        }
+        public static bool Linecast(Vector3 start, Vector3 end, int mask = DefaultRaycastLayers)
+        {
+            return Linecast(start, end, out RaycastHit hit, mask);
+        }
+
+        /// Ray against an axis-aligned box (slab method); the distance where the ray enters it.
+        static bool intersect(Vector3 o, Vector3 d, Vector3 c, Vector3 e, out float distance)
+        {
+            float near = 0f, far = float.MaxValue;
+            distance = 0f;
+            for (int i = 0; i < 3; i++)
+            {
+                float min = c[i] - e[i], max = c[i] + e[i];
+                if (Mathf.Abs(d[i]) < 1e-8f)
+                {
+                    if (o[i] < min || o[i] > max) return false;
+                    continue;
+                }
+                float t1 = (min - o[i]) / d[i], t2 = (max - o[i]) / d[i];
+                if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
+                near = Mathf.Max(near, t1);
+                far = Mathf.Min(far, t2);
+                if (near > far) return false;
+            }
+            distance = near;
+            return true;
+        }
+    }
+}
