@@ -30,7 +30,7 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         [NonSerialized] bool is_enabled = true;
-        [NonSerialized] internal bool awoken, started;
+        [NonSerialized] internal bool engine_awoken, engine_started;
 
         public bool enabled
         {
@@ -39,7 +39,7 @@ namespace UnityEngine
             {
                 if (is_enabled == value) return;
                 is_enabled = value;
-                if (!awoken || !gameObject.activeInHierarchy) return;
+                if (!engine_awoken || !gameObject.activeInHierarchy) return;
                 Engine.invoke(this, value ? "OnEnable" : "OnDisable", null);
             }
         }

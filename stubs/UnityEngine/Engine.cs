@@ -38,8 +38,8 @@ namespace UnityEngine
             {
                 if (b.destroyed || !b.isActiveAndEnabled) continue;
                 to_start.Remove(b);
-                if (b.started) continue;
-                b.started = true;
+                if (b.engine_started) continue;
+                b.engine_started = true;
                 object result = call(b, "Start", null);
                 if (result is IEnumerator routine) start_coroutine((MonoBehaviour)b, routine, null);
             }
@@ -47,7 +47,7 @@ namespace UnityEngine
             {
                 if (go.destroyed || !go.activeInHierarchy) continue;
                 foreach (Component c in go.components.ToArray())
-                    if (c is Behaviour b && b.started && b.isActiveAndEnabled && !b.destroyed) call(b, "Update", null);
+                    if (c is Behaviour b && b.engine_started && b.isActiveAndEnabled && !b.destroyed) call(b, "Update", null);
             }
             Physics.simulate(FRAME * Time.timeScale);
             foreach (Coroutine c in coroutines.ToArray())
@@ -103,16 +103,16 @@ namespace UnityEngine
         internal static void wake_component(Component c)
         {
             if (!(c is Behaviour b) || b.destroyed || !c.gameObject.activeInHierarchy) return;
-            if (!b.awoken)
+            if (!b.engine_awoken)
             {
-                b.awoken = true;
+                b.engine_awoken = true;
                 call(b, "Awake", null);
                 if (b.destroyed || !c.gameObject.activeInHierarchy) return;
             }
             if (b.enabled)
             {
                 call(b, "OnEnable", null);
-                if (!b.started && !to_start.Contains(b)) to_start.Add(b);
+                if (!b.engine_started && !to_start.Contains(b)) to_start.Add(b);
             }
         }
 
@@ -122,7 +122,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour m)
                 {
                     stop_coroutines(m, x => true);
-                    if (m.awoken && m.enabled) call(m, "OnDisable", null);
+                    if (m.engine_awoken && m.enabled) call(m, "OnDisable", null);
                 }
             foreach (Transform child in go.transform.children.ToArray())
                 if (child.gameObject.activeSelf) on_deactivated(child.gameObject);
@@ -247,8 +247,8 @@ namespace UnityEngine
             if (c is MonoBehaviour m)
             {
                 stop_coroutines(m, x => true);
-                if (m.awoken && m.enabled && c.gameObject.activeInHierarchy) call(m, "OnDisable", null);
-                if (m.awoken) call(m, "OnDestroy", null);
+                if (m.engine_awoken && m.enabled && c.gameObject.activeInHierarchy) call(m, "OnDisable", null);
+                if (m.engine_awoken) call(m, "OnDestroy", null);
             }
             c.destroyed = true;
             if (!(c is Transform)) c.gameObject.components.Remove(c);
@@ -266,10 +266,24 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
-                    if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || f.GetValue(target) != null) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly) continue;
+                    object current = f.GetValue(target);
+                    if (current is Array array) fill(array, depth);
+                    if (current != null) continue;
+                    // a public field of a script type is mostly set at run time: only inspector links are made
+                    if (!f.IsDefined(typeof(SerializeField)) && typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly != typeof(Engine).Assembly) continue;
                     object value = make_value(f.FieldType, f.Name, target, depth);
                     if (value != null) f.SetValue(target, value);
                 }
+        }
+
+        /// The serializer fills each element of an array of [Serializable] classes.
+        static void fill(Array array, int depth)
+        {
+            Type e = array.GetType().GetElementType();
+            if (!e.IsClass || !e.IsDefined(typeof(SerializableAttribute)) || e.GetConstructor(Type.EmptyTypes) == null) return;
+            for (int i = 0; i < array.Length; i++)
+                if (array.GetValue(i) == null) array.SetValue(make_value(e, "", null, depth), i);
         }
 
         static object make_value(Type type, string name, object owner, int depth)

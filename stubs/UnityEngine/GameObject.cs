@@ -92,7 +92,12 @@ namespace UnityEngine
             return components.FirstOrDefault(c => c.GetType().Name == type_name && !c.destroyed);
         }
         public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
+        /// On a placeholder that has none, T is added to the object itself, as GetComponent does.
+        public T GetComponentInChildren<T>()
+        {
+            T found = GetComponentsInChildren<T>(false).FirstOrDefault();
+            return found == null && placeholder ? GetComponent<T>() : found;
+        }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool include_inactive)
         {

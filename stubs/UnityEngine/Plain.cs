@@ -234,28 +234,26 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        internal virtual Vector3 world_center { get { return transform.position; } }
-        internal virtual Vector3 world_extents { get { return Vector3.zero; } }
+        internal virtual Vector3 local_center { get { return Vector3.zero; } }
+        internal virtual Vector3 local_extents { get { return Vector3.zero; } }
         internal bool contains(Vector3 p)
         {
-            Vector3 c = world_center, e = world_extents;
-            return Mathf.Abs(p.x - c.x) <= e.x && Mathf.Abs(p.y - c.y) <= e.y && Mathf.Abs(p.z - c.z) <= e.z;
+            Vector3 l = transform.InverseTransformPoint(p) - local_center, e = local_extents;
+            return Mathf.Abs(l.x) <= e.x && Mathf.Abs(l.y) <= e.y && Mathf.Abs(l.z) <= e.z;
         }
     }
+    /// A box in its object's space: it turns and scales with the transform.
     public class BoxCollider : Collider
     {
         public Vector3 center { get; set; } = Vector3.zero;
         public Vector3 size { get; set; } = Vector3.one;
-        internal override Vector3 world_center { get { return transform.TransformPoint(center); } }
-        internal override Vector3 world_extents
-        {
-            get { Vector3 s = Vector3.Scale(size, transform.lossyScale) * 0.5f; return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)); }
-        }
+        internal override Vector3 local_center { get { return center; } }
+        internal override Vector3 local_extents { get { return size * 0.5f; } }
     }
     public class SphereCollider : Collider
     {
         public float radius { get; set; } = 0.5f;
-        internal override Vector3 world_extents { get { return Vector3.one * radius; } }
+        internal override Vector3 local_extents { get { return Vector3.one * radius; } }
     }
 
     public struct RaycastHit
@@ -326,14 +324,18 @@ namespace UnityEngine
         {
             hit = new RaycastHit();
             direction = direction.normalized;
-            float best = max_distance;
+            if (float.IsInfinity(max_distance)) max_distance = 1e6f;
+            Vector3 end = origin + direction * max_distance;
+            float best = 1f;
             bool found = false;
             foreach (Collider col in colliders(mask))
             {
-                if (!intersect(origin, direction, col.world_center, col.world_extents, out float d) || d > best) continue;
-                best = d;
+                // the segment in the collider's own space, where the box is axis-aligned
+                Vector3 a = col.transform.InverseTransformPoint(origin) - col.local_center, b = col.transform.InverseTransformPoint(end) - col.local_center;
+                if (!intersect(a, b - a, col.local_extents, out float t) || t > best) continue;
+                best = t;
                 found = true;
-                hit = new RaycastHit { point = origin + direction * d, distance = d, collider = col, normal = -direction };
+                hit = new RaycastHit { point = origin + (end - origin) * t, distance = max_distance * t, collider = col, normal = -direction };
             }
             return found;
         }
@@ -346,14 +348,14 @@ namespace UnityEngine
             return Linecast(start, end, out RaycastHit hit, mask);
         }
 
-        /// Ray against an axis-aligned box (slab method); the distance where the ray enters it.
-        static bool intersect(Vector3 o, Vector3 d, Vector3 c, Vector3 e, out float distance)
+        /// Segment o..o+d against the box of half-size e about the origin (slab method); t where it enters.
+        static bool intersect(Vector3 o, Vector3 d, Vector3 e, out float distance)
         {
-            float near = 0f, far = float.MaxValue;
+            float near = 0f, far = 1f;
             distance = 0f;
             for (int i = 0; i < 3; i++)
             {
-                float min = c[i] - e[i], max = c[i] + e[i];
+                float min = -e[i], max = e[i];
                 if (Mathf.Abs(d[i]) < 1e-8f)
                 {
                     if (o[i] < min || o[i] > max) return false;
@@ -369,4 +371,19 @@ namespace UnityEngine
             return true;
         }
     }
+}
+
+namespace UnityEngine.UI
+{
+    /// Unity UI's text element: keeps its text and color.
+    public class Text : Component
+    {
+        public string text { get; set; } = "";
+        public Color color { get; set; } = Color.white;
+    }
+}
+
+namespace UnityEngine
+{
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 }

@@ -1,0 +1,5 @@
+public enum BALL_STATE : byte
+{
+    THROWING,
+    FLYING,
+}

@@ -1,0 +1,6 @@
+// The scene's layers by number.
+public enum LAYER
+{
+    DEFAULT = 0,
+    UI = 5,
+}

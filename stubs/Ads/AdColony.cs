@@ -1,0 +1,41 @@
+// Stand-in for the AdColony SDK: a video is available in the zones given to Configure; ShowVideoAd
+// answers on the next frame through OnVideoStarted, OnVideoFinished and OnVideoFinishedWithInfo.
+// Nothing is paid.
+using System;
+using UnityEngine.Advertisements;
+
+public class AdColonyAd
+{
+    public bool shown, skipped;
+    public string toString() { return "AdColonyAd shown=" + shown + " skipped=" + skipped; }
+}
+
+public static class AdColony
+{
+    public static Action OnVideoStarted;
+    public static Action<bool> OnVideoFinished;
+    public static Action<AdColonyAd> OnVideoFinishedWithInfo;
+
+    /// A test may set Skipped or Failed: the next video ends so, reported as not shown (then back to Finished).
+    public static ShowResult next_result = ShowResult.Finished;
+
+    static string[] zones = new string[0];
+
+    public static void Configure(string app_version, string app_id, params string[] zone_ids) { zones = zone_ids; }
+
+    public static bool IsVideoAvailable(string zone_id) { return Array.IndexOf(zones, zone_id) >= 0; }
+
+    public static bool ShowVideoAd(string zone_id)
+    {
+        if (!IsVideoAvailable(zone_id)) return false;
+        var ad = new AdColonyAd { shown = next_result == ShowResult.Finished, skipped = next_result == ShowResult.Skipped };
+        next_result = ShowResult.Finished;
+        AdsCallbacks.later(() =>
+        {
+            OnVideoStarted?.Invoke();
+            OnVideoFinished?.Invoke(ad.shown);
+            OnVideoFinishedWithInfo?.Invoke(ad);
+        });
+        return true;
+    }
+}

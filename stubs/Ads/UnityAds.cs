@@ -1,0 +1,52 @@
+// Stand-in for Unity Ads (UnityEngine.Advertisements): a video is ready once initialized, and Show
+// reports its result to ShowOptions.resultCallback on the next frame. Nothing is paid.
+using System;
+using System.Collections;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback { get; set; }
+    }
+
+    public static class Advertisement
+    {
+        /// A test may set Skipped or Failed: the next video ends so (then back to Finished).
+        public static ShowResult next_result = ShowResult.Finished;
+
+        public static bool isInitialized { get; private set; }
+
+        public static void Initialize(string game_id, bool test_mode = false) { isInitialized = true; }
+
+        public static bool IsReady(string placement_id = null) { return isInitialized; }
+
+        /// Not ready, the video fails.
+        public static void Show(string placement_id = null, ShowOptions options = null)
+        {
+            ShowResult result = isInitialized ? next_result : ShowResult.Failed;
+            next_result = ShowResult.Finished;
+            AdsCallbacks.later(() => options?.resultCallback?.Invoke(result));
+        }
+    }
+
+    /// Runs an ad library's answer on the next frame, as the ad ends after the frame it started.
+    internal class AdsCallbacks : MonoBehaviour
+    {
+        static AdsCallbacks host;
+
+        internal static void later(Action answer)
+        {
+            if (host == null) host = new GameObject("AdsCallbacks").AddComponent<AdsCallbacks>();
+            host.StartCoroutine(run(answer));
+        }
+
+        static IEnumerator run(Action answer)
+        {
+            yield return null;
+            answer();
+        }
+    }
+}

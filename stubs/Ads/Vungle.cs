@@ -1,0 +1,38 @@
+// Stand-in for the Vungle SDK: an ad is available after init; playAdWithOptions answers on the next
+// frame through onAdFinishedEvent. Nothing is paid.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Advertisements;
+
+public enum VungleAdOrientation { AutoRotate }
+
+public class AdFinishedEventArgs
+{
+    public bool IsCompletedView { get; internal set; }
+}
+
+public static class Vungle
+{
+    public static event Action<AdFinishedEventArgs> onAdFinishedEvent;
+
+    /// A test may set Skipped or Failed: the next ad ends not completed (then back to Finished).
+    public static ShowResult next_result = ShowResult.Finished;
+
+    static bool inited;
+
+    public static void init(string android_app_id, string ios_app_id, string windows_app_id = "") { inited = true; }
+
+    public static bool isAdvertAvailable() { return inited; }
+
+    public static void playAdWithOptions(Dictionary<string, object> options)
+    {
+        if (!inited) return;
+        var args = new AdFinishedEventArgs { IsCompletedView = next_result == ShowResult.Finished };
+        next_result = ShowResult.Finished;
+        AdsCallbacks.later(() => onAdFinishedEvent?.Invoke(args));
+    }
+
+    // Pausing the app pauses nothing here: the ad ends on the next frame.
+    public static void onPause() { }
+    public static void onResume() { }
+}
