@@ -45,6 +45,10 @@ public class CCharacter : MonoBehaviour {
         play_animation(name);
     }
         
+    public void play_animation(ANIMATION_TYPE animation_type, LOOP_TYPE loop_type) {
+        play_animation(animation_type, 0);
+    }
+
     void play_animation(string name) {
 
         for (int i = 0; i < animators.Length; i++) {

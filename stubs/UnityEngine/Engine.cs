@@ -83,14 +83,17 @@ namespace UnityEngine
             Random.InitState(SEED);
             PlayerPrefs.reload();
             frame_count = 0;
+            Debug.errors.Clear();
         }
 
         // ---- components and messages ----
 
         internal static void prepare(Component c)
         {
+            foreach (RequireComponent r in c.GetType().GetCustomAttributes(typeof(RequireComponent), true))
+                if (c.gameObject.GetComponents<Component>().All(x => !r.type.IsInstanceOfType(x))) c.gameObject.AddComponent(r.type);
             apply_inspector_values(c);
-            wire_fields(c, 0);
+            wire_fields(c, c.transform, 0);
         }
 
         internal static void wake(GameObject go)
@@ -259,7 +262,7 @@ namespace UnityEngine
         /// Serialized fields are never null, as Unity's serializer leaves them: arrays and lists empty,
         /// strings "", [Serializable] classes made. On a placeholder, object fields point at placeholder
         /// children, as the unwritten scene or prefab would.
-        static void wire_fields(object target, int depth)
+        static void wire_fields(object target, Transform parent, int depth)
         {
             if (depth > 3) return;
             for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
@@ -268,27 +271,26 @@ namespace UnityEngine
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
                     if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly) continue;
                     object current = f.GetValue(target);
-                    if (current is Array array) fill(array, depth);
+                    if (current is Array array) fill(array, parent, depth);
                     if (current != null) continue;
                     // a public field of a script type is mostly set at run time: only inspector links are made
                     if (!f.IsDefined(typeof(SerializeField)) && typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly != typeof(Engine).Assembly) continue;
-                    object value = make_value(f.FieldType, f.Name, target, depth);
+                    object value = make_value(f.FieldType, f.Name, parent, depth);
                     if (value != null) f.SetValue(target, value);
                 }
         }
 
         /// The serializer fills each element of an array of [Serializable] classes.
-        static void fill(Array array, int depth)
+        static void fill(Array array, Transform parent, int depth)
         {
             Type e = array.GetType().GetElementType();
             if (!e.IsClass || !e.IsDefined(typeof(SerializableAttribute)) || e.GetConstructor(Type.EmptyTypes) == null) return;
             for (int i = 0; i < array.Length; i++)
-                if (array.GetValue(i) == null) array.SetValue(make_value(e, "", null, depth), i);
+                if (array.GetValue(i) == null) array.SetValue(make_value(e, i.ToString(), parent, depth), i);
         }
 
-        static object make_value(Type type, string name, object owner, int depth)
+        static object make_value(Type type, string name, Transform parent, int depth)
         {
-            Transform parent = (owner as Component)?.transform;
             if (type == typeof(GameObject) || type == typeof(Transform) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract))
             {
                 if (parent == null || !parent.gameObject.placeholder || depth >= 3) return null;
@@ -300,10 +302,14 @@ namespace UnityEngine
                 c = (Component)Activator.CreateInstance(type, true);
                 go.attach(c);
                 apply_inspector_values(c);
-                wire_fields(c, depth + 1);
+                wire_fields(c, c.transform, depth + 1);
                 if (go.activeInHierarchy) wake_component(c);
                 return c;
             }
+            // art (a material, texture or clip) that a placeholder links to is a blank one
+            if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && parent != null && parent.gameObject.placeholder
+                && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                return Activator.CreateInstance(type, true);
             if (type == typeof(string)) return "";
             if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
@@ -311,16 +317,16 @@ namespace UnityEngine
                 && type.GetConstructor(Type.EmptyTypes) != null)
             {
                 object instance = Activator.CreateInstance(type);
-                wire_fields(instance, depth + 1);
+                wire_fields(instance, parent != null && parent.gameObject.placeholder ? parent.Find(name) : parent, depth + 1);
                 return instance;
             }
             return null;
         }
 
-        static void apply_inspector_values(Component c)
+        internal static void apply_inspector_values(object c)
         {
             if (inspector == null) inspector = load_inspector();
-            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
                 if (inspector.TryGetValue(t.Name, out var values))
                     foreach (var pair in values)
                         set_member(c, t, pair.Key, pair.Value);
@@ -354,12 +360,15 @@ namespace UnityEngine
             return Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
+        static Hashtable prefabs;
+
         static Dictionary<string, Dictionary<string, object>> load_inspector()
         {
             var result = new Dictionary<string, Dictionary<string, object>>();
             string path = Path.Combine(Resources.folder, "inspector_settings.json");
-            if (!File.Exists(path)) return result;
-            var all = (Hashtable)XUtil.MiniJSON.jsonDecode(File.ReadAllText(path));
+            var all = File.Exists(path) ? (Hashtable)XUtil.MiniJSON.jsonDecode(File.ReadAllText(path)) : new Hashtable();
+            prefabs = all["prefabs"] as Hashtable ?? new Hashtable();
+            all.Remove("prefabs");
             foreach (DictionaryEntry type in all)
             {
                 var values = new Dictionary<string, object>();
@@ -367,6 +376,29 @@ namespace UnityEngine
                 result[type.Key.ToString()] = values;
             }
             return result;
+        }
+
+        /// What the settings' "prefabs" part says a prefab holds: for each path under it ("a{0..3}"
+        /// makes a0 to a3), the components by type name.
+        internal static void build_prefab(GameObject prefab, string resource_path)
+        {
+            if (inspector == null) inspector = load_inspector();
+            if (!(prefabs[resource_path] is Hashtable parts)) return;
+            foreach (DictionaryEntry part in parts)
+            {
+                string path = part.Key.ToString();
+                var range = System.Text.RegularExpressions.Regex.Match(path, @"\{(\d+)\.\.(\d+)\}");
+                int first = range.Success ? int.Parse(range.Groups[1].Value) : 0, last = range.Success ? int.Parse(range.Groups[2].Value) : 0;
+                for (int i = first; i <= last; i++)
+                {
+                    Transform t = path.Length == 0 ? prefab.transform : prefab.transform.Find(range.Success ? path.Replace(range.Value, i.ToString()) : path);
+                    foreach (object type_name in (ArrayList)part.Value)
+                    {
+                        Type type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).First(x => x.Name == type_name.ToString() && typeof(Component).IsAssignableFrom(x));
+                        if (t.gameObject.GetComponents<Component>().All(c => c.GetType() != type)) t.gameObject.AddComponent(type);
+                    }
+                }
+            }
         }
     }
 }

@@ -114,15 +114,43 @@ namespace UnityEngine
             return copy;
         }
 
+        /// References into the copied hierarchy point at the copies; [Serializable] data is copied
+        /// deeply, arrays and lists of it too, as Unity's serializer does.
+        static object copy_value(object v, Dictionary<object, object> map)
+        {
+            if (v == null) return null;
+            if (map.TryGetValue(v, out object mapped)) return mapped;
+            Type t = v.GetType();
+            if (v is Array a && !t.GetElementType().IsPrimitive)
+            {
+                Array copy = Array.CreateInstance(t.GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++) copy.SetValue(copy_value(a.GetValue(i), map), i);
+                return copy;
+            }
+            if (v is System.Collections.IList list && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var copy = (System.Collections.IList)Activator.CreateInstance(t);
+                foreach (object item in list) copy.Add(copy_value(item, map));
+                return copy;
+            }
+            if (t.IsClass && t.IsDefined(typeof(SerializableAttribute)) && !(v is Object) && !(v is string) && !(v is Delegate))
+            {
+                object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+                for (Type b = t; b != null && b != typeof(object); b = b.BaseType)
+                    foreach (FieldInfo f in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        f.SetValue(copy, copy_value(f.GetValue(v), map));
+                return copy;
+            }
+            return v;
+        }
+
         static void copy_fields(Component from, Component to, Dictionary<object, object> map)
         {
             for (Type type = from.GetType(); type != null && type != typeof(Component); type = type.BaseType)
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
-                    object v = f.GetValue(from);
-                    if (v != null && map.TryGetValue(v, out object mapped)) v = mapped;
-                    f.SetValue(to, v);
+                    f.SetValue(to, copy_value(f.GetValue(from), map));
                 }
         }
     }

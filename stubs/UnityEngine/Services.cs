@@ -82,6 +82,12 @@ namespace UnityEngine
         }
     }
 
+    /// A data asset; Resources.Load gives it its inspector values.
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
+    }
+
     public class TextAsset : Object
     {
         public TextAsset(string text) { this.text = text; }
@@ -111,8 +117,14 @@ namespace UnityEngine
                 if (file == null) return null;
                 asset = new TextAsset(File.ReadAllText(file));
             }
-            else if (type == typeof(GameObject) || type == typeof(Object)) asset = GameObject.create_asset(path.Substring(path.LastIndexOf('/') + 1));
+            else if (type == typeof(GameObject) || type == typeof(Object))
+            {
+                GameObject prefab = GameObject.create_asset(path.Substring(path.LastIndexOf('/') + 1));
+                Engine.build_prefab(prefab, path);
+                asset = prefab;
+            }
             else asset = (Object)Activator.CreateInstance(type, true);
+            if (asset is ScriptableObject) Engine.apply_inspector_values(asset);
             asset.name = path.Substring(path.LastIndexOf('/') + 1);
             return loaded[key] = asset;
         }
@@ -143,7 +155,9 @@ namespace UnityEngine
         public static string dataPath { get { return AppContext.BaseDirectory; } }
         /// Records the address; there is no browser here.
         public static void OpenURL(string url) { opened_urls.Add(url); Debug.Log("OpenURL " + url); }
-        public static void Quit() { PlayerPrefs.Save(); }
+        /// Saves PlayerPrefs; the host ends when it sees quit_requested.
+        public static void Quit() { PlayerPrefs.Save(); quit_requested = true; }
+        public static bool quit_requested { get; private set; }
     }
 
     public static class Screen
@@ -183,7 +197,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
     [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8f) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public readonly Type type; public RequireComponent(Type type) { this.type = type; } }
     [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
     [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }

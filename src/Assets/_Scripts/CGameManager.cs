@@ -355,7 +355,7 @@ public class CGameManager : CSingletonMonobehaviour<CGameManager>
         byte[] image_bytes = capture_screenshot.get_photo().EncodeToJPG(100);
         System.IO.File.WriteAllBytes(imgPath, image_bytes);
 		
-		if(this.cso_game_settings.inapp_billing_type==CSOGameSettings.INAPP_BILLING_TYPE.GOOGLE)
+		if(this.cso_game_settings.inapp_billing_type==CSOGameSettings.INAPP_BILLING_TYPE.GOOGLE_STORE)
 		{
 			CMirotraUtility.share_image_from(imgPath, "https://play.google.com/store/apps/details?id=YOUR_APP_ID");
 		}

@@ -19,7 +19,7 @@ public class CGameTopCountBall : MonoBehaviour
 		if (gameObject.activeSelf == false) return;
 
 		int		value = 0;
-		if (CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.PLAY_NORMAL)
+		if (CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.BASIC)
 		{
 			value	= CSingletonMonobehaviour<CPlayManager>.Instance.Mode_100_ball_MaxPitchingCount - CSingletonMonobehaviour<CPlayManager>.Instance.play_record.pitch_count;
 		}

@@ -2,8 +2,6 @@
 public enum UI_STATE
 {
     NONE,
-    LOADING,
-    TUTORIAL,
     MAIN,
     MAIN_TOP,
     MAIN_SIDE,
@@ -23,6 +21,8 @@ public enum UI_STATE
     SHOP_EVENT,
     SHOP_X2,
     SCREENSHOT,
+    LOADING,
+    TUTORIAL,
     NETWORKING_FLAG,
     NETWORKING_LOBBY,
     NETWORKING_ROOM,

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PathologicalGames;
 using System;
 using System.Collections;
 
@@ -63,7 +62,7 @@ public class CHitState : MonoBehaviour, IPlayState
 				flying_distance = Math.Min(trajectory_line.collision_distance, System.Int32.MaxValue);
 			}
 
-			if(CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.STANDARD)
+			if(CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.BASIC)
 			{
 				CSingletonMonobehaviour<CPlayManager>.Instance.increase_hit_count();
 			}
@@ -91,7 +90,7 @@ public class CHitState : MonoBehaviour, IPlayState
 
         if (homerun && 
             (is_prev_distance ||
-            hit_timing == CHittingManager.HIT_TIMING.CRITICAL ||
+            hit_timing == CHittingManager.HIT_TIMING.SECTOR_A ||
             hit_timing == CHittingManager.HIT_TIMING.SECTOR_B))
         {
 			if(CSingletonMonobehaviour<CPlayManager>.Instance.mode == CPlayManager.GAME_MODE.MODE_CLASSIC || 
@@ -183,7 +182,7 @@ public class CHitState : MonoBehaviour, IPlayState
 		{
 			if(CSingleton<CUserManager>.Instance.owner.option_camera_working == true && homerun)
 			{
-				if(hit_timing == CHittingManager.HIT_TIMING.CRITICAL || 
+				if(hit_timing == CHittingManager.HIT_TIMING.SECTOR_A || 
 				   hit_timing == CHittingManager.HIT_TIMING.SECTOR_B ||
 				   hit_timing == CHittingManager.HIT_TIMING.SECTOR_C || 
 				   hit_timing == CHittingManager.HIT_TIMING.SECTOR_D)
@@ -234,7 +233,7 @@ public class CHitState : MonoBehaviour, IPlayState
 				CSingletonMonobehaviour<CUIManager>.Instance.get_component<CGame>().text_effect.show_timing_on_homerun(hit_timing, 0.8f);
 			}
 			
-            if(CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.STANDARD)
+            if(CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.BASIC)
             {
                 CSingletonMonobehaviour<CUIManager>.Instance.get_component<CGameTop>().update_homerun_count(CSingletonMonobehaviour<CPlayManager>.Instance.play_record.pitch_count - 1, CGameTopCountHomerun.MARK_TYPE.HOMERUN);
             }
@@ -260,7 +259,7 @@ public class CHitState : MonoBehaviour, IPlayState
             if (CSingletonMonobehaviour<CPlayManager>.Instance.is_foul(horizon_angle))
             {
                 CSingletonMonobehaviour<CUIManager>.Instance.get_component<CGame>().text_effect.show_foul();
-                if(CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.STANDARD)
+                if(CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.BASIC)
                 {
                     CSingletonMonobehaviour<CUIManager>.Instance.get_component<CGameTop>().update_homerun_count(CSingletonMonobehaviour<CPlayManager>.Instance.play_record.pitch_count - 1, CGameTopCountHomerun.MARK_TYPE.FOUL);
 
@@ -280,7 +279,7 @@ public class CHitState : MonoBehaviour, IPlayState
                 CSingletonMonobehaviour<CEffectManager>.Instance.show_trajectory_line(flying_distance, CSingletonMonobehaviour<CPlayManager>.Instance.current_ball);
                 CSingletonMonobehaviour<CUIManager>.Instance.get_component<CGame>().text_effect.show_hit();
 				
-				if(CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.STANDARD)
+				if(CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.BASIC)
 				{
 					CSingletonMonobehaviour<CUIManager>.Instance.get_component<CGameTop>().update_homerun_count(CSingletonMonobehaviour<CPlayManager>.Instance.play_record.pitch_count - 1, CGameTopCountHomerun.MARK_TYPE.HIT);
 				}
@@ -346,7 +345,7 @@ public class CHitState : MonoBehaviour, IPlayState
 		{
 			CSingletonMonobehaviour<CUIManager>.Instance.get_component<CGame>().text_effect.set_visible_all(false);
 
-			if (CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.STANDARD)
+			if (CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.BASIC)
 			{
 				if (CSingletonMonobehaviour<CPlayManager>.Instance.is_over_pitchingcount())
 				{
@@ -369,7 +368,7 @@ public class CHitState : MonoBehaviour, IPlayState
 		}
 		else if(CSingletonMonobehaviour<CPlayManager>.Instance.mode == CPlayManager.GAME_MODE.MODE_SPEED)
 		{
-			if(CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.STANDARD)
+			if(CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.BASIC)
 			{
 				if(CSingletonMonobehaviour<CPlayManager>.Instance.play_record.pitch_count >= CSingletonMonobehaviour<CPlayManager>.Instance.Mode_100_ball_MaxPitchingCount)
 				{

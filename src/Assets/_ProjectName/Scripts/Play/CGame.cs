@@ -167,7 +167,7 @@ public class CGame : MonoBehaviour
     {
     }
 
-    public void update_angry_gauge(float ratio, bool smooth)
+    public void update_angry_gauge(float ratio, bool smooth = false)
     {
         StopCoroutine("routine_smooth_gauge");
 

@@ -43,19 +43,19 @@ public class CReadyState : MonoBehaviour, IPlayState
 
 		int type = Random.Range(0, 4);
 
-        if( type == 0 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.RED );
-        else if ( type == 1 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.BLUE );
-        else if ( type == 2 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.GREEN );
-        else if ( type == 3 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.NORMAL );
+        if( type == 0 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.fastball );
+        else if ( type == 1 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.curve );
+        else if ( type == 2 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.slider );
+        else if ( type == 3 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.folk );
 
         CSingletonMonobehaviour<CPlayManager>.Instance.fired_random_critical();
         if (CSingletonMonobehaviour<CPlayManager>.Instance.angry_gauge_manager.is_max_gauge() || PlayerPrefs.GetInt("t_magu") == 1)
         {
             int magic_type = Random.Range(0, 3);
 
-            if( magic_type == 0 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.MAGIC_RED );
-            else if ( magic_type == 1 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.MAGIC_BLUE );
-            else if ( magic_type == 2 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.MAGIC_GREEN );
+            if( magic_type == 0 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.magic );
+            else if ( magic_type == 1 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.magic2 );
+            else if ( magic_type == 2 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.magic3 );
 
             CSingletonMonobehaviour<CPlayManager>.Instance.angry_gauge_manager.reset();
             CSingletonMonobehaviour<CEffectManager>.Instance.ref_pitcher_magic_ball_effect.play();
@@ -85,7 +85,7 @@ public class CReadyState : MonoBehaviour, IPlayState
 			CSingletonMonobehaviour<CEffectManager>.Instance.ref_pitcher_magic_ball_effect.stop();
 		}
 
-		if (CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.NORMAL)
+		if (CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.BASIC)
 			CSingletonMonobehaviour<CPlayManager>.Instance.increase_pitching_count ();
 		else
 			CSingletonMonobehaviour<CPlayManager>.Instance.increase_bonus_pitching_count();

@@ -8,7 +8,7 @@ public class CStrikeState : MonoBehaviour, IPlayState
 		CSingletonMonobehaviour<CPlayManager>.Instance.set_latest_homerun (false);
 		CSingletonMonobehaviour<CPlayManager>.Instance.record_combo (0);
 
-		if (CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.NORMAL)
+		if (CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.BASIC)
 		{
 			CSingletonMonobehaviour<CUIManager>.Instance.get_component<CGameTop>().update_homerun_count(
 				CSingletonMonobehaviour<CPlayManager>.Instance.play_record.pitch_count - 1, 
@@ -50,7 +50,7 @@ public class CStrikeState : MonoBehaviour, IPlayState
 
         if (CSingletonMonobehaviour<CPlayManager>.Instance.mode == CPlayManager.GAME_MODE.MODE_CLASSIC)
         {
-		    if (CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.NORMAL) {
+		    if (CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.BASIC) {
 			    if (CSingletonMonobehaviour<CPlayManager>.Instance.is_over_pitchingcount ()) {
                     CSingletonMonobehaviour<CPlayManager>.Instance.gameover(1f);
                     yield break;
@@ -64,7 +64,7 @@ public class CStrikeState : MonoBehaviour, IPlayState
         }
         else if(CSingletonMonobehaviour<CPlayManager>.Instance.mode == CPlayManager.GAME_MODE.MODE_ONE_OUT)
         {
-            if (CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.NORMAL)
+            if (CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.BASIC)
             {
 			    if (CSingletonMonobehaviour<CPlayManager>.Instance.play_record.strike_count >=
                     CSingletonMonobehaviour<CPlayManager>.Instance.Mode_One_Out_MaxStrikeCount)
@@ -80,7 +80,7 @@ public class CStrikeState : MonoBehaviour, IPlayState
         }
         else if(CSingletonMonobehaviour<CPlayManager>.Instance.mode == CPlayManager.GAME_MODE.MODE_SPEED)
         {
-            if (CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.NORMAL)
+            if (CSingletonMonobehaviour<CPlayManager>.Instance.play_type == CPlayManager.PLAY_TYPE.BASIC)
             {
                 if (CSingletonMonobehaviour<CPlayManager>.Instance.play_record.pitch_count >=
                     CSingletonMonobehaviour<CPlayManager>.Instance.Mode_100_ball_MaxPitchingCount)

@@ -1,0 +1,6 @@
+public enum RECORD_TYPE : byte
+{
+    BEST_SCORE,
+    LONGEST,
+    COMBO,
+}

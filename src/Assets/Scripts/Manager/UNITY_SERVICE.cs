@@ -1,0 +1,6 @@
+// The Unity services CUnityServiceManager starts.
+public enum UNITY_SERVICE
+{
+    ADS,
+    ANALYTICS,
+}

@@ -1,0 +1,7 @@
+// Where the character stands in a screenshot.
+public enum CHARACTER_ANCHOR : byte
+{
+    CENTER,
+    LEFT,
+    RIGHT,
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+// Tells that this account is barred from the networked games (CApiUser.state); ok closes it.
+public class CPopupHack : MonoBehaviour
+{
+    void Awake()
+    {
+        CUIManager.add_button_event(transform.FindChild("button_ok").gameObject, gameObject, "on_ok");
+    }
+
+    public void refresh()
+    {
+    }
+
+    public static void show()
+    {
+        CSingletonMonobehaviour<CUIManager>.Instance.show(UI_STATE.POPUP_HACK);
+        CSingletonMonobehaviour<CUIManager>.Instance.get_component<CPopupHack>().refresh();
+    }
+
+    void on_ok()
+    {
+        CSingletonMonobehaviour<CUIManager>.Instance.hide(UI_STATE.POPUP_HACK);
+    }
+
+    void on_backbutton()
+    {
+        on_ok();
+    }
+}

@@ -1,0 +1,6 @@
+// How often a character's animation plays.
+public enum LOOP_TYPE : byte
+{
+    ONCE,
+    LOOP,
+}
