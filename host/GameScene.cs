@@ -25,13 +25,14 @@ public static class GameScene
     }
 
     /// The zones a hit ball is judged by, as boxes every 10 degrees of the field (foul lines at 45):
-    /// the fence at 100 m, 4 m high; the stands behind it, above the fence's height; beyond them.
+    /// the fence at 100 m, 4 m high; the stands behind it in five rising rows; the space beyond them.
     static void build_stadium()
     {
         for (int angle = -40; angle <= 40; angle += 10)
         {
             zone("fense", angle, 100f, 0f, new Vector3(18f, 4f, 1f));
-            zone("stadium", angle, 110f, 4f, new Vector3(20f, 12f, 18f));
+            for (int row = 0; row < 5; row++)
+                zone("stadium", angle, 103f + 4f * row, 4f, new Vector3(20f, 3f + 3f * row, 4f));
             zone("homerun", angle, 135f, 0f, new Vector3(26f, 80f, 30f));
         }
     }

@@ -71,7 +71,7 @@ namespace UnityEngine
 
         public static void run(float seconds)
         {
-            for (int i = 0, n = Mathf.CeilToInt(seconds / FRAME - 1e-3f); i < n; i++) step();
+            for (int i = 0, n = Mathf.RoundToInt(seconds / FRAME); i < n; i++) step();
         }
 
         /// Empties the scene and the clock, as a new start of the program.
@@ -82,6 +82,7 @@ namespace UnityEngine
             Time.reset();
             Random.InitState(SEED);
             PlayerPrefs.reload();
+            Resources.loaded.Clear();
             frame_count = 0;
             Debug.errors.Clear();
         }

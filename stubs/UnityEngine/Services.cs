@@ -100,7 +100,7 @@ namespace UnityEngine
     public static class Resources
     {
         public static string folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
-        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+        internal static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         public static Object Load(string path) { return Load(path, path.StartsWith("sound/") ? typeof(AudioClip) : typeof(GameObject)); }
