@@ -58,6 +58,9 @@ namespace UnityEngine
                 if (c.wake_time > Time.time) continue;
                 resume(c);
             }
+            // what was destroyed in the frame is gone before its end, as in Unity (before WaitForEndOfFrame)
+            foreach (Object o in to_destroy.ToArray()) destroy_now(o);
+            to_destroy.Clear();
             in_end_of_frame = true;
             foreach (Coroutine c in coroutines.ToArray())
                 if (!c.done && c.waiting is WaitForEndOfFrame) resume(c);
