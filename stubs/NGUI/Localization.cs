@@ -1,6 +1,7 @@
 // Stand-in for NGUI's Localization: reads the CSV of keys (first column) and languages (one column
-// each, named in the header row) and answers Get(key) in the language set. Changing the language
-// sends OnLocalize to every active object, as NGUI's broadcast does, so that labels follow.
+// each, named in the header row) and answers Get(key) in the language set. The language is kept in
+// PlayerPrefs under "Language", as NGUI keeps it; changing it sends OnLocalize to every active object,
+// as NGUI's broadcast does, so that labels follow.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,17 +9,16 @@ public static class Localization
 {
     static readonly Dictionary<string, string[]> entries = new Dictionary<string, string[]>();
     static string[] languages = new string[0];
-    static string current = "English";
 
     public static string[] knownLanguages { get { return languages; } }
 
     public static string language
     {
-        get { return current; }
+        get { return PlayerPrefs.GetString("Language", "English"); }
         set
         {
-            if (current == value) return;
-            current = value;
+            if (language == value) return;
+            PlayerPrefs.SetString("Language", value);
             var seen = new HashSet<GameObject>();
             foreach (MonoBehaviour m in Object.FindObjectsOfType<MonoBehaviour>())
                 if (seen.Add(m.gameObject)) m.gameObject.SendMessage("OnLocalize", SendMessageOptions.DontRequireReceiver);
@@ -51,7 +51,7 @@ public static class Localization
     {
         if (key == null) return null;
         if (!entries.TryGetValue(key, out string[] values)) return key;
-        int index = System.Array.IndexOf(languages, current), english = System.Array.IndexOf(languages, "English");
+        int index = System.Array.IndexOf(languages, language), english = System.Array.IndexOf(languages, "English");
         if (index >= 0 && !string.IsNullOrEmpty(values[index])) return values[index];
         return english >= 0 && !string.IsNullOrEmpty(values[english]) ? values[english] : key;
     }

@@ -49,7 +49,7 @@ public class CCloudSaveManager : CSingletonMonobehaviour<CCloudSaveManager>
     {
         GooglePlaySavedGamesManager.ActionAvailableGameSavesLoaded -= android_fetch_callback;
         CLoading.hide();
-        if (res.IsSucceeded)
+        if (res.IsSucceeded && GooglePlaySavedGamesManager.Instance.AvailableGameSaves.Count > 0)
         {
             CLoading.show();
             var meta = GooglePlaySavedGamesManager.Instance.AvailableGameSaves[0];
