@@ -17,6 +17,7 @@ public static class GameScene
         GameObject.create_placeholder("CameraRoot_UI_3D").AddComponent<CCameraRoot_UI_3D>();
         GameObject.create_placeholder("CameraRoot_UI_BACK").AddComponent<CCameraRoot_UI_BACK>();
         GameObject.create_placeholder("CEffectManager").AddComponent<CEffectManager>();
+        GameObject.create_placeholder("CPhotonNetworkManager").AddComponent<CPhotonNetworkManager>();
 
         build_stadium();
         build_ball_paths();

@@ -21,9 +21,12 @@ public static class AdColony
 
     static string[] zones = new string[0];
 
+    /// A test may set no_fill: no video is available.
+    public static bool no_fill;
+
     public static void Configure(string app_version, string app_id, params string[] zone_ids) { zones = zone_ids; }
 
-    public static bool IsVideoAvailable(string zone_id) { return Array.IndexOf(zones, zone_id) >= 0; }
+    public static bool IsVideoAvailable(string zone_id) { return !no_fill && Array.IndexOf(zones, zone_id) >= 0; }
 
     public static bool ShowVideoAd(string zone_id)
     {

@@ -19,9 +19,12 @@ namespace UnityEngine.Advertisements
 
         public static bool isInitialized { get; private set; }
 
+        /// A test may set no_fill: no video is ready.
+        public static bool no_fill;
+
         public static void Initialize(string game_id, bool test_mode = false) { isInitialized = true; }
 
-        public static bool IsReady(string placement_id = null) { return isInitialized; }
+        public static bool IsReady(string placement_id = null) { return isInitialized && !no_fill; }
 
         /// Not ready, the video fails.
         public static void Show(string placement_id = null, ShowOptions options = null)

@@ -20,9 +20,12 @@ public static class Vungle
 
     static bool inited;
 
+    /// A test may set no_fill: no ad is ready.
+    public static bool no_fill;
+
     public static void init(string android_app_id, string ios_app_id, string windows_app_id = "") { inited = true; }
 
-    public static bool isAdvertAvailable() { return inited; }
+    public static bool isAdvertAvailable() { return inited && !no_fill; }
 
     public static void playAdWithOptions(Dictionary<string, object> options)
     {
