@@ -1,12 +1,19 @@
+using System.Linq;
 using UnityEngine;
 
 // In-app purchases through the store's billing (InAppBilling). A paid product gives its reward:
 // RefInappList's coins and runes, and the item of the same idx if there is one; then the user is saved.
+// The shops show the prices the store answers (RefInappList.localized_price_string).
 public class CInAppPurchaseManager : CSingletonMonobehaviour<CInAppPurchaseManager>
 {
     public void initialize()
     {
-        InAppBilling.Connect(null);
+        var rows = CSingletonMonobehaviour<CTableManager>.Instance.inapp_list.Values;
+        InAppBilling.Connect(ok => InAppBilling.QueryProducts(rows.Select(store_id), prices =>
+        {
+            foreach (RefInappList row in rows)
+                if (prices.ContainsKey(store_id(row))) row.localized_price_string = prices[store_id(row)];
+        }));
     }
 
     // product_id: RefInappList.product_id

@@ -1,6 +1,6 @@
-// Stand-in for the store's in-app billing (Google Play billing / ONE store): it connects, and every
-// purchase comes back unpaid (cancelled) on the next frame, so nothing is bought. Only a test may
-// let one purchase be paid, with InAppBilling.test_pay_next_purchase.
+// Stand-in for the store's in-app billing (Google Play billing / ONE store): it connects, answers the
+// prices of the products it sells, and every purchase comes back unpaid (cancelled) on the next frame,
+// so nothing is bought. Only a test may let one purchase be paid, with InAppBilling.test_pay_next_purchase.
 using System;
 using System.Collections.Generic;
 
@@ -13,12 +13,32 @@ public static class InAppBilling
 
     static readonly List<string> owned = new List<string>();
 
+    // the store's products (the game's Google Play ids) and their prices
+    static readonly Dictionary<string, string> catalogue = new Dictionary<string, string>();
+
+    static InAppBilling()
+    {
+        foreach (string size in new[] { "s", "m", "l", "xl" })
+            foreach (string pack in new[] { "coin_", "rune_", "event_coin_", "event_rune_" })
+                catalogue["com.game." + pack + size] = size == "s" ? "$0.99" : size == "m" ? "$2.99" : size == "l" ? "$4.99" : "$9.99";
+        catalogue["com.game.char_ace"] = "$2.99";
+        catalogue["com.game.bat_gold"] = "$1.99";
+    }
+
     public static bool IsConnected { get; private set; }
 
     public static void Connect(Action<bool> on_connected)
     {
         IsConnected = true;
         AN_Callbacks.later(() => on_connected?.Invoke(true));
+    }
+
+    /// Answers with the prices (sku to the price as shown) of the skus the store sells.
+    public static void QueryProducts(IEnumerable<string> skus, Action<Dictionary<string, string>> on_result)
+    {
+        var prices = new Dictionary<string, string>();
+        foreach (string sku in skus) if (catalogue.ContainsKey(sku)) prices[sku] = catalogue[sku];
+        AN_Callbacks.later(() => on_result(prices));
     }
 
     /// Answers with the result and the store's product id; not connected, an error.

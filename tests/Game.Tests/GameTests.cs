@@ -13,7 +13,7 @@ public class GameTests : Fresh
     }
 
     /// Swings as a player who watches the ball does: when it is over the plate.
-    static void play_until(string popup)
+    internal static void play_until(string popup)
     {
         for (int frame = 0; frame < 60 * 400 && !HostCommands.run("show").Contains(popup + "\n"); frame++)
         {

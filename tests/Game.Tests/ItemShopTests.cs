@@ -104,11 +104,9 @@ public class ItemShopTests : Fresh
     {
         start();
         bat_select(2);
-        GameObject buy = GameObject.Find("item_select/button_buy");
-        Assert.False(buy.GetComponent<UIButton>().isEnabled);
+        Assert.Contains("button_buy\n    txt \"$1.99\"", run("show"));
 
-        CSingletonMonobehaviour<CUIManager>.Instance.get_component<CItemSelect>().SendMessage("on_buy");
-        run("wait 1");
+        run("click item_select/button_buy", "wait 1");
         Assert.False(inventory.have(500003));
         Assert.Equal(1000, user.gold);
     }
