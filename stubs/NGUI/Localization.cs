@@ -10,7 +10,6 @@ public static class Localization
     static readonly Dictionary<string, string[]> entries = new Dictionary<string, string[]>();
     static string[] languages = new string[0];
 
-    public static string[] knownLanguages { get { return languages; } }
 
     public static string language
     {

@@ -48,7 +48,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.start_coroutine(this, routine, null); }
         public Coroutine StartCoroutine(string method) { return StartCoroutine(method, null); }
@@ -64,12 +63,7 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { Engine.stop_coroutines(this, c => c == routine); }
         public void StopAllCoroutines() { Engine.stop_coroutines(this, c => true); }
 
-        public void Invoke(string method, float delay) { StartCoroutine(Engine.invoke_later(this, method, delay, -1f)); }
-        public void InvokeRepeating(string method, float delay, float rate) { StartCoroutine(Engine.invoke_later(this, method, delay, rate)); }
-        public void CancelInvoke() { Engine.stop_coroutines(this, c => c.invoke != null); }
-        public void CancelInvoke(string method) { Engine.stop_coroutines(this, c => c.invoke == method); }
 
-        public static void print(object message) { Debug.Log(message); }
     }
 
     /// What StartCoroutine returns; a coroutine may wait for another by yielding it.
@@ -77,7 +71,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator root;
-        internal string method, invoke;
+        internal string method;
         internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
         internal object waiting;
         internal float wake_time;
@@ -87,23 +81,9 @@ namespace UnityEngine
 
     public class YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float seconds) { until = Time.realtimeSinceStartup + seconds; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
-    }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
     }
 }

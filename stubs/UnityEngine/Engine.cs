@@ -54,7 +54,6 @@ namespace UnityEngine
             {
                 if (c.done || c.waiting is WaitForEndOfFrame || c.wake_frame > frame_count) continue;
                 if (c.waiting is Coroutine other && !other.done) continue;
-                if (c.waiting is IEnumerator custom && custom.MoveNext()) continue;
                 if (c.wake_time > Time.time) continue;
                 resume(c);
             }
@@ -205,7 +204,7 @@ namespace UnityEngine
                 c.waiting = y;
                 c.wake_time = 0f;
                 c.wake_frame = frame_count + 1;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { c.stack.Push(nested); continue; }
+                if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 if (y is WaitForSeconds w) c.wake_time = Time.time + w.seconds;
                 if (y is WaitForEndOfFrame && in_end_of_frame) c.waiting = null;
                 break;
@@ -216,16 +215,6 @@ namespace UnityEngine
         {
             foreach (Coroutine c in coroutines)
                 if (c.owner == (object)owner && !c.done && which(c)) c.done = true;
-        }
-
-        internal static IEnumerator invoke_later(MonoBehaviour owner, string method, float delay, float rate)
-        {
-            if (delay > 0f) yield return new WaitForSeconds(delay);
-            do
-            {
-                invoke(owner, method, null);
-                if (rate > 0f) yield return new WaitForSeconds(rate);
-            } while (rate > 0f);
         }
 
         // ---- destroy ----

@@ -25,7 +25,6 @@ namespace UnityEngine
         public int cullingMask { get; set; } = -1;
         public float depth { get; set; }
         public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public Color backgroundColor { get; set; }
         public RenderTexture targetTexture { get; set; }
         public void Render() { }
 
@@ -47,8 +46,6 @@ namespace UnityEngine
             }
             return transform.position + transform.rotation * local;
         }
-        public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
-        public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z)); }
     }
 
     public struct LayerMask
@@ -63,7 +60,6 @@ namespace UnityEngine
             if (!names.Contains(name)) names.Add(name);
             return names.IndexOf(name);
         }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Count ? names[layer] : ""; }
         public static int GetMask(params string[] layer_names)
         {
             int mask = 0;
@@ -84,9 +80,6 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public Texture mainTexture { get; set; }
         public Color color { get; set; } = Color.white;
-        public void SetColor(string property, Color c) { color = c; }
-        public void SetTexture(string property, Texture t) { mainTexture = t; }
-        public void SetFloat(string property, float v) { }
         public void SetTextureOffset(string property, Vector2 v) { }
         public void SetTextureScale(string property, Vector2 v) { }
     }
@@ -95,25 +88,9 @@ namespace UnityEngine
         Material[] own_materials = { new Material() };
         public bool enabled { get; set; } = true;
         public Material material { get { return own_materials[0]; } set { own_materials[0] = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         public Material[] materials { get { return own_materials; } set { own_materials = value; } }
-        public Material[] sharedMaterials { get { return own_materials; } set { own_materials = value; } }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
-    public class LineRenderer : Renderer
-    {
-        public int positionCount { get; set; }
-        public void SetPosition(int index, Vector3 p) { }
-        public void SetVertexCount(int count) { positionCount = count; }
-    }
-    public class ParticleSystem : Component
-    {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-    }
-
     public enum TextureFormat { ARGB32, RGB24, RGBA32 }
     public class Texture : Object
     {
@@ -128,9 +105,7 @@ namespace UnityEngine
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
         public void ReadPixels(Rect source, int x, int y) { }
         public void Apply() { }
-        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
         /// A blank image of the texture's size in the netpbm format, which needs no codec.
-        public byte[] EncodeToPNG() { return encode(); }
         public byte[] EncodeToJPG(int quality = 75) { return encode(); }
         byte[] encode()
         {
@@ -164,29 +139,19 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get; private set; }
         public float time { get; set; }
         public void Play() { isPlaying = clip != null; }
         public void PlayDelayed(float delay) { Play(); }
-        public void PlayOneShot(AudioClip c, float volume = 1f) { }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void UnPause() { Play(); }
     }
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-    }
-
     public class RuntimeAnimatorController : Object { }
     public struct AnimatorStateInfo
     {
         public float length { get; internal set; }
-        public float normalizedTime { get; internal set; }
         internal string state;
-        public bool IsName(string name) { return state == name; }
     }
     /// Keeps the state it was told to play; each state lasts one second.
     public class Animator : Behaviour
@@ -197,24 +162,14 @@ namespace UnityEngine
         public void Play(string name) { Play(name, 0, 0f); }
         public void Play(string name, int layer, float normalized_time) { state = name; }
         public void Stop() { state = ""; }
-        public void SetTrigger(string name) { }
-        public void SetBool(string name, bool value) { }
         public void SetFloat(string name, float value) { }
-        public void SetInteger(string name, int value) { }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { length = 1f, state = state }; }
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return new AnimatorStateInfo { length = 0f, state = "" }; }
-    }
-    public class AnimationState
-    {
-        public float speed { get; set; } = 1f;
-        public float length { get; set; } = 1f;
-        public float time { get; set; }
     }
     public class Animation : Behaviour
     {
         public string playing { get; private set; }
         public bool isPlaying { get { return playing != null; } }
-        public AnimationState this[string name] { get { return new AnimationState(); } }
         public bool Play() { playing = "default"; return true; }
         public bool Play(string name) { playing = name; return true; }
         public void Stop() { playing = null; }
@@ -250,12 +205,6 @@ namespace UnityEngine
         internal override Vector3 local_center { get { return center; } }
         internal override Vector3 local_extents { get { return size * 0.5f; } }
     }
-    public class SphereCollider : Collider
-    {
-        public float radius { get; set; } = 0.5f;
-        internal override Vector3 local_extents { get { return Vector3.one * radius; } }
-    }
-
     public struct RaycastHit
     {
         public Vector3 point { get; internal set; }
@@ -271,7 +220,6 @@ namespace UnityEngine
         public bool useGravity { get; set; } = true;
         public Vector3 velocity { get; set; }
         public float mass { get; set; } = 1f;
-        public float drag { get; set; }
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(Vector3 force, ForceMode mode)

@@ -16,8 +16,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static int frameCount { get { return Engine.frame_count; } }
         internal static void advance(float frame)
         {
@@ -36,8 +34,6 @@ namespace UnityEngine
     {
         static bool tap_pending, tap_now;
         static readonly HashSet<KeyCode> keys_pending = new HashSet<KeyCode>(), keys_now = new HashSet<KeyCode>();
-        public static Vector3 mousePosition { get; set; } = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
-        public static int touchCount { get { return tap_now ? 1 : 0; } }
 
         public static void tap() { tap_pending = true; }
         public static void press(KeyCode key) { keys_pending.Add(key); }
@@ -47,11 +43,7 @@ namespace UnityEngine
             keys_now.Clear(); keys_now.UnionWith(keys_pending); keys_pending.Clear();
         }
         public static bool GetMouseButtonDown(int button) { return button == 0 && tap_now; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && tap_now; }
-        public static bool GetMouseButton(int button) { return button == 0 && tap_now; }
         public static bool GetKeyDown(KeyCode key) { return keys_now.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return keys_now.Contains(key); }
-        public static bool GetKey(KeyCode key) { return keys_now.Contains(key); }
     }
 
     /// Unity's PlayerPrefs, kept as JSON in PlayerPrefs.json in the folder that GAME_SAVE_DIR names
@@ -67,14 +59,10 @@ namespace UnityEngine
             values = File.Exists(file) ? (XUtil.MiniJSON.jsonDecode(File.ReadAllText(file)) as Hashtable ?? new Hashtable()) : new Hashtable();
         }
         public static bool HasKey(string key) { return data.ContainsKey(key); }
-        public static void DeleteKey(string key) { data.Remove(key); }
         public static void DeleteAll() { data.Clear(); }
         public static void SetString(string key, string value) { data[key] = value; }
-        public static void SetInt(string key, int value) { data[key] = value; }
-        public static void SetFloat(string key, float value) { data[key] = value; }
         public static string GetString(string key, string fallback = "") { return data.ContainsKey(key) ? data[key].ToString() : fallback; }
         public static int GetInt(string key, int fallback = 0) { return data.ContainsKey(key) ? Convert.ToInt32(data[key]) : fallback; }
-        public static float GetFloat(string key, float fallback = 0f) { return data.ContainsKey(key) ? Convert.ToSingle(data[key]) : fallback; }
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
@@ -128,8 +116,6 @@ namespace UnityEngine
             asset.name = path.Substring(path.LastIndexOf('/') + 1);
             return loaded[key] = asset;
         }
-        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
-        public static void UnloadUnusedAssets() { }
     }
 
     public enum RuntimePlatform { Android, IPhonePlayer, OSXPlayer, WindowsPlayer, LinuxPlayer, OSXEditor, WindowsEditor }
@@ -142,8 +128,6 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
         public static int targetFrameRate { get; set; }
         public static string version { get { return "1.0"; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return true; } }
         public static string persistentDataPath
         {
             get
@@ -152,7 +136,6 @@ namespace UnityEngine
                 return string.IsNullOrEmpty(dir) ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".homerun_save") : dir;
             }
         }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
         /// Records the address; there is no browser here.
         public static void OpenURL(string url) { opened_urls.Add(url); Debug.Log("OpenURL " + url); }
         /// Saves PlayerPrefs; the host ends when it sees quit_requested.
@@ -166,7 +149,7 @@ namespace UnityEngine
         public static int height { get { return 720; } }
         public static int sleepTimeout { get; set; }
     }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class SystemInfo
     {
@@ -182,13 +165,9 @@ namespace UnityEngine
         public static readonly List<string> errors = new List<string>();
         public static void Log(object message) { if (verbose) Console.Error.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Log("warning: " + message); }
         public static void LogError(object message) { errors.Add(message?.ToString()); Console.Error.WriteLine("error: " + message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception e) { errors.Add(e.ToString()); Console.Error.WriteLine("exception: " + e); }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
