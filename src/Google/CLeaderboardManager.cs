@@ -39,7 +39,7 @@ public class CLeaderboardManager : CSingletonMonobehaviour<CLeaderboardManager>
         return null;
     }
 
-    // The first type on the board (types that share a board answer as the first of them).
+    // The type whose board has that id.
     public static LEADERBOARD_TYPE get_id_to_leaderboard(string id)
     {
         foreach (RefLeaderboard row in CSingletonMonobehaviour<CTableManager>.Instance.leaderboard)

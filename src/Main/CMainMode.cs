@@ -202,16 +202,16 @@ public class CMainMode : MonoBehaviour
 
 				switch ( CLeaderboardManager.get_id_to_leaderboard( obj.Leaderboard.Id ) )
 				{
-					case LEADERBOARD_TYPE.BEST_SCORE:
+					case LEADERBOARD_TYPE.GAME_BEST_SCORE:
 						mode_classic.world.text = obj.Leaderboard.GetScore( world_rank, GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL ).LongScore.ToString( "N0" );
 						break;
-					case LEADERBOARD_TYPE.MODE_ONE_OUT:
+					case LEADERBOARD_TYPE.ONE_OUT_MODE_BEST_HOMERUN:
 						mode_infinite_combo.world.text = obj.Leaderboard.GetScore( world_rank, GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL ).LongScore.ToString( "N0" );
 						break;
-					case LEADERBOARD_TYPE.MODE_SPEED:
+					case LEADERBOARD_TYPE.SPEED_MODE_BEST_HOMERUN:
 						mode_100_ball.world.text = obj.Leaderboard.GetScore( world_rank, GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL ).LongScore.ToString( "N0" );
 						break;
-					case LEADERBOARD_TYPE.WORLD_CLASSIC:
+					case LEADERBOARD_TYPE.NETWORKING:
 						mode_networking_classic.world.text = obj.Leaderboard.GetScore( world_rank, GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL ).LongScore.ToString( "N0" );
 						mode_networking_classic.score.text = obj.Leaderboard.GetCurrentPlayerScore( GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL ).LongScore.ToString( "N0" );
 						break;
@@ -219,10 +219,10 @@ public class CMainMode : MonoBehaviour
 			}
 		};
 
-		CLeaderboardManager.load_score( LEADERBOARD_TYPE.BEST_SCORE );
-		CLeaderboardManager.load_score( LEADERBOARD_TYPE.MODE_ONE_OUT );
-		CLeaderboardManager.load_score( LEADERBOARD_TYPE.MODE_SPEED );
-		CLeaderboardManager.load_score( LEADERBOARD_TYPE.WORLD_CLASSIC );
+		CLeaderboardManager.load_score( LEADERBOARD_TYPE.GAME_BEST_SCORE );
+		CLeaderboardManager.load_score( LEADERBOARD_TYPE.ONE_OUT_MODE_BEST_HOMERUN );
+		CLeaderboardManager.load_score( LEADERBOARD_TYPE.SPEED_MODE_BEST_HOMERUN );
+		CLeaderboardManager.load_score( LEADERBOARD_TYPE.NETWORKING );
 
 		CSingletonMonobehaviour< CGameManager >.Instance.update_ui_buff_info( buffs, false );
 

@@ -1,13 +1,12 @@
 // Stand-in for the AdColony SDK: a video is available in the zones given to Configure; ShowVideoAd
-// answers on the next frame through OnVideoStarted, OnVideoFinished and OnVideoFinishedWithInfo.
-// Nothing is paid.
+// plays it to the end, answering on the next frame through OnVideoStarted, OnVideoFinished and
+// OnVideoFinishedWithInfo. Nothing is paid.
 using System;
 using UnityEngine.Advertisements;
 
 public class AdColonyAd
 {
-    public bool shown, skipped;
-    public string toString() { return "AdColonyAd shown=" + shown + " skipped=" + skipped; }
+    public string toString() { return "AdColonyAd shown=True"; }
 }
 
 public static class AdColony
@@ -15,9 +14,6 @@ public static class AdColony
     public static Action OnVideoStarted;
     public static Action<bool> OnVideoFinished;
     public static Action<AdColonyAd> OnVideoFinishedWithInfo;
-
-    /// A test may set Skipped or Failed: the next video ends so, reported as not shown (then back to Finished).
-    public static ShowResult next_result = ShowResult.Finished;
 
     static string[] zones = new string[0];
 
@@ -31,13 +27,11 @@ public static class AdColony
     public static bool ShowVideoAd(string zone_id)
     {
         if (!IsVideoAvailable(zone_id)) return false;
-        var ad = new AdColonyAd { shown = next_result == ShowResult.Finished, skipped = next_result == ShowResult.Skipped };
-        next_result = ShowResult.Finished;
         AdsCallbacks.later(() =>
         {
             OnVideoStarted?.Invoke();
-            OnVideoFinished?.Invoke(ad.shown);
-            OnVideoFinishedWithInfo?.Invoke(ad);
+            OnVideoFinished?.Invoke(true);
+            OnVideoFinishedWithInfo?.Invoke(new AdColonyAd());
         });
         return true;
     }

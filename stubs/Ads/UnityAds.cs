@@ -1,5 +1,5 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): a video is ready once initialized, and Show
-// reports its result to ShowOptions.resultCallback on the next frame. Nothing is paid.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): a video is ready once initialized and plays
+// to the end; Show reports the result to ShowOptions.resultCallback on the next frame. Nothing is paid.
 using System;
 using System.Collections;
 
@@ -14,23 +14,19 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        /// A test may set Skipped or Failed: the next video ends so (then back to Finished).
-        public static ShowResult next_result = ShowResult.Finished;
+        static bool initialized;
 
-        public static bool isInitialized { get; private set; }
+        public static void Initialize(string game_id, bool test_mode = false) { initialized = true; }
 
         /// A test may set no_fill: no video is ready.
         public static bool no_fill;
 
-        public static void Initialize(string game_id, bool test_mode = false) { isInitialized = true; }
-
-        public static bool IsReady(string placement_id = null) { return isInitialized && !no_fill; }
+        public static bool IsReady(string placement_id = null) { return initialized && !no_fill; }
 
         /// Not ready, the video fails.
         public static void Show(string placement_id = null, ShowOptions options = null)
         {
-            ShowResult result = isInitialized ? next_result : ShowResult.Failed;
-            next_result = ShowResult.Finished;
+            ShowResult result = initialized ? ShowResult.Finished : ShowResult.Failed;
             AdsCallbacks.later(() => options?.resultCallback?.Invoke(result));
         }
     }

@@ -1,5 +1,5 @@
-// Stand-in for the Vungle SDK: an ad is available after init; playAdWithOptions answers on the next
-// frame through onAdFinishedEvent. Nothing is paid.
+// Stand-in for the Vungle SDK: an ad is available after init and plays to the end; playAdWithOptions
+// answers on the next frame through onAdFinishedEvent. Nothing is paid.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Advertisements;
@@ -15,9 +15,6 @@ public static class Vungle
 {
     public static event Action<AdFinishedEventArgs> onAdFinishedEvent;
 
-    /// A test may set Skipped or Failed: the next ad ends not completed (then back to Finished).
-    public static ShowResult next_result = ShowResult.Finished;
-
     static bool inited;
 
     /// A test may set no_fill: no ad is ready.
@@ -30,8 +27,7 @@ public static class Vungle
     public static void playAdWithOptions(Dictionary<string, object> options)
     {
         if (!inited) return;
-        var args = new AdFinishedEventArgs { IsCompletedView = next_result == ShowResult.Finished };
-        next_result = ShowResult.Finished;
+        var args = new AdFinishedEventArgs { IsCompletedView = true };
         AdsCallbacks.later(() => onAdFinishedEvent?.Invoke(args));
     }
 

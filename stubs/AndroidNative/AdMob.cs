@@ -1,11 +1,11 @@
 // Stand-in for the Android Native plug-in's AdMob part (GoogleMobileAd): a banner loads on the next
-// frame and keeps whether it is shown; an interstitial loads on the next frame and, when shown,
-// opens and closes at once. Nothing is paid.
+// frame (nothing is drawn); an interstitial loads on the next frame and, when shown, opens and
+// closes at once. Nothing is paid.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum GADBannerSize { BANNER, SMART_BANNER }
+public enum GADBannerSize { BANNER }
 
 public class GoogleMobileAdBanner
 {
@@ -14,9 +14,7 @@ public class GoogleMobileAdBanner
 
     public event Action<GoogleMobileAdBanner> OnLoadedAction;
     public int id { get; private set; }
-    public bool ShowOnLoad { get; set; } = true;
-    public bool IsLoaded { get; private set; }
-    public bool IsOnScreen { get; private set; }
+    public bool ShowOnLoad { get; set; }
 
     internal GoogleMobileAdBanner()
     {
@@ -24,8 +22,8 @@ public class GoogleMobileAdBanner
         Refresh();
     }
 
-    public void Show() { IsOnScreen = true; }
-    public void Hide() { IsOnScreen = false; }
+    public void Show() { }
+    public void Hide() { }
 
     /// Loads an ad; OnLoadedAction comes on the next frame.
     public void Refresh()
@@ -33,8 +31,6 @@ public class GoogleMobileAdBanner
         AN_Callbacks.later(() =>
         {
             if (destroyed) return;
-            IsLoaded = true;
-            if (ShowOnLoad) Show();
             OnLoadedAction?.Invoke(this);
         });
     }
@@ -58,7 +54,6 @@ public static class GoogleMobileAd
     public static void DestroyBanner(int id)
     {
         if (!banners.TryGetValue(id, out GoogleMobileAdBanner b)) return;
-        b.Hide();
         b.destroyed = true;
         banners.Remove(id);
     }
@@ -84,6 +79,7 @@ public static class GoogleMobileAd
     {
         if (!IsInterstitialReady) return;
         IsInterstitialReady = show_when_loaded = false;
+        Debug.Log("AdMob: interstitial shown");
         AN_Callbacks.later(() =>
         {
             OnInterstitialOpened?.Invoke();

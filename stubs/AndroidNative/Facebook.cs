@@ -1,22 +1,20 @@
 // Stand-in for the Android Native plug-in's Facebook part (SPFacebook, FB_*): login as a local user,
-// app scores kept as posted, app requests in a list that starts empty; no friends and no server.
-// Profile images are blank textures. Answers come through the plug-in's events on the next frame.
+// app scores kept as posted, friends and app requests in lists that start empty (no server). Profile
+// images are blank textures. Answers come through the plug-in's events on the next frame; Graph API
+// calls are GAME_LOG lines.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public enum FB_ProfileImageSize { large, normal, small, square }
-public enum FB_HttpMethod { GET, POST, DELETE }
+public enum FB_ProfileImageSize { square }
+public enum FB_HttpMethod { POST }
 public enum FB_AppRequestState { Pending, Deleted }
 
 public class FB_Result
 {
-    /// Succeeded when there is no error.
-    public FB_Result(string raw_data, string error = null) { RawData = raw_data; Error = error; }
-    public string RawData { get; private set; }
-    public string Error { get; private set; }
-    public bool IsSucceeded { get { return Error == null; } }
+    public FB_Result(bool succeeded) { IsSucceeded = succeeded; }
+    public bool IsSucceeded { get; private set; }
 }
 
 public class FB_UserInfo
@@ -50,7 +48,7 @@ public class FB_Score
 
 public class FB_AppRequest
 {
-    public string Id, FromId, FromName, Message, Data = "";
+    public string FromId, FromName, Data = "";
     public FB_AppRequestState State = FB_AppRequestState.Pending;
 
     public void Delete()
@@ -62,13 +60,12 @@ public class FB_AppRequest
 
 public class SPFacebook : SA_Singleton<SPFacebook>
 {
-    public static event Action OnInitCompleteAction, OnLogOut;
+    public static event Action OnLogOut;
     public static event Action<FB_Result> OnAuthCompleteAction, OnFriendsDataRequestCompleteAction, OnAppScoresRequestCompleteAction,
-        OnSubmitScoreRequestCompleteAction, OnAppRequestCompleteAction, OnAppRequestsLoaded, OnPostingCompleteAction;
+        OnAppRequestCompleteAction, OnAppRequestsLoaded;
 
     readonly Dictionary<string, FB_Score> posted = new Dictionary<string, FB_Score>();
 
-    public bool IsInited { get; private set; }
     public bool IsLoggedIn { get; private set; }
     public string UserId { get { return IsLoggedIn ? userInfo.Id : ""; } }
     public FB_UserInfo userInfo { get; private set; }
@@ -81,17 +78,13 @@ public class SPFacebook : SA_Singleton<SPFacebook>
     /// The Graph API caller.
     public SPFacebook FB { get { return this; } }
 
-    public void Init()
-    {
-        IsInited = true;
-        AN_Callbacks.later(() => OnInitCompleteAction?.Invoke());
-    }
+    public void Init() { }
 
     public void Login(params string[] scopes)
     {
         IsLoggedIn = true;
         userInfo = userInfo ?? new FB_UserInfo { Id = "local_user", Name = "Player" };
-        AN_Callbacks.later(() => OnAuthCompleteAction?.Invoke(new FB_Result("")));
+        AN_Callbacks.later(() => OnAuthCompleteAction?.Invoke(new FB_Result(true)));
     }
 
     public void Logout()
@@ -116,17 +109,20 @@ public class SPFacebook : SA_Singleton<SPFacebook>
     public void SubmitScore(int score)
     {
         if (IsLoggedIn) posted[UserId] = new FB_Score { UserId = UserId, UserName = userInfo.Name, value = score };
-        answer(r => OnSubmitScoreRequestCompleteAction?.Invoke(r));
     }
 
+    /// The lists change when the answer comes.
     public void LoadAppScores()
     {
-        if (IsLoggedIn)
+        answer(r =>
         {
-            appScores = new Dictionary<string, FB_Score>(posted);
-            applicationScoreList = posted.Values.OrderByDescending(s => s.value).ToList();
-        }
-        answer(r => OnAppScoresRequestCompleteAction?.Invoke(r));
+            if (r.IsSucceeded)
+            {
+                appScores = new Dictionary<string, FB_Score>(posted);
+                applicationScoreList = posted.Values.OrderByDescending(s => s.value).ToList();
+            }
+            OnAppScoresRequestCompleteAction?.Invoke(r);
+        });
     }
 
     /// Sends a request to other users; nobody else is here, so it only answers.
@@ -137,22 +133,16 @@ public class SPFacebook : SA_Singleton<SPFacebook>
 
     public void LoadPendingRequests() { answer(r => OnAppRequestsLoaded?.Invoke(r)); }
 
-    /// Logs in first when needed, then posts to the user's feed.
-    public void PostWithAuthCheck(string link = "", string link_name = "", string link_caption = "", string link_description = "", string picture = "")
-    {
-        if (!IsLoggedIn) Login();
-        answer(r => OnPostingCompleteAction?.Invoke(r));
-    }
-
     public void API(string query, FB_HttpMethod method, Action<FB_Result> callback)
     {
+        Debug.Log("Facebook " + method + " " + query);
         answer(r => callback?.Invoke(r));
     }
 
     /// Answers on the next frame: an empty success when logged in, else a failure.
     void answer(Action<FB_Result> to)
     {
-        FB_Result r = IsLoggedIn ? new FB_Result("{}") : new FB_Result("", "not logged in");
+        var r = new FB_Result(IsLoggedIn);
         AN_Callbacks.later(() => to(r));
     }
 }

@@ -1,13 +1,14 @@
 // Stand-in for the Android Native plug-in's Google Play Games part: sign-in (GooglePlayConnection),
 // leaderboards and achievements (GooglePlayManager), kept in memory for the signed-in local player.
-// Answers come through the plug-in's events on the next frame.
+// Answers come through the plug-in's events on the next frame; its screens are log lines (GAME_LOG).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 {
-    public static event Action ActionPlayerConnected, ActionPlayerDisconnected;
+    public static event Action ActionPlayerConnected;
 
     public bool IsConnected { get; private set; }
 
@@ -18,51 +19,39 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
         AN_Callbacks.later(() => ActionPlayerConnected?.Invoke());
     }
 
-    public void Disconnect()
-    {
-        if (!IsConnected) return;
-        IsConnected = false;
-        AN_Callbacks.later(() => ActionPlayerDisconnected?.Invoke());
-    }
+    public void Disconnect() { IsConnected = false; }
 }
 
-public enum GPBoardTimeSpan { ALL_TIME, WEEK, TODAY }
-public enum GPCollectionType { GLOBAL, FRIENDS }
+public enum GPBoardTimeSpan { ALL_TIME }
+public enum GPCollectionType { GLOBAL }
 
 public class GooglePlayerTemplate
 {
-    public GooglePlayerTemplate(string id, string name) { playerId = id; this.name = name; }
-    public string playerId { get; private set; }
-    public string name { get; private set; }
+    public string playerId { get { return "local_player"; } }
 }
 
 public class GooglePlayResult
 {
-    /// Succeeded when there is no error message.
-    public GooglePlayResult(string error) { IsSucceeded = error == null; Message = error ?? ""; }
+    /// Succeeded when there is no error.
+    public GooglePlayResult(string error) { IsSucceeded = error == null; }
     public bool IsSucceeded { get; private set; }
-    public string Message { get; private set; }
 }
 
 public class GPScore
 {
-    public GPScore(int rank, long score, string player_id) { Rank = rank; LongScore = score; PlayerId = player_id; }
+    public GPScore(int rank, long score) { Rank = rank; LongScore = score; }
     public int Rank { get; private set; }
     public long LongScore { get; private set; }
-    public string PlayerId { get; private set; }
 }
 
-/// A leaderboard as loaded: its scores by rank (time span and collection are not told apart).
+/// A board as loaded: the local player is alone on it, first.
 public class GPLeaderboard
 {
-    public GPLeaderboard(string id, List<GPScore> scores) { Id = id; Scores = scores; }
+    readonly GPScore mine;
+    public GPLeaderboard(string id, long score) { Id = id; mine = new GPScore(1, score); }
     public string Id { get; private set; }
-    public List<GPScore> Scores { get; private set; }
-    public GPScore GetScore(int rank, GPBoardTimeSpan span, GPCollectionType collection) { return Scores.Find(s => s.Rank == rank); }
-    public GPScore GetCurrentPlayerScore(GPBoardTimeSpan span, GPCollectionType collection)
-    {
-        return Scores.Find(s => s.PlayerId == GooglePlayManager.Instance.player.playerId);
-    }
+    public GPScore GetScore(int rank, GPBoardTimeSpan span, GPCollectionType collection) { return rank == 1 ? mine : null; }
+    public GPScore GetCurrentPlayerScore(GPBoardTimeSpan span, GPCollectionType collection) { return mine; }
 }
 
 public class GP_LeaderboardResult : GooglePlayResult
@@ -73,12 +62,12 @@ public class GP_LeaderboardResult : GooglePlayResult
 
 public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 {
-    public static event Action<GP_LeaderboardResult> ActionScoreSubmited, ActionScoresListLoaded;
+    public static event Action<GP_LeaderboardResult> ActionScoresListLoaded;
 
-    public GooglePlayerTemplate player { get; } = new GooglePlayerTemplate("local_player", "Player");
-    public readonly HashSet<string> unlocked_achievements = new HashSet<string>();
-    public readonly Dictionary<string, int> achievement_steps = new Dictionary<string, int>();
-    readonly Dictionary<string, long> best_scores = new Dictionary<string, long>();
+    public GooglePlayerTemplate player { get; } = new GooglePlayerTemplate();
+    readonly HashSet<string> unlocked = new HashSet<string>();
+    readonly Dictionary<string, int> steps = new Dictionary<string, int>();
+    readonly SortedDictionary<string, long> best_scores = new SortedDictionary<string, long>();
 
     static bool connected { get { return GooglePlayConnection.Instance.IsConnected; } }
 
@@ -86,43 +75,37 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
     public void SubmitScoreById(string leaderboard_id, long score)
     {
         if (connected && (!best_scores.TryGetValue(leaderboard_id, out long best) || score > best)) best_scores[leaderboard_id] = score;
-        GP_LeaderboardResult r = result(leaderboard_id);
-        AN_Callbacks.later(() => ActionScoreSubmited?.Invoke(r));
-    }
-
-    public void LoadPlayerCenteredScores(string leaderboard_id, GPBoardTimeSpan span, GPCollectionType collection, int max_results)
-    {
-        GP_LeaderboardResult r = result(leaderboard_id);
-        AN_Callbacks.later(() => ActionScoresListLoaded?.Invoke(r));
-    }
-
-    public void LoadTopScores(string leaderboard_id, GPBoardTimeSpan span, GPCollectionType collection, int max_results)
-    {
-        LoadPlayerCenteredScores(leaderboard_id, span, collection, max_results);
     }
 
     /// A board with no score of the player answers failed, as does any call before sign-in.
-    GP_LeaderboardResult result(string id)
+    public void LoadPlayerCenteredScores(string leaderboard_id, GPBoardTimeSpan span, GPCollectionType collection, int max_results)
     {
-        if (!connected) return new GP_LeaderboardResult(null, "not signed in");
-        if (!best_scores.TryGetValue(id, out long best)) return new GP_LeaderboardResult(null, "no score on " + id);
-        return new GP_LeaderboardResult(new GPLeaderboard(id, new List<GPScore> { new GPScore(1, best, player.playerId) }), null);
+        GP_LeaderboardResult r = !connected ? new GP_LeaderboardResult(null, "not signed in")
+            : best_scores.TryGetValue(leaderboard_id, out long best) ? new GP_LeaderboardResult(new GPLeaderboard(leaderboard_id, best), null)
+            : new GP_LeaderboardResult(null, "no score on " + leaderboard_id);
+        AN_Callbacks.later(() => ActionScoresListLoaded?.Invoke(r));
     }
 
+    /// The first unlock shows Google's "achievement unlocked" note; later ones change nothing.
     public void UnlockAchievementById(string id)
     {
-        if (connected) unlocked_achievements.Add(id);
+        if (connected && unlocked.Add(id)) Debug.Log("Google Play: achievement unlocked " + id);
     }
 
     public void IncrementAchievementById(string id, int steps)
     {
         if (!connected) return;
-        achievement_steps.TryGetValue(id, out int done);
-        achievement_steps[id] = done + steps;
+        this.steps.TryGetValue(id, out int done);
+        this.steps[id] = done + steps;
     }
 
-    // The Google Play screens: nothing is drawn here.
-    public void ShowAchievementsUI() { }
-    public void ShowLeaderBoardsUI() { }
-    public void ShowLeaderBoardById(string leaderboard_id) { }
+    public void ShowAchievementsUI()
+    {
+        Debug.Log("Google Play achievements: unlocked " + string.Join(", ", unlocked) + "; steps " + string.Join(", ", steps.Select(p => p.Key + " " + p.Value)));
+    }
+
+    public void ShowLeaderBoardsUI()
+    {
+        Debug.Log("Google Play leaderboards: " + string.Join(", ", best_scores.Select(p => p.Key + " " + p.Value)));
+    }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Android Native plug-in's Google Play saved games. This device's copy of each
 // snapshot is kept in memory, the cloud's in PlayerPrefs so it survives a restart:
-// "AN_SavedGame_<name>" = "modified ms|played ms|description base64|data base64", names under "AN_SavedGames".
+// "AN_SavedGame_<name>" = "modified ms|description base64|data base64", names under "AN_SavedGames".
 // A load that finds the two copies differ raises ActionConflict. Answers come on the next frame.
 using System;
 using System.Collections.Generic;
@@ -10,14 +10,13 @@ using UnityEngine;
 
 public class GP_SnapshotMeta
 {
-    public GP_SnapshotMeta(string title, string description, long modified, long played)
+    public GP_SnapshotMeta(string title, string description, long modified)
     {
-        Title = title; Description = description ?? ""; LastModifiedTimestamp = modified; TotalPlayedTime = played;
+        Title = title; Description = description ?? ""; LastModifiedTimestamp = modified;
     }
     public string Title { get; private set; }
     public string Description { get; private set; }
     public long LastModifiedTimestamp { get; private set; }
-    public long TotalPlayedTime { get; private set; }
 }
 
 public class GP_Snapshot
@@ -70,7 +69,7 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
         GP_Snapshot s = null;
         if (error == null)
         {
-            s = new GP_Snapshot(new GP_SnapshotMeta(name, description, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), played_time), data);
+            s = new GP_Snapshot(new GP_SnapshotMeta(name, description, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()), data);
             store(s);
         }
         AN_Callbacks.later(() => ActionGameSaveResult?.Invoke(new GP_SpanshotLoadResult(s, error)));
@@ -123,14 +122,13 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
 
     static string encode(GP_Snapshot s)
     {
-        return string.Join("|", s.meta.LastModifiedTimestamp, s.meta.TotalPlayedTime,
-            Convert.ToBase64String(Encoding.UTF8.GetBytes(s.meta.Description)), Convert.ToBase64String(s.bytes));
+        return string.Join("|", s.meta.LastModifiedTimestamp, Convert.ToBase64String(Encoding.UTF8.GetBytes(s.meta.Description)), Convert.ToBase64String(s.bytes));
     }
 
     static GP_Snapshot decode(string name, string code)
     {
         string[] p = code.Split('|');
-        var meta = new GP_SnapshotMeta(name, Encoding.UTF8.GetString(Convert.FromBase64String(p[2])), long.Parse(p[0]), long.Parse(p[1]));
-        return new GP_Snapshot(meta, Convert.FromBase64String(p[3]));
+        var meta = new GP_SnapshotMeta(name, Encoding.UTF8.GetString(Convert.FromBase64String(p[1])), long.Parse(p[0]));
+        return new GP_Snapshot(meta, Convert.FromBase64String(p[2]));
     }
 }

@@ -34,6 +34,15 @@ public class CFacebookManager : CSingletonMonobehaviour<CFacebookManager>
         SA_Singleton<SPFacebook>.Instance.Init();
     }
 
+    void OnDestroy()
+    {
+        SPFacebook.OnAuthCompleteAction -= on_login;
+        SPFacebook.OnLogOut -= on_logout;
+        SPFacebook.OnAppScoresRequestCompleteAction -= on_app_scores;
+        SPFacebook.OnAppRequestsLoaded -= on_app_requests;
+        SPFacebook.OnAppRequestCompleteAction -= on_app_request_sent;
+    }
+
     public void login()
     {
         SA_Singleton<SPFacebook>.Instance.Login("public_profile", "user_friends");
@@ -72,9 +81,11 @@ public class CFacebookManager : CSingletonMonobehaviour<CFacebookManager>
         return is_mine(user_id) ? Math.Max(listed, submitted_score) : listed;
     }
 
-    // The list comes to the main screen's list (CMainList).
+    // The list comes to the main screen's list (CMainList); the requests are asked for first, so that
+    // the user's slot knows of them.
     public void load_app_scores()
     {
+        SA_Singleton<SPFacebook>.Instance.LoadPendingRequests();
         SA_Singleton<SPFacebook>.Instance.LoadAppScores();
     }
 
@@ -105,16 +116,22 @@ public class CFacebookManager : CSingletonMonobehaviour<CFacebookManager>
         SA_Singleton<SPFacebook>.Instance.SubmitScore(score);
     }
 
-    void on_login(FB_Result result)
+    static void refresh_list()
     {
         CMainList list = FindObjectOfType<CMainList>();
-        if (result.IsSucceeded && list != null) list.refresh();
+        if (list != null) list.refresh();
+    }
+
+    void on_login(FB_Result result)
+    {
+        if (result.IsSucceeded) refresh_list();
     }
 
     void on_logout()
     {
         score_list.Clear();
         rank = prev_rank = submitted_score = 0;
+        refresh_list();
     }
 
     void on_app_scores(FB_Result result)
@@ -153,8 +170,6 @@ public class CFacebookManager : CSingletonMonobehaviour<CFacebookManager>
         }
         request_to = null;
         CSingleton<CSaveFileManager>.Instance.save(owner.ToString());
-
-        CMainList list = FindObjectOfType<CMainList>();
-        if (list != null) list.refresh();
+        refresh_list();
     }
 }

@@ -27,17 +27,14 @@ public class CUnityServiceManager : CSingletonMonobehaviour<CUnityServiceManager
         }
     }
 
-    // Keeps the events sent, in order, once analytics is started (none before).
+    // Events go to the log once analytics is started (none before).
     public class CAnalytics
     {
         public bool enabled { get; set; }
-        public readonly List<KeyValuePair<string, Dictionary<string, object>>> events = new List<KeyValuePair<string, Dictionary<string, object>>>();
 
         public void send_event(string name, Dictionary<string, object> properties)
         {
-            if (!enabled) return;
-            events.Add(new KeyValuePair<string, Dictionary<string, object>>(name, properties));
-            Debug.Log("analytics " + name);
+            if (enabled) Debug.Log("analytics " + name);
         }
     }
 
