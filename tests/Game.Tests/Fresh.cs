@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,20 @@ public abstract class Fresh
     }
 
     protected static CUser user { get { return CSingleton<CUserManager>.Instance.owner; } }
+
+    /// Host commands, as typed; what they print.
+    protected static string run(params string[] lines)
+    {
+        return string.Concat(lines.Select(HostCommands.run));
+    }
+
+    /// A start of the program, as the host does it, past the tutorial to the main screen.
+    protected static string start()
+    {
+        Engine.reset();
+        GameScene.load();
+        return run("wait 10", "click tutorial/button_skip", "show");
+    }
 
     /// A new user with the tables loaded, as the start does before the UI.
     protected static void load_data()

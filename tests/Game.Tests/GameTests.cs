@@ -5,13 +5,6 @@ public class GameTests : Fresh
 {
     static CPlayManager play { get { return CSingletonMonobehaviour<CPlayManager>.Instance; } }
 
-    static void start_at_main()
-    {
-        GameScene.load();
-        HostCommands.run("wait 5");
-        HostCommands.run("click tutorial/button_skip");
-    }
-
     /// Swings as a player who watches the ball does: when it is over the plate.
     internal static void play_until(string popup)
     {
@@ -29,7 +22,7 @@ public class GameTests : Fresh
     [Fact]
     public void a_classic_game_pays_its_home_runs_and_perfects_and_keeps_its_records()
     {
-        start_at_main();
+        start();
         user.item_manager.set_item(800001, 1);
         user.item_manager.set_item(800002, 1);
         int gold = user.gold;
@@ -60,7 +53,7 @@ public class GameTests : Fresh
     [Fact]
     public void a_tap_with_no_ball_in_reach_swings_at_nothing()
     {
-        start_at_main();
+        start();
         HostCommands.run("click main/play");
         HostCommands.run("click main_mode/mode1/button_item");
         HostCommands.run("wait 9.5");
@@ -81,7 +74,7 @@ public class GameTests : Fresh
     [Fact]
     public void hit_speed_grows_with_critical_magic_ball_combo_and_items()
     {
-        start_at_main();
+        start();
         float plain = speed_with(7);
         Assert.InRange(plain, 100f * 1.25f * 0.3f, 100f * 1.4f * 0.3f);
 
@@ -112,7 +105,7 @@ public class GameTests : Fresh
     [Fact]
     public void gold_pays_home_runs_and_perfects_by_level_then_items_and_buffs()
     {
-        start_at_main();
+        start();
         play.play_record.homerun = 3;
         play.play_record.hit_perfect_count = 2;
         Assert.Equal(3 * 10 + 2 * 5, play.calculate_gold());

@@ -8,19 +8,7 @@ public class ItemShopTests : Fresh
 {
     static CInventory inventory { get { return user.item_manager.inventory; } }
 
-    static string run(params string[] lines)
-    {
-        return string.Concat(lines.Select(HostCommands.run));
-    }
-
     /// Starts as the host does, past the tutorial.
-    static void start()
-    {
-        Engine.reset();
-        GameScene.load();
-        run("wait 10", "click tutorial/button_skip");
-    }
-
     static void restart()
     {
         Application.Quit();

@@ -9,9 +9,8 @@ public class ModeTests : Fresh
 
     static void start_mode(string button)
     {
-        GameScene.load();
-        foreach (string c in new[] { "wait 5", "click tutorial/button_skip", "click main/play", "click main_mode/" + button + "/button_item" })
-            HostCommands.run(c);
+        start();
+        run("click main/play", "click main_mode/" + button + "/button_item");
     }
 
     /// Hits every pitch over the plate but each third, which goes by.

@@ -9,15 +9,13 @@ using Xunit;
 public class NetworkTests : Fresh
 {
     static string show() { return HostCommands.run("show"); }
-    static void run(params string[] commands) { foreach (string c in commands) HostCommands.run(c); }
     static CApiUser api { get { return CSingletonMonobehaviour<CApiUser>.Instance; } }
     static Transform lobby { get { return CSingletonMonobehaviour<CUIManager>.Instance.get_object(UI_STATE.NETWORKING_LOBBY).transform; } }
 
     /// A signed-in player of level 5, where the battle opens, at the mode screen.
     static void start_at_modes()
     {
-        GameScene.load();
-        run("wait 5", "click tutorial/button_skip");
+        start();
         user.update_level(5);
         user.update_exp(3000);
         CSingleton<CSaveFileManager>.Instance.save(user.ToString());

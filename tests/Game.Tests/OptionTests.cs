@@ -7,21 +7,7 @@ public class OptionTests : Fresh
 {
     const string CLOUD = "AN_SavedGame_hrk_userinfo_d1";
 
-    static string run(params string[] lines)
-    {
-        string output = "";
-        foreach (string line in lines) output += HostCommands.run(line);
-        return output;
-    }
-
     /// Starts (or restarts) as the host does, past the tutorial.
-    static string start()
-    {
-        Engine.reset();
-        GameScene.load();
-        return run("wait 10", "click tutorial/button_skip", "show");
-    }
-
     static string saved { get { return CSingleton<CSaveFileManager>.Instance.load(); } }
 
     static void upload()

@@ -10,18 +10,6 @@ public class ShopEventTests : Fresh
     static CPlayManager play { get { return CSingletonMonobehaviour<CPlayManager>.Instance; } }
     static CLocalEventDailyMissionManager missions { get { return CSingletonMonobehaviour<CLocalEventDailyMissionManager>.Instance; } }
 
-    static string run(params string[] lines)
-    {
-        return string.Concat(lines.Select(HostCommands.run));
-    }
-
-    static void start()
-    {
-        Engine.reset();
-        GameScene.load();
-        run("wait 5", "click tutorial/button_skip");
-    }
-
     [Fact]
     public void an_x2_coin_buff_bought_with_coins_is_shown_and_used_in_the_next_game()
     {

@@ -10,19 +10,6 @@ public class SocialTests : Fresh
 {
     static List<int> opened { get { return CSingletonMonobehaviour<CAchievementManager>.Instance.is_open_achievements; } }
 
-    static string run(params string[] lines)
-    {
-        string output = "";
-        foreach (string line in lines) output += HostCommands.run(line);
-        return output;
-    }
-
-    static void start()
-    {
-        GameScene.load();
-        run("wait 10", "click tutorial/button_skip");
-    }
-
     [Fact]
     public void a_game_reaches_the_boards_the_achievements_and_the_friends_list_and_x2_pays_once()
     {
