@@ -91,7 +91,7 @@ namespace UnityEngine
         public Material[] materials { get { return own_materials; } set { own_materials = value; } }
     }
     public class MeshRenderer : Renderer { }
-    public enum TextureFormat { ARGB32, RGB24, RGBA32 }
+    public enum TextureFormat { ARGB32 }
     public class Texture : Object
     {
         public int width { get; protected set; }
@@ -162,7 +162,6 @@ namespace UnityEngine
         public void Play(string name) { Play(name, 0, 0f); }
         public void Play(string name, int layer, float normalized_time) { state = name; }
         public void Stop() { state = ""; }
-        public void SetFloat(string name, float value) { }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { length = 1f, state = state }; }
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return new AnimatorStateInfo { length = 0f, state = "" }; }
     }
@@ -183,7 +182,7 @@ namespace UnityEngine
 
     // ---- physics ----
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { VelocityChange }
 
     public class Collider : Component
     {
@@ -219,15 +218,9 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public Vector3 velocity { get; set; }
-        public float mass { get; set; } = 1f;
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            if (mode == ForceMode.VelocityChange) velocity += force;
-            else if (mode == ForceMode.Impulse) velocity += force / mass;
-            else velocity += force / mass * Time.fixedDeltaTime;
-        }
+        /// A change of velocity at once (the only mode the scripts use).
+        public void AddForce(Vector3 force, ForceMode mode) { velocity += force; }
         internal readonly HashSet<Collider> inside = new HashSet<Collider>();
     }
 
@@ -291,10 +284,6 @@ namespace UnityEngine
         {
             return Raycast(start, end - start, out hit, (end - start).magnitude, mask);
         }
-        public static bool Linecast(Vector3 start, Vector3 end, int mask = DefaultRaycastLayers)
-        {
-            return Linecast(start, end, out RaycastHit hit, mask);
-        }
 
         /// Segment o..o+d against the box of half-size e about the origin (slab method); t where it enters.
         static bool intersect(Vector3 o, Vector3 d, Vector3 e, out float distance)
@@ -333,5 +322,5 @@ namespace UnityEngine.UI
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { LowerCenter }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get { return Engine.frame_count; } }
         internal static void advance(float frame)
         {
@@ -27,7 +26,7 @@ namespace UnityEngine
         internal static void reset() { time = unscaledTime = deltaTime = unscaledDeltaTime = 0f; timeScale = 1f; }
     }
 
-    public enum KeyCode { None, Escape, Menu, Home, Space, Return, Backspace }
+    public enum KeyCode { None, Escape }
 
     /// Input as the host gives it: a tap is a mouse-button-0 press for one frame; `back` is Escape.
     public static class Input
@@ -118,8 +117,8 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, OSXPlayer, WindowsPlayer, LinuxPlayer, OSXEditor, WindowsEditor }
-    public enum SystemLanguage { English, Korean, Japanese, ChineseSimplified, ChineseTraditional, Spanish, French, Italian, Portuguese, German, Russian, Vietnamese, Indonesian, Unknown }
+    public enum RuntimePlatform { Android, IPhonePlayer, OSXPlayer }
+    public enum SystemLanguage { English, Korean }
 
     public static class Application
     {
