@@ -87,6 +87,7 @@ namespace UnityEngine
             Resources.loaded.Clear();
             frame_count = 0;
             Debug.errors.Clear();
+            Application.quit_requested = false;
         }
 
         // ---- components and messages ----

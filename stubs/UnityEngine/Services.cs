@@ -139,7 +139,7 @@ namespace UnityEngine
         public static void OpenURL(string url) { opened_urls.Add(url); Debug.Log("OpenURL " + url); }
         /// Saves PlayerPrefs; the host ends when it sees quit_requested.
         public static void Quit() { PlayerPrefs.Save(); quit_requested = true; }
-        public static bool quit_requested { get; private set; }
+        public static bool quit_requested { get; internal set; }
     }
 
     public static class Screen
