@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-// A pool of objects made by a create function from one original; pop makes more when it runs dry.
+// A pool of objects made by a create function from one original, popped in the order made; pop makes
+// more when it runs dry.
 public class CGameObjectpool<T> where T : class
 {
     readonly Stack<T> objects = new Stack<T>();
@@ -12,7 +13,9 @@ public class CGameObjectpool<T> where T : class
     {
         this.original = original;
         this.create = create;
-        for (int i = 0; i < count; i++) objects.Push(create(original));
+        var made = new T[count];
+        for (int i = 0; i < count; i++) made[i] = create(original);
+        for (int i = count - 1; i >= 0; i--) objects.Push(made[i]);
     }
 
     public T pop()

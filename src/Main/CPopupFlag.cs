@@ -1,26 +1,17 @@
 using UnityEngine;
 
 // The options' nation flag popup: shows the player's flag and opens the flag list to choose another.
-public class CPopupFlag : MonoBehaviour
+public class CPopupFlag : CPopupNationFlag
 {
-    private UISprite flag;
-    private UILabel country_name;
-
-    private void Awake()
+    protected override void join_buttons()
     {
-        flag = transform.FindChild("flag").GetComponent<UISprite>();
-        country_name = transform.FindChild("name").GetComponent<UILabel>();
-
         CUIManager.add_button_event(transform.FindChild("button_ok").gameObject, gameObject, "on_ok");
         CUIManager.add_button_event(transform.FindChild("button_cancel").gameObject, gameObject, "on_cancel");
     }
 
     public void refresh()
     {
-        int nation = CSingletonMonobehaviour<CApiUser>.Instance.flag_number;
-        flag.spriteName = RefNationFlag.get_resources_name(nation);
-        flag.gameObject.SetActive(nation != 0);
-        country_name.text = RefNationFlag.get_country_name(nation);
+        show_flag(CSingletonMonobehaviour<CApiUser>.Instance.flag_number);
     }
 
     public static void show()

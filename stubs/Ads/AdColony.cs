@@ -27,7 +27,7 @@ public static class AdColony
     public static bool ShowVideoAd(string zone_id)
     {
         if (!IsVideoAvailable(zone_id)) return false;
-        AdsCallbacks.later(() =>
+        UnityEngine.Engine.later(() =>
         {
             OnVideoStarted?.Invoke();
             OnVideoFinished?.Invoke(true);

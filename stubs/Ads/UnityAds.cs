@@ -1,7 +1,6 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): a video is ready once initialized and plays
 // to the end; Show reports the result to ShowOptions.resultCallback on the next frame. Nothing is paid.
 using System;
-using System.Collections;
 
 namespace UnityEngine.Advertisements
 {
@@ -27,25 +26,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string placement_id = null, ShowOptions options = null)
         {
             ShowResult result = initialized ? ShowResult.Finished : ShowResult.Failed;
-            AdsCallbacks.later(() => options?.resultCallback?.Invoke(result));
-        }
-    }
-
-    /// Runs an ad library's answer on the next frame, as the ad ends after the frame it started.
-    internal class AdsCallbacks : MonoBehaviour
-    {
-        static AdsCallbacks host;
-
-        internal static void later(Action answer)
-        {
-            if (host == null) host = new GameObject("AdsCallbacks").AddComponent<AdsCallbacks>();
-            host.StartCoroutine(run(answer));
-        }
-
-        static IEnumerator run(Action answer)
-        {
-            yield return null;
-            answer();
+            Engine.later(() => options?.resultCallback?.Invoke(result));
         }
     }
 }

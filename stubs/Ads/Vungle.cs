@@ -28,7 +28,7 @@ public static class Vungle
     {
         if (!inited) return;
         var args = new AdFinishedEventArgs { IsCompletedView = true };
-        AdsCallbacks.later(() => onAdFinishedEvent?.Invoke(args));
+        UnityEngine.Engine.later(() => onAdFinishedEvent?.Invoke(args));
     }
 
     // Pausing the app pauses nothing here: the ad ends on the next frame.

@@ -28,7 +28,7 @@ public class GoogleMobileAdBanner
     /// Loads an ad; OnLoadedAction comes on the next frame.
     public void Refresh()
     {
-        AN_Callbacks.later(() =>
+        Engine.later(() =>
         {
             if (destroyed) return;
             OnLoadedAction?.Invoke(this);
@@ -60,7 +60,7 @@ public static class GoogleMobileAd
 
     public static void LoadInterstitialAd()
     {
-        AN_Callbacks.later(() =>
+        Engine.later(() =>
         {
             IsInterstitialReady = true;
             OnInterstitialLoaded?.Invoke();
@@ -80,7 +80,7 @@ public static class GoogleMobileAd
         if (!IsInterstitialReady) return;
         IsInterstitialReady = show_when_loaded = false;
         Debug.Log("AdMob: interstitial shown");
-        AN_Callbacks.later(() =>
+        Engine.later(() =>
         {
             OnInterstitialOpened?.Invoke();
             OnInterstitialClosed?.Invoke();

@@ -27,7 +27,7 @@ public class FB_UserInfo
     public void LoadProfileImage(FB_ProfileImageSize size, string url = null)
     {
         GetProfileImage(size);
-        AN_Callbacks.later(() => OnProfileImageLoaded?.Invoke(this));
+        Engine.later(() => OnProfileImageLoaded?.Invoke(this));
     }
 }
 
@@ -42,7 +42,7 @@ public class FB_Score
     public void LoadProfileImage(FB_ProfileImageSize size)
     {
         GetProfileImage(size);
-        AN_Callbacks.later(() => OnProfileImageLoaded?.Invoke(this));
+        Engine.later(() => OnProfileImageLoaded?.Invoke(this));
     }
 }
 
@@ -84,13 +84,13 @@ public class SPFacebook : SA_Singleton<SPFacebook>
     {
         IsLoggedIn = true;
         userInfo = userInfo ?? new FB_UserInfo { Id = "local_user", Name = "Player" };
-        AN_Callbacks.later(() => OnAuthCompleteAction?.Invoke(new FB_Result(true)));
+        Engine.later(() => OnAuthCompleteAction?.Invoke(new FB_Result(true)));
     }
 
     public void Logout()
     {
         IsLoggedIn = false;
-        AN_Callbacks.later(() => OnLogOut?.Invoke());
+        Engine.later(() => OnLogOut?.Invoke());
     }
 
     /// Forgets what was loaded for the user who logged out.
@@ -143,6 +143,6 @@ public class SPFacebook : SA_Singleton<SPFacebook>
     void answer(Action<FB_Result> to)
     {
         var r = new FB_Result(IsLoggedIn);
-        AN_Callbacks.later(() => to(r));
+        Engine.later(() => to(r));
     }
 }

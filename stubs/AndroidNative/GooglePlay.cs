@@ -16,7 +16,7 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
     {
         if (IsConnected) return;
         IsConnected = true;
-        AN_Callbacks.later(() => ActionPlayerConnected?.Invoke());
+        Engine.later(() => ActionPlayerConnected?.Invoke());
     }
 
     public void Disconnect() { IsConnected = false; }
@@ -83,7 +83,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
         GP_LeaderboardResult r = !connected ? new GP_LeaderboardResult(null, "not signed in")
             : best_scores.TryGetValue(leaderboard_id, out long best) ? new GP_LeaderboardResult(new GPLeaderboard(leaderboard_id, best), null)
             : new GP_LeaderboardResult(null, "no score on " + leaderboard_id);
-        AN_Callbacks.later(() => ActionScoresListLoaded?.Invoke(r));
+        Engine.later(() => ActionScoresListLoaded?.Invoke(r));
     }
 
     /// The first unlock shows Google's "achievement unlocked" note; later ones change nothing.

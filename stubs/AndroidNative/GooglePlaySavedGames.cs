@@ -60,7 +60,7 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
         string error = not_signed_in;
         if (error == null)
             AvailableGameSaves = names().Select(n => decode(n, PlayerPrefs.GetString(KEY + n)).meta).OrderByDescending(m => m.LastModifiedTimestamp).ToList();
-        AN_Callbacks.later(() => ActionAvailableGameSavesLoaded?.Invoke(new GooglePlayResult(error)));
+        Engine.later(() => ActionAvailableGameSavesLoaded?.Invoke(new GooglePlayResult(error)));
     }
 
     public void CreateNewSnapshot(string name, string description, Texture2D cover_image, byte[] data, long played_time)
@@ -72,7 +72,7 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
             s = new GP_Snapshot(new GP_SnapshotMeta(name, description, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()), data);
             store(s);
         }
-        AN_Callbacks.later(() => ActionGameSaveResult?.Invoke(new GP_SpanshotLoadResult(s, error)));
+        Engine.later(() => ActionGameSaveResult?.Invoke(new GP_SpanshotLoadResult(s, error)));
     }
 
     public void LoadSpanshotByName(string name)
@@ -81,7 +81,7 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
         if (error == null && !PlayerPrefs.HasKey(KEY + name)) error = "no snapshot named " + name;
         if (error != null)
         {
-            AN_Callbacks.later(() => ActionGameSaveLoaded?.Invoke(new GP_SpanshotLoadResult(null, error)));
+            Engine.later(() => ActionGameSaveLoaded?.Invoke(new GP_SpanshotLoadResult(null, error)));
             return;
         }
         string cloud = PlayerPrefs.GetString(KEY + name);
@@ -89,19 +89,19 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
         {
             var conflict = new GP_SnapshotConflict(decode(name, mine), decode(name, cloud));
             // With no one to choose, the cloud's copy is kept.
-            AN_Callbacks.later(() => { if (ActionConflict != null) ActionConflict(conflict); else conflict.Resolve(conflict.ConflictingSnapshot); });
+            Engine.later(() => { if (ActionConflict != null) ActionConflict(conflict); else conflict.Resolve(conflict.ConflictingSnapshot); });
             return;
         }
         device[name] = cloud;
         GP_Snapshot s = decode(name, cloud);
-        AN_Callbacks.later(() => ActionGameSaveLoaded?.Invoke(new GP_SpanshotLoadResult(s, null)));
+        Engine.later(() => ActionGameSaveLoaded?.Invoke(new GP_SpanshotLoadResult(s, null)));
     }
 
     /// Keeps the chosen copy on both sides and answers the load with it.
     internal void resolve(GP_Snapshot chosen)
     {
         store(chosen);
-        AN_Callbacks.later(() => ActionGameSaveLoaded?.Invoke(new GP_SpanshotLoadResult(chosen, null)));
+        Engine.later(() => ActionGameSaveLoaded?.Invoke(new GP_SpanshotLoadResult(chosen, null)));
     }
 
     void store(GP_Snapshot s)

@@ -30,7 +30,7 @@ public static class InAppBilling
     public static void Connect(Action<bool> on_connected)
     {
         IsConnected = true;
-        AN_Callbacks.later(() => on_connected?.Invoke(true));
+        UnityEngine.Engine.later(() => on_connected?.Invoke(true));
     }
 
     /// Answers with the prices (sku to the price as shown) of the skus the store sells.
@@ -38,7 +38,7 @@ public static class InAppBilling
     {
         var prices = new Dictionary<string, string>();
         foreach (string sku in skus) if (catalogue.ContainsKey(sku)) prices[sku] = catalogue[sku];
-        AN_Callbacks.later(() => on_result(prices));
+        UnityEngine.Engine.later(() => on_result(prices));
     }
 
     /// Answers with the result and the store's product id; not connected, an error.
@@ -47,13 +47,13 @@ public static class InAppBilling
         BillingResult r = !IsConnected ? BillingResult.ERROR : test_pay_next_purchase ? BillingResult.OK : BillingResult.USER_CANCELED;
         test_pay_next_purchase = false;
         if (r == BillingResult.OK) owned.Add(sku);
-        AN_Callbacks.later(() => on_result?.Invoke(r, sku));
+        UnityEngine.Engine.later(() => on_result?.Invoke(r, sku));
     }
 
     /// Answers with the store's ids of what this account has bought.
     public static void RestorePurchases(Action<List<string>> on_restored)
     {
         var list = new List<string>(owned);
-        AN_Callbacks.later(() => on_restored?.Invoke(list));
+        UnityEngine.Engine.later(() => on_restored?.Invoke(list));
     }
 }

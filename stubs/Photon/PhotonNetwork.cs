@@ -30,7 +30,7 @@ public static class PhotonNetwork
     // Joins the lobby once connected, as PUN's default autoJoinLobby does.
     public static bool ConnectUsingSettings(string gameVersion)
     {
-        later(() =>
+        Engine.later(() =>
         {
             if (mono.connected) return;
             mono.connected = true;
@@ -42,20 +42,20 @@ public static class PhotonNetwork
 
     public static bool JoinLobby()
     {
-        later(join_lobby);
+        Engine.later(join_lobby);
         return true;
     }
 
     // No server, so no rooms: the join fails with PUN's NoRandomMatchFound.
     public static bool JoinRandomRoom()
     {
-        later(() => send("OnPhotonRandomJoinFailed", new object[] { (short)32760, "No match found" }));
+        Engine.later(() => send("OnPhotonRandomJoinFailed", new object[] { (short)32760, "No match found" }));
         return true;
     }
 
     public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
     {
-        later(() =>
+        Engine.later(() =>
         {
             leave_lobby();
             mono.room = new Room(roomName ?? "room" + ++mono.rooms_made, roomOptions ?? new RoomOptions());
@@ -70,7 +70,7 @@ public static class PhotonNetwork
     public static bool LeaveRoom()
     {
         if (mono.room == null) return false;
-        later(() =>
+        Engine.later(() =>
         {
             if (mono.room == null) return;
             leave_room();
@@ -82,7 +82,7 @@ public static class PhotonNetwork
 
     public static void Disconnect()
     {
-        later(() =>
+        Engine.later(() =>
         {
             if (!mono.connected) return;
             leave_lobby();
@@ -146,7 +146,6 @@ public static class PhotonNetwork
         mono.player.ID = -1;
     }
 
-    static void later(Action action) { mono.queue.Add(action); }
 
     static void send(string method, object arg = null)
     {
@@ -161,13 +160,4 @@ class PhotonHandler : MonoBehaviour
     internal Room room;
     internal int rooms_made;
     internal readonly PhotonPlayer player = new PhotonPlayer();
-    internal readonly List<Action> queue = new List<Action>();
-
-    // What the server would answer comes back on the next frame.
-    void Update()
-    {
-        Action[] now = queue.ToArray();
-        queue.Clear();
-        foreach (Action action in now) action();
-    }
 }

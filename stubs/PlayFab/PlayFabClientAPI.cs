@@ -16,7 +16,7 @@ namespace PlayFab
         public static void LoginWithCustomID(string custom_id, Action<string> on_success, Action<string> on_error)
         {
             player_id = custom_id;
-            AN_Callbacks.later(() => on_success?.Invoke(custom_id));
+            UnityEngine.Engine.later(() => on_success?.Invoke(custom_id));
         }
 
         /// Not logged in, it fails.
@@ -24,7 +24,7 @@ namespace PlayFab
         {
             if (!IsClientLoggedIn())
             {
-                AN_Callbacks.later(() => on_error?.Invoke("not logged in"));
+                UnityEngine.Engine.later(() => on_error?.Invoke("not logged in"));
                 return;
             }
             var data = new Dictionary<string, string>();
@@ -33,7 +33,7 @@ namespace PlayFab
                 string value = Environment.GetEnvironmentVariable("PLAYFAB_" + key.ToUpperInvariant());
                 if (!string.IsNullOrEmpty(value)) data[key] = value;
             }
-            AN_Callbacks.later(() => on_success?.Invoke(data));
+            UnityEngine.Engine.later(() => on_success?.Invoke(data));
         }
     }
 }

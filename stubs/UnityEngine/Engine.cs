@@ -24,7 +24,11 @@ namespace UnityEngine
         static readonly List<KeyValuePair<float, Object>> destroy_timers = new List<KeyValuePair<float, Object>>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static Dictionary<string, Dictionary<string, object>> inspector;
+        static readonly List<Action> answers = new List<Action>();
         static bool in_end_of_frame;
+
+        /// A stand-in service's answer: it comes on the next frame, as a device or a network answers.
+        internal static void later(Action answer) { answers.Add(answer); }
 
         public static int frame_count { get; private set; }
 
@@ -50,6 +54,13 @@ namespace UnityEngine
                     if (c is Behaviour b && b.engine_started && b.isActiveAndEnabled && !b.destroyed) call(b, "Update", null);
             }
             Physics.simulate(FRAME * Time.timeScale);
+            Action[] due = answers.ToArray();
+            answers.Clear();
+            foreach (Action answer in due)
+            {
+                try { answer(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (c.done || c.waiting is WaitForEndOfFrame || c.wake_frame > frame_count) continue;
@@ -80,7 +91,7 @@ namespace UnityEngine
         public static void reset()
         {
             foreach (GameObject go in objects.ToArray()) destroy_now(go);
-            objects.Clear(); to_start.Clear(); coroutines.Clear(); to_destroy.Clear(); destroy_timers.Clear();
+            objects.Clear(); to_start.Clear(); coroutines.Clear(); to_destroy.Clear(); destroy_timers.Clear(); answers.Clear();
             Time.reset();
             Random.InitState(SEED);
             PlayerPrefs.reload();

@@ -109,6 +109,9 @@ public class ItemShopTests : Fresh
         run("click item_select/button_levelup", "click popup_upgrade/levelup/button_ok");
         Assert.Equal(2, inventory.get_level(500004));
         Assert.Equal(1, user.rune);
+        var saved = new CUser();
+        saved.initialize(CSingleton<CSaveFileManager>.Instance.load());
+        Assert.Equal(2, saved.item_manager.inventory.get_level(500004));
 
         run("click popup_upgrade/levelup/button_ok");
         Assert.Equal(2, inventory.get_level(500004));

@@ -81,22 +81,4 @@ public class PlayRuleTests : Fresh
         Assert.Same(ball, pool.pop());
         Assert.NotSame(ball, pool.pop());
     }
-
-    [Fact]
-    public void an_upgrade_costs_four_runes_raises_the_level_and_is_saved()
-    {
-        load_data();
-        user.update_rune(10);
-        bool finished = false;
-        CUpgradeManager.OnUpgradeFinished = () => finished = true;
-
-        CSingletonMonobehaviour<CUpgradeManager>.Instance.upgrade(CSingletonMonobehaviour<CTableManager>.Instance.items[101009]);
-
-        Assert.True(finished);
-        Assert.Equal(6, user.rune);
-        Assert.Equal(2, user.item_manager.inventory.get_level(101009));
-        var saved = new CUser();
-        saved.initialize(CSingleton<CSaveFileManager>.Instance.load());
-        Assert.Equal(2, saved.item_manager.inventory.get_level(101009));
-    }
 }

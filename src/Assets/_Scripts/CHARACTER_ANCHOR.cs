@@ -2,6 +2,4 @@
 public enum CHARACTER_ANCHOR : byte
 {
     CENTER,
-    LEFT,
-    RIGHT,
 }

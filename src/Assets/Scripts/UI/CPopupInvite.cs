@@ -8,13 +8,12 @@ public class CPopupInvite : MonoBehaviour
     public List<string> invite_users_token = new List<string>();
 
     UIGrid grid;
-    GameObject original_slot;
-    readonly List<GameObject> slots = new List<GameObject>();
 
     void Awake()
     {
         grid = transform.FindChild("Scroll View").FindChild("UIGrid").GetComponent<UIGrid>();
-        original_slot = grid.transform.FindChild("slot").gameObject;
+        GameObject original_slot = grid.transform.FindChild("slot").gameObject;
+        CSingletonMonobehaviour<CMultipleUIObjectManager>.Instance.make_objectpool(UI_STATE.POPUP_INVITE, original_slot, 5);
         original_slot.SetActive(false);
 
         CUIManager.add_button_event(transform.FindChild("button_invite").gameObject, gameObject, "on_invite");
@@ -32,8 +31,7 @@ public class CPopupInvite : MonoBehaviour
     public void refresh()
     {
         invite_users_token.Clear();
-        foreach (GameObject s in slots) Destroy(s);
-        slots.Clear();
+        CSingletonMonobehaviour<CMultipleUIObjectManager>.Instance.restore_all_to_pool(UI_STATE.POPUP_INVITE);
 
         SA_Singleton<SPFacebook>.Instance.LoadFrendsInfo(100);
     }
@@ -53,12 +51,9 @@ public class CPopupInvite : MonoBehaviour
         {
             if (invited.Contains(friend.Id)) continue;
 
-            GameObject go = Instantiate(original_slot) as GameObject;
-            go.transform.parent = grid.transform;
-            CFacebookInviteSlot slot = go.AddComponent<CFacebookInviteSlot>();
+            GameObject go = CSingletonMonobehaviour<CMultipleUIObjectManager>.Instance.pop(UI_STATE.POPUP_INVITE);
             go.SetActive(true);
-            slot.refresh(friend);
-            slots.Add(go);
+            go.GetComponent<CFacebookInviteSlot>().refresh(friend);
         }
         grid.Reposition();
     }

@@ -6,13 +6,12 @@ using UnityEngine;
 public class CPopupPostBox : MonoBehaviour
 {
     UIGrid grid;
-    GameObject original_slot;
-    readonly List<GameObject> slots = new List<GameObject>();
 
     void Awake()
     {
         grid = transform.FindChild("Scroll View").FindChild("UIGrid").GetComponent<UIGrid>();
-        original_slot = grid.transform.FindChild("slot").gameObject;
+        GameObject original_slot = grid.transform.FindChild("slot").gameObject;
+        CSingletonMonobehaviour<CMultipleUIObjectManager>.Instance.make_objectpool(UI_STATE.POPUP_POST_BOX, original_slot, 5);
         original_slot.SetActive(false);
 
         CUIManager.add_button_event(transform.FindChild("button_receive").gameObject, gameObject, "on_receive");
@@ -21,18 +20,15 @@ public class CPopupPostBox : MonoBehaviour
 
     public void refresh()
     {
-        foreach (GameObject s in slots) Destroy(s);
-        slots.Clear();
+        CSingletonMonobehaviour<CMultipleUIObjectManager>.Instance.restore_all_to_pool(UI_STATE.POPUP_POST_BOX);
 
         foreach (FB_AppRequest request in pending())
         {
-            GameObject go = Instantiate(original_slot) as GameObject;
-            go.transform.parent = grid.transform;
-            CFacebookAppRequestSlot slot = go.AddComponent<CFacebookAppRequestSlot>();
+            GameObject go = CSingletonMonobehaviour<CMultipleUIObjectManager>.Instance.pop(UI_STATE.POPUP_POST_BOX);
+            CFacebookAppRequestSlot slot = go.GetComponent<CFacebookAppRequestSlot>();
             slot.fb_apprequest = request;
             go.SetActive(true);
             slot.refresh();
-            slots.Add(go);
         }
         grid.Reposition();
     }

@@ -2,5 +2,4 @@
 public enum LOOP_TYPE : byte
 {
     ONCE,
-    LOOP,
 }

@@ -1,24 +1,16 @@
 using UnityEngine;
 
 // Tells the player that the new nation flag is saved.
-public class CPopupFlagOk : MonoBehaviour
+public class CPopupFlagOk : CPopupNationFlag
 {
-    private UISprite flag;
-    private UILabel country_name;
-
-    private void Awake()
+    protected override void join_buttons()
     {
-        flag = transform.FindChild("flag").GetComponent<UISprite>();
-        country_name = transform.FindChild("name").GetComponent<UILabel>();
-
         CUIManager.add_button_event(transform.FindChild("button_ok").gameObject, gameObject, "on_ok");
     }
 
     public void refresh()
     {
-        int nation = CSingletonMonobehaviour<CApiUser>.Instance.flag_number;
-        flag.spriteName = RefNationFlag.get_resources_name(nation);
-        country_name.text = RefNationFlag.get_country_name(nation);
+        show_flag(CSingletonMonobehaviour<CApiUser>.Instance.flag_number);
     }
 
     public static void show()

@@ -1,25 +1,17 @@
 using UnityEngine;
 
 // Asks to confirm the flag chosen in the flag list, then saves it on the game's server.
-public class CPopupSelectFlag : MonoBehaviour
+public class CPopupSelectFlag : CPopupNationFlag
 {
-    private UISprite flag;
-    private UILabel country_name;
-
-    private void Awake()
+    protected override void join_buttons()
     {
-        flag = transform.FindChild("flag").GetComponent<UISprite>();
-        country_name = transform.FindChild("name").GetComponent<UILabel>();
-
         CUIManager.add_button_event(transform.FindChild("button_ok").gameObject, gameObject, "on_ok");
         CUIManager.add_button_event(transform.FindChild("button_cancel").gameObject, gameObject, "on_cancel");
     }
 
     public void refresh()
     {
-        int nation = CSingletonMonobehaviour<CUIManager>.Instance.get_component<CNetworkingFlag>().select_nation_code;
-        flag.spriteName = RefNationFlag.get_resources_name(nation);
-        country_name.text = RefNationFlag.get_country_name(nation);
+        show_flag(CSingletonMonobehaviour<CUIManager>.Instance.get_component<CNetworkingFlag>().select_nation_code);
     }
 
     public static void show()
