@@ -30,6 +30,19 @@ namespace UnityEngine
         /// A stand-in service's answer: it comes on the next frame, as a device or a network answers.
         internal static void later(Action answer) { answers.Add(answer); }
 
+        /// A stand-in service's data: JSON in a file of its own (name.json) in the save folder, beside PlayerPrefs.
+        internal static object load_data(string name)
+        {
+            string file = Path.Combine(Application.persistentDataPath, name + ".json");
+            return File.Exists(file) ? XUtil.MiniJSON.jsonDecode(File.ReadAllText(file)) : null;
+        }
+
+        internal static void save_data(string name, object data)
+        {
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, name + ".json"), XUtil.MiniJSON.jsonEncode(data));
+        }
+
         public static int frame_count { get; private set; }
 
         /// Everything a frame does, in Unity's order.
