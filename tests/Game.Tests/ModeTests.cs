@@ -31,9 +31,10 @@ public class ModeTests : Fresh
     public void one_out_ends_on_its_third_strike_and_keeps_its_high_score()
     {
         start_mode("mode2");
+        user.update_mode_100_ball_best_homerun(99); // the other mode's record is not this one's
         play_one_out();
         Assert.Equal(play.Mode_One_Out_MaxStrikeCount, play.play_record.strike_count);
-        Assert.True(play.play_record.homerun > 0);
+        Assert.True(play.play_record.homerun > 0 && play.play_record.new_homerun);
         HostCommands.run("click popup_continue/button_cancel");
         HostCommands.run("wait 3");
 

@@ -58,15 +58,15 @@ public class OptionTests : Fresh
     public void a_chosen_language_relabels_the_screens_and_is_kept_for_the_next_start()
     {
         start();
-        run("click main/button_sound", "click optioin/button_language", "click language/button_01");
-        Assert.Equal("Korean", Localization.language);
-        Assert.Contains("txt \"사운드 끄기\"", run("click language/button_back", "show"));
-        Assert.Contains("txt \"무료\"", run("click optioin/button_back", "show"));
+        run("click main/button_sound", "click optioin/button_language", "click language/button_05");
+        Assert.Equal("Japanese", Localization.language);
+        Assert.Contains("txt \"サウンド OFF\"", run("click language/button_back", "show"));
+        Assert.Contains("txt \"無料\"", run("click optioin/button_back", "show"));
         Application.Quit();
         Localization.language = "English"; // what this run knew of it ends with it
 
-        Assert.Contains("txt \"무료\"", start());
-        Assert.Equal("Korean", Localization.language);
+        Assert.Contains("txt \"無料\"", start());
+        Assert.Equal("Japanese", Localization.language);
         run("click main/button_sound", "click optioin/button_language", "click language/button_02", "click language/button_back");
         Assert.Contains("txt \"SOUND OFF\"", run("show"));
     }

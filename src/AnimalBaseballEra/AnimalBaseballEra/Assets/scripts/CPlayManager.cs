@@ -1232,7 +1232,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
             CUIManager.Instance.get_component<CGameTop>().update_score(this.play_record.homerun, 0);
         }
 
-        if (CUserManager.Instance.owner.is_mode_100_ball_best_homerun(this.play_record.homerun))
+        if (CPlayManager.Instance.mode == GAME_MODE.MODE_ONE_OUT ? CUserManager.Instance.owner.is_mode_one_out_high_score(this.play_record.homerun) : CUserManager.Instance.owner.is_mode_100_ball_best_homerun(this.play_record.homerun))
         {
             if (CPlayManager.Instance.mode == GAME_MODE.MODE_ONE_OUT)
             {
