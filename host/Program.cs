@@ -10,6 +10,7 @@ public static class Program
 {
     public static void Main()
     {
+        GameServer.start(CMirotraApiManager.server_url);
         GameScene.load();
         string line;
         while ((line = Console.ReadLine()) != null)

@@ -1,42 +1,79 @@
-// Stand-in for the game's own server (the API that CMirotraApiManager posts to): users signed up by
-// device id and known by a session token, with a nickname, a nation flag and multiplay scores, and
-// the rankings of users and of nations worked out from them. Only an address on this machine
-// reaches it; it answers a frame later, as the network would. Its data is kept in PlayerPrefs under
-// the key "GameServer", so it survives a restart.
+// Stand-in for the game's own server (the API that CMirotraApiManager posts to): an HTTP server on an
+// address of this machine, with users signed up by device id and known by a session token, with a
+// nickname, a nation flag and multiplay scores, and the rankings of users and of nations worked out
+// from them. Its users are kept in GameServer.json in the save folder: read when it starts, written
+// when they change. It serves one request at a time; the host starts it before the scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using XUtil;
 
 public static class GameServer
 {
-    const string KEY = "GameServer";
-
-    // What a posted request gives back: done on a later frame, with the answer's text or an error.
-    public class Reply
-    {
-        readonly int frame = Time.frameCount;
-        internal Reply(string text, string error) { this.text = text; this.error = error; }
-        public bool isDone { get { return Time.frameCount > frame; } }
-        public string text { get; private set; }
-        public string error { get; private set; }
-    }
+    static HttpListener listener;
+    static Thread thread;
+    static volatile bool stopped;
+    static ArrayList users, rewards;
 
     class Refused : Exception { public Refused(string message) : base(message) { } }
 
-    // Posts a JSON body to url ("<address>/<api>"); the answer is {"result": 0, "data": ...}, or
-    // a result other than 0 with a message.
-    public static Reply post(string url, string body)
+    /// Serves the address and port of url, when it is an address on this machine.
+    public static void start(string url)
     {
         Uri uri;
         if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || !uri.IsLoopback)
-            return new Reply(null, "Cannot connect to destination host " + url);
+        {
+            Console.Error.WriteLine("GameServer: not an address on this machine, not started: " + url);
+            return;
+        }
+        users = Engine.load_data("GameServer") as ArrayList ?? new ArrayList();
+        rewards = (ArrayList)MiniJSON.jsonDecode(Resources.Load<TextAsset>("tables/network_reward").text);
+        stopped = false;
+        listener = new HttpListener();
+        listener.Prefixes.Add(uri.GetLeftPart(UriPartial.Authority) + "/");
+        listener.Start();
+        thread = new Thread(serve) { IsBackground = true };
+        thread.Start();
+    }
+
+    /// Stops serving; returns once its thread has ended.
+    public static void stop()
+    {
+        stopped = true;
+        listener?.Close();
+        thread?.Join();
+    }
+
+    static void serve()
+    {
+        try
+        {
+            while (true)
+            {
+                HttpListenerContext context = listener.GetContext();
+                byte[] answer = Encoding.UTF8.GetBytes(post(context.Request.Url.AbsolutePath, new StreamReader(context.Request.InputStream).ReadToEnd()));
+                context.Response.ContentType = "application/json";
+                context.Response.OutputStream.Write(answer, 0, answer.Length);
+                context.Response.Close();
+            }
+        }
+        catch (Exception) when (stopped) { }
+    }
+
+    // Answers a JSON body posted to "/<api>" with {"result": 0, "data": ...}, or a result other than 0
+    // with a message.
+    static string post(string path, string body)
+    {
         var answer = new Hashtable();
         try
         {
-            answer["data"] = handle(uri.AbsolutePath.Trim('/'), MiniJSON.jsonDecode(body) as Hashtable ?? new Hashtable());
+            answer["data"] = handle(path.Trim('/'), MiniJSON.jsonDecode(body) as Hashtable ?? new Hashtable());
             answer["result"] = 0;
         }
         catch (Refused e)
@@ -44,12 +81,11 @@ public static class GameServer
             answer["result"] = 1;
             answer["message"] = e.Message;
         }
-        return new Reply(MiniJSON.jsonEncode(answer), null);
+        return MiniJSON.jsonEncode(answer);
     }
 
     static object handle(string api, Hashtable param)
     {
-        ArrayList users = load();
         switch (api)
         {
             case "user/login":
@@ -65,7 +101,7 @@ public static class GameServer
                 }
                 user["platform"] = num(param, "platform");
                 user["token"] = Guid.NewGuid().ToString("N");
-                save(users);
+                Engine.save_data("GameServer", users);
                 return new Hashtable { { "hk_token", user["token"] }, { "nickname", user["nickname"] }, { "state", user["state"] },
                                        { "flag_number", user["flag_number"] }, { "rank", user_rank(users, user, num(param, "mode")) }, { "best_flag_number", best_flag(users) } };
             }
@@ -73,7 +109,7 @@ public static class GameServer
             {
                 Hashtable user = find(users, param);
                 user["flag_number"] = num(param, "flag_number");
-                save(users);
+                Engine.save_data("GameServer", users);
                 return new Hashtable { { "flag_number", user["flag_number"] }, { "best_flag_number", best_flag(users) } };
             }
             case "multiplay/score":
@@ -81,11 +117,11 @@ public static class GameServer
                 // The place in the room earns the points of the reward table; a mode's score is their sum.
                 Hashtable user = find(users, param);
                 long mode = num(param, "mode"), place = num(param, "rank"), win_point = 0;
-                foreach (Hashtable row in (ArrayList)MiniJSON.jsonDecode(Resources.Load<TextAsset>("tables/network_reward").text))
+                foreach (Hashtable row in rewards)
                     if (num(row, "rank") == place) win_point = num(row, "win_point");
                 var scores = (Hashtable)user["scores"];
                 scores[mode.ToString()] = num(scores, mode.ToString()) + win_point;
-                save(users);
+                Engine.save_data("GameServer", users);
                 return new Hashtable { { "win_point", win_point }, { "score", scores[mode.ToString()] }, { "rank", user_rank(users, user, mode) } };
             }
             case "ranking/topuser":
@@ -176,13 +212,5 @@ public static class GameServer
     {
         Hashtable top = flag_rows(users).FirstOrDefault();
         return top == null ? 0 : num(top, "flag_number");
-    }
-
-    static ArrayList load() { return MiniJSON.jsonDecode(PlayerPrefs.GetString(KEY, "[]")) as ArrayList ?? new ArrayList(); }
-
-    static void save(ArrayList users)
-    {
-        PlayerPrefs.SetString(KEY, MiniJSON.jsonEncode(users));
-        PlayerPrefs.Save();
     }
 }

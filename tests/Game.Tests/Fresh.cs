@@ -1,20 +1,30 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts from an empty scene and an empty save folder of its own.
-public abstract class Fresh
+// Each test starts from an empty scene and an empty save folder of its own, with the game's server
+// started on a free port of this machine, as the host starts it.
+public abstract class Fresh : IDisposable
 {
     protected Fresh()
     {
         string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("GAME_SAVE_DIR", dir);
+        var free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port);
+        free.Stop();
+        GameServer.start(CMirotraApiManager.server_url);
         Engine.reset();
     }
+
+    public void Dispose() { GameServer.stop(); }
 
     protected static CUser user { get { return CSingleton<CUserManager>.Instance.owner; } }
 

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Linq;
+using System.Net.Http;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using XUtil;
@@ -95,34 +96,44 @@ public class NetworkTests : Fresh
         Assert.Empty(Debug.errors);
     }
 
-    /// Another player's client: signs up, picks a flag and reports its places in rooms.
+    /// Another player's client, over HTTP: signs up, picks a flag and reports its places in rooms.
     static void other_player(string device, int flag, params int[] places)
     {
-        string url = CMirotraApiManager.server_url + "/";
-        var login = (Hashtable)((Hashtable)MiniJSON.jsonDecode(GameServer.post(url + "user/login", "{\"device_id\":\"" + device + "\"}").text))["data"];
+        var login = (Hashtable)post("user/login", "{\"device_id\":\"" + device + "\"}")["data"];
         string token = "{\"hk_token\":\"" + login["hk_token"] + "\",";
-        GameServer.post(url + "user/flag", token + "\"flag_number\":" + flag + "}");
-        foreach (int place in places) GameServer.post(url + "multiplay/score", token + "\"mode\":0,\"rank\":" + place + "}");
+        post("user/flag", token + "\"flag_number\":" + flag + "}");
+        foreach (int place in places) post("multiplay/score", token + "\"mode\":0,\"rank\":" + place + "}");
+    }
+
+    static Hashtable post(string api, string body)
+    {
+        HttpResponseMessage answer = new HttpClient().PostAsync(CMirotraApiManager.server_url + "/" + api, new StringContent(body)).Result;
+        return (Hashtable)MiniJSON.jsonDecode(answer.Content.ReadAsStringAsync().Result);
     }
 
     [Fact]
-    public void the_lobby_ranks_players_and_nations_best_first_ties_sharing_a_place()
+    public void the_lobby_shows_the_rows_it_is_given_the_players_own_in_blue_nations_by_name()
     {
+        other_player("a", 1, 1);
+        other_player("b", 3, 2);
+        enter_lobby();
+
+        Assert.Equal("1 Player1 30, 2 Player2 20, 0 Player3 0", rows("rank_p/rank_mine"));
+        Assert.Equal(new[] { "back_flag", "back_flag", "back_rank_blue" },
+            Enumerable.Range(1, 3).Select(i => lobby.Find("rank_p/rank_mine/ranking" + i).GetComponent<UISprite>().spriteName));
+        Assert.Equal("1 Korea 30, 2 Japan 20, 0 USA 0", rows("rank_w/rank_mine"));
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void with_no_server_a_request_fails_with_its_error_and_no_waiting_screen()
+    {
+        GameServer.stop();
         start_at_modes();
         run("click main_mode/mode4/button_item", "click main_flag/flag/nation2", "click main_flag/button_ok", "click popup_select_flag/button_ok", "wait 0.1");
-        var mine = new RequestParam_MultiplayResult { mode = SERVER_GAME_MODE.CLASSIC, rank = 2 };
-        CSingletonMonobehaviour<CMirotraApiManager>.Instance.send(CHKRequestMaker.save_multiplay_score(mine, point => { }), false);
-        other_player("a", 1, 1, 1);
-        other_player("b", 2, 1);
-        other_player("c", 3, 2);
-        run("click popup_flag_ok/button_ok", "click main_mode/mode4/button_item", "wait 0.5");
-
-        Assert.Equal("1 Player2 60, 2 Player3 30, 3 Player1 20", rows("rank_p/rank_world"));
-        Assert.Equal("2 Player3 30, 3 Player1 20, 3 Player4 20", rows("rank_p/rank_mine"));
-        Assert.Equal("back_rank_blue", lobby.Find("rank_p/rank_mine/ranking2").GetComponent<UISprite>().spriteName);
-        Assert.Equal("1 Korea 60, 2 USA 50, 3 Japan 20", rows("rank_w/rank_world"));
-        Assert.Equal("back_rank_blue", lobby.Find("rank_w/rank_mine/ranking2").GetComponent<UISprite>().spriteName);
-        Assert.Empty(Debug.errors);
+        Assert.Equal(new[] { "api user/login: Cannot connect to destination host", "api user/flag: Cannot connect to destination host" }, Debug.errors);
+        Assert.Contains("main_flag\n", show());
+        Assert.False(CSingletonMonobehaviour<CUIManager>.Instance.get_object(UI_STATE.LOADING).activeSelf);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Networking;
 using System;
 using System.Collections;
 
@@ -24,16 +25,17 @@ public class CMirotraApiManager : CSingletonMonobehaviour<CMirotraApiManager>
     {
         if (show_loading) CLoading.show();
 
-        GameServer.Reply reply = GameServer.post(server_url.TrimEnd('/') + "/" + request.path, XUtil.MiniJSON.jsonEncode(request.param));
-        while (!reply.isDone) yield return null;
+        UnityWebRequest www = UnityWebRequest.Post(server_url.TrimEnd('/') + "/" + request.path, XUtil.MiniJSON.jsonEncode(request.param), "application/json");
+        www.SendWebRequest();
+        while (!www.isDone) yield return null;
 
         if (show_loading) CLoading.hide();
 
-        Hashtable answer = (reply.error == null) ? XUtil.MiniJSON.jsonDecode(reply.text) as Hashtable : null;
+        Hashtable answer = (www.error == null) ? XUtil.MiniJSON.jsonDecode(www.downloadHandler.text) as Hashtable : null;
         if (answer == null || Convert.ToInt32(answer["result"]) != 0)
         {
             // No answer to give: the caller's waiting screen is taken down.
-            Debug.LogError(string.Format("api {0}: {1}", request.path, (answer != null) ? answer["message"] : reply.error));
+            Debug.LogError(string.Format("api {0}: {1}", request.path, (answer != null) ? answer["message"] : www.error));
             CLoading.hide();
             yield break;
         }
