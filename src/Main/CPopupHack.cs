@@ -8,14 +8,9 @@ public class CPopupHack : MonoBehaviour
         CUIManager.add_button_event(transform.FindChild("button_ok").gameObject, gameObject, "on_ok");
     }
 
-    public void refresh()
-    {
-    }
-
     public static void show()
     {
         CSingletonMonobehaviour<CUIManager>.Instance.show(UI_STATE.POPUP_HACK);
-        CSingletonMonobehaviour<CUIManager>.Instance.get_component<CPopupHack>().refresh();
     }
 
     void on_ok()

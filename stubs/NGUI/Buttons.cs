@@ -25,19 +25,17 @@ public class UIButton : MonoBehaviour
 
 public class UIButtonMessage : MonoBehaviour
 {
-    public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
+    public enum Trigger { OnClick }
 
     public GameObject target { get; set; }
     public string functionName = "";
     public Trigger trigger = Trigger.OnClick;
-    public bool includeChildren;
 
     void OnClick()
     {
         if (!enabled || trigger != Trigger.OnClick || string.IsNullOrEmpty(functionName)) return;
         foreach (UIButton b in GetComponents<UIButton>()) if (!b.isEnabled) return;
         GameObject go = target != null ? target : gameObject;
-        if (includeChildren) go.BroadcastMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-        else go.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
     }
 }

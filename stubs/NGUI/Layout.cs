@@ -57,23 +57,17 @@ public class UICenterOnClick : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
 
-    // Active children in order: along a line, then the next line when maxPerLine is reached.
+    // Active children in order, along one line.
     public void Reposition()
     {
         int i = 0;
         foreach (Transform child in transform)
         {
             if (!child.gameObject.activeSelf) continue;
-            int along = maxPerLine > 0 ? i % maxPerLine : i, line = maxPerLine > 0 ? i / maxPerLine : 0;
-            float x = arrangement == Arrangement.Horizontal ? along : line, y = arrangement == Arrangement.Horizontal ? line : along;
-            child.localPosition = new Vector3(x * cellWidth, -y * cellHeight, child.localPosition.z);
+            child.localPosition = new Vector3(i * cellWidth, 0f, child.localPosition.z);
             i++;
         }
     }

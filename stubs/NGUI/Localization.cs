@@ -43,8 +43,6 @@ public static class Localization
         return true;
     }
 
-    public static bool Exists(string key) { return entries.ContainsKey(key); }
-
     /// The text of the key in the current language, English when it has none, else the key itself.
     public static string Get(string key)
     {

@@ -48,13 +48,8 @@ public class TweenPosition : UITweener
 
 public class UIPlayTween : MonoBehaviour
 {
-    public GameObject tweenTarget { get; set; }
-    public bool includeChildren;
-
     public void Play(bool forward)
     {
-        GameObject go = tweenTarget != null ? tweenTarget : gameObject;
-        foreach (UITweener t in includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>())
-            t.Play(forward);
+        foreach (UITweener t in GetComponents<UITweener>()) t.Play(forward);
     }
 }

@@ -123,7 +123,7 @@ public static class PhotonNetwork
         GameObject go = UnityEngine.Object.Instantiate(prefab, position, rotation);
         view.ownerId = 0;
         view.instantiationData = null;
-        go.SendMessage("OnPhotonInstantiate", new PhotonMessageInfo(mono.player, Time.time, go.GetPhotonView()), SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnPhotonInstantiate", new PhotonMessageInfo(), SendMessageOptions.DontRequireReceiver);
         return go;
     }
 

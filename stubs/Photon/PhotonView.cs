@@ -22,7 +22,6 @@ public class PhotonView : Photon.MonoBehaviour
     // appended when the method takes one last.
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        var info = new PhotonMessageInfo(PhotonNetwork.player, Time.time, this);
         bool found = false;
         foreach (UnityEngine.MonoBehaviour script in GetComponents<UnityEngine.MonoBehaviour>())
             foreach (MethodInfo m in script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
@@ -30,7 +29,7 @@ public class PhotonView : Photon.MonoBehaviour
                 if (m.Name != methodName || !m.IsDefined(typeof(PunRPC))) continue;
                 ParameterInfo[] p = m.GetParameters();
                 object[] args = p.Length == parameters.Length + 1 && p[p.Length - 1].ParameterType == typeof(PhotonMessageInfo)
-                    ? parameters.Append(info).ToArray() : parameters;
+                    ? parameters.Append(new PhotonMessageInfo()).ToArray() : parameters;
                 if (p.Length != args.Length) continue;
                 found = true;
                 try { m.Invoke(script, args); }
@@ -51,19 +50,7 @@ public class PunRPC : Attribute { }
 // Every target includes this client, the only one there is.
 public enum PhotonTargets { All, AllBufferedViaServer }
 
-public struct PhotonMessageInfo
-{
-    public readonly PhotonPlayer sender;
-    public readonly double timestamp;
-    public readonly PhotonView photonView;
-
-    public PhotonMessageInfo(PhotonPlayer sender, double timestamp, PhotonView view)
-    {
-        this.sender = sender;
-        this.timestamp = timestamp;
-        photonView = view;
-    }
-}
+public struct PhotonMessageInfo { }
 
 // What OnPhotonSerializeView writes to or reads from. PUN sends no view updates while a player is
 // alone in the room, as one always is here.

@@ -65,4 +65,4 @@ public class TypedLobby
     public string Name;
 }
 
-public enum DisconnectCause { ExceptionOnConnect, Exception, DisconnectByServerTimeout, DisconnectByClientTimeout, MaxCcuReached }
+public enum DisconnectCause { }

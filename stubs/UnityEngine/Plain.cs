@@ -21,7 +21,6 @@ namespace UnityEngine
         }
         public float fieldOfView { get; set; } = 60f;
         public float orthographicSize { get; set; } = 1f;
-        public bool orthographic { get; set; }
         public int cullingMask { get; set; } = -1;
         public float depth { get; set; }
         public float aspect { get { return (float)Screen.width / Screen.height; } }
@@ -31,19 +30,13 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-            if (orthographic) return new Vector3(0.5f + local.x / (2f * orthographicSize * aspect), 0.5f + local.y / (2f * orthographicSize), local.z);
             float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * Mathf.Max(local.z, 1e-4f);
             return new Vector3(0.5f + local.x / (2f * h * aspect), 0.5f + local.y / (2f * h), local.z);
         }
         public Vector3 ViewportToWorldPoint(Vector3 v)
         {
-            Vector3 local;
-            if (orthographic) local = new Vector3((v.x - 0.5f) * 2f * orthographicSize * aspect, (v.y - 0.5f) * 2f * orthographicSize, v.z);
-            else
-            {
-                float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * v.z;
-                local = new Vector3((v.x - 0.5f) * 2f * h * aspect, (v.y - 0.5f) * 2f * h, v.z);
-            }
+            float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * v.z;
+            Vector3 local = new Vector3((v.x - 0.5f) * 2f * h * aspect, (v.y - 0.5f) * 2f * h, v.z);
             return transform.position + transform.rotation * local;
         }
     }
@@ -176,8 +169,7 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        public static int vibrations { get; private set; }
-        public static void Vibrate() { vibrations++; }
+        public static void Vibrate() { }
     }
 
     // ---- physics ----
@@ -207,7 +199,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
@@ -216,7 +207,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
         public Vector3 velocity { get; set; }
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         /// A change of velocity at once (the only mode the scripts use).
@@ -246,7 +236,7 @@ namespace UnityEngine
                 if (go.destroyed || !go.activeInHierarchy) continue;
                 Rigidbody body = go.components.OfType<Rigidbody>().FirstOrDefault();
                 if (body == null || body.isKinematic) continue;
-                if (body.useGravity) body.velocity += gravity * dt;
+                body.velocity += gravity * dt;
                 body.position += body.velocity * dt;
                 foreach (Collider col in colliders(-1).Where(c => c.isTrigger && c.gameObject != go).ToArray())
                 {
@@ -276,7 +266,7 @@ namespace UnityEngine
                 if (!intersect(a, b - a, col.local_extents, out float t) || t > best) continue;
                 best = t;
                 found = true;
-                hit = new RaycastHit { point = origin + (end - origin) * t, distance = max_distance * t, collider = col, normal = -direction };
+                hit = new RaycastHit { point = origin + (end - origin) * t, distance = max_distance * t, collider = col };
             }
             return found;
         }

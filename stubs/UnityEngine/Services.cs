@@ -11,22 +11,17 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get { return Engine.frame_count; } }
         internal static void advance(float frame)
         {
-            unscaledDeltaTime = frame;
-            unscaledTime += frame;
             deltaTime = frame * timeScale;
             time += deltaTime;
         }
-        internal static void reset() { time = unscaledTime = deltaTime = unscaledDeltaTime = 0f; timeScale = 1f; }
+        internal static void reset() { time = deltaTime = 0f; timeScale = 1f; }
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     /// Input as the host gives it: a tap is a mouse-button-0 press for one frame; `back` is Escape.
     public static class Input

@@ -1,64 +1,32 @@
-// Stand-in for the iTween library: iTween moves its object along a path over time with an ease and
-// then sends its oncomplete message; iTweenEvent starts one from its Values; iTweenPath holds the
-// named paths of the scene.
+// Stand-in for the iTween library: iTween moves its object along a named path over time (linear, the
+// ease the game sets); iTweenEvent starts one from its Values; iTweenPath holds the named paths of
+// the scene.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInSine, easeOutSine, easeInOutSine }
+    public enum EaseType { linear }
 
     Vector3[] nodes;
-    float time = 1f, delay, elapsed;
-    EaseType ease = EaseType.linear;
-    string oncomplete;
-    GameObject oncompletetarget;
-    object oncompleteparams;
+    float time = 1f, elapsed;
 
-    /// Moves target through the points of args["path"] (a path name or Vector3[]) in args["time"] seconds.
+    /// Moves target through the points of the path named args["path"] in args["time"] seconds.
     public static void MoveTo(GameObject target, IDictionary<string, object> args)
     {
         foreach (iTween running in target.GetComponents<iTween>()) Destroy(running);
         iTween tween = target.AddComponent<iTween>();
-        object path = args.ContainsKey("path") ? args["path"] : null;
-        tween.nodes = path as Vector3[] ?? iTweenPath.GetPath(path as string) ?? new[] { target.transform.position };
-        if (args.ContainsKey("position")) tween.nodes = new[] { target.transform.position, (Vector3)args["position"] };
+        tween.nodes = iTweenPath.GetPath(args["path"] as string) ?? new[] { target.transform.position };
         if (args.ContainsKey("time")) tween.time = System.Convert.ToSingle(args["time"]);
-        if (args.ContainsKey("delay")) tween.delay = System.Convert.ToSingle(args["delay"]);
-        if (args.ContainsKey("easetype")) tween.ease = args["easetype"] is EaseType e ? e : (EaseType)System.Enum.Parse(typeof(EaseType), args["easetype"].ToString());
-        if (args.ContainsKey("oncomplete")) tween.oncomplete = args["oncomplete"] as string;
-        if (args.ContainsKey("oncompletetarget")) tween.oncompletetarget = args["oncompletetarget"] as GameObject;
-        if (args.ContainsKey("oncompleteparams")) tween.oncompleteparams = args["oncompleteparams"];
         tween.transform.position = tween.nodes[0];
     }
 
     void Update()
     {
         elapsed += Time.deltaTime;
-        if (elapsed < delay) return;
-        float t = time <= 0f ? 1f : Mathf.Clamp01((elapsed - delay) / time);
-        transform.position = point_on_path(ease_of(t));
-        if (t < 1f) return;
-        Destroy(this);
-        if (!string.IsNullOrEmpty(oncomplete))
-            (oncompletetarget != null ? oncompletetarget : gameObject).SendMessage(oncomplete, oncompleteparams, SendMessageOptions.DontRequireReceiver);
-    }
-
-    float ease_of(float t)
-    {
-        switch (ease)
-        {
-            case EaseType.easeInQuad: return t * t;
-            case EaseType.easeOutQuad: return t * (2f - t);
-            case EaseType.easeInOutQuad: return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-            case EaseType.easeInCubic: return t * t * t;
-            case EaseType.easeOutCubic: return 1f - Mathf.Pow(1f - t, 3f);
-            case EaseType.easeInOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - Mathf.Pow(-2f * t + 2f, 3f) / 2f;
-            case EaseType.easeInSine: return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-            case EaseType.easeOutSine: return Mathf.Sin(t * Mathf.PI / 2f);
-            case EaseType.easeInOutSine: return -(Mathf.Cos(Mathf.PI * t) - 1f) / 2f;
-            default: return t;
-        }
+        float t = time <= 0f ? 1f : Mathf.Clamp01(elapsed / time);
+        transform.position = point_on_path(t);
+        if (t >= 1f) Destroy(this);
     }
 
     /// A Catmull-Rom curve through the nodes, as iTween draws its paths.

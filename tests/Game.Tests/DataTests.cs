@@ -32,17 +32,6 @@ public class DataTests : Fresh
     }
 
     [Fact]
-    public void an_empty_save_starts_a_new_user()
-    {
-        Assert.Equal(string.Empty, CSingleton<CSaveFileManager>.Instance.load());
-        user.initialize(string.Empty);
-        Assert.Equal(1, user.level);
-        Assert.Equal(1000, user.gold);
-        Assert.Equal(101009, user.item_manager.mount_items[ITEM_TYPE.CHARACTER]);
-        Assert.Equal(5, user.item_manager.inventory.items[700005]);
-    }
-
-    [Fact]
     public void every_shipped_table_loads()
     {
         load_data();

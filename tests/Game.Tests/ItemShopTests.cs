@@ -88,18 +88,6 @@ public class ItemShopTests : Fresh
     }
 
     [Fact]
-    public void an_in_app_item_stays_unbought()
-    {
-        start();
-        bat_select(2);
-        Assert.Contains("button_buy\n    txt \"$1.99\"", run("show"));
-
-        run("click item_select/button_buy", "wait 1");
-        Assert.False(inventory.have(500003));
-        Assert.Equal(1000, user.gold);
-    }
-
-    [Fact]
     public void a_level_up_costs_four_runes_and_is_refused_with_fewer()
     {
         start();

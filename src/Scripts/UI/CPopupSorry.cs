@@ -8,14 +8,9 @@ public class CPopupSorry : MonoBehaviour
         CUIManager.add_button_event(transform.FindChild("button_ok").gameObject, gameObject, "on_ok");
     }
 
-    public void refresh()
-    {
-    }
-
     public static void show()
     {
         CSingletonMonobehaviour<CUIManager>.Instance.show(UI_STATE.POPUP_SORRY);
-        CSingletonMonobehaviour<CUIManager>.Instance.get_component<CPopupSorry>().refresh();
         CSingletonMonobehaviour<CSoundManager>.Instance.play("FX_UI_BYTTON_FAIL");
     }
 

@@ -9,14 +9,9 @@ public class CPopupContinue : MonoBehaviour
         CUIManager.add_button_event(transform.FindChild("button_cancel").gameObject, gameObject, "on_cancel");
     }
 
-    public void refresh()
-    {
-    }
-
     public static void show()
     {
         CSingletonMonobehaviour<CUIManager>.Instance.show(UI_STATE.POPUP_CONTINUE);
-        CSingletonMonobehaviour<CUIManager>.Instance.get_component<CPopupContinue>().refresh();
     }
 
     void on_continue()
