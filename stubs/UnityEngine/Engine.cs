@@ -397,7 +397,8 @@ namespace UnityEngine
         }
 
         /// What the settings' "prefabs" part says a prefab holds: for each path under it ("a{0..3}"
-        /// makes a0 to a3), the components by type name.
+        /// makes a0 to a3), the components by type name; or the object's layer, tag and position
+        /// and its components with their field values.
         internal static void build_prefab(GameObject prefab, string resource_path)
         {
             if (inspector == null) inspector = load_inspector();
@@ -410,10 +411,18 @@ namespace UnityEngine
                 for (int i = first; i <= last; i++)
                 {
                     Transform t = path.Length == 0 ? prefab.transform : prefab.transform.Find(range.Success ? path.Replace(range.Value, i.ToString()) : path);
-                    foreach (object type_name in (ArrayList)part.Value)
+                    Hashtable fields = part.Value as Hashtable, components = fields?["components"] as Hashtable;
+                    if (fields != null)
+                    {
+                        t.gameObject.layer = LayerMask.NameToLayer((string)fields["layer"]);
+                        t.gameObject.tag = (string)fields["tag"];
+                        t.localPosition = (Vector3)convert(fields["position"], typeof(Vector3));
+                    }
+                    foreach (object type_name in components?.Keys ?? (ICollection)part.Value)
                     {
                         Type type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).First(x => x.Name == type_name.ToString() && typeof(Component).IsAssignableFrom(x));
-                        if (t.gameObject.GetComponents<Component>().All(c => c.GetType() != type)) t.gameObject.AddComponent(type);
+                        Component c = t.gameObject.GetComponents<Component>().FirstOrDefault(x => x.GetType() == type) ?? t.gameObject.AddComponent(type);
+                        foreach (DictionaryEntry v in components?[type_name] as Hashtable ?? new Hashtable()) set_member(c, type, v.Key.ToString(), v.Value);
                     }
                 }
             }

@@ -200,7 +200,7 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 center { get; set; } = Vector3.zero;
-        public Vector3 size { get; set; } = Vector3.one;
+        public Vector3 size = Vector3.one;
         internal override Vector3 local_center { get { return center; } }
         internal override Vector3 local_extents { get { return size * 0.5f; } }
     }

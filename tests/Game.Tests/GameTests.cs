@@ -36,7 +36,7 @@ public class GameTests : Fresh
         CPlayRecord record = play.play_record;
         Assert.Equal(20, record.pitch_count);
         Assert.True(record.homerun > 0 && record.hit_perfect_count > 0);
-        int paid = 2 * (record.homerun * 10 + record.hit_perfect_count * 5);
+        int paid = 2 * (record.homerun * 10 + record.hit_perfect_count * 5 + play.bonus_object_manager.prize_coin);
         Assert.Equal(gold + paid + RefLevel.get_level(user.exp).coin, user.gold);
         Assert.Equal(2, user.level);
         Assert.False(user.item_manager.inventory.have(800001));
@@ -48,6 +48,20 @@ public class GameTests : Fresh
         Assert.Equal(2 * (int)(record.score * 0.05f), saved.exp);
         Assert.Contains("popup_level\n", HostCommands.run("show"));
         Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
+    public void a_hit_through_an_ad_balloon_breaks_it_and_its_coins_join_the_gold()
+    {
+        start();
+        int gold = user.gold;
+        run("click main/play", "click main_mode/mode1/button_item", "wait 10.6", "tap", "wait 4.98", "tap", "wait 5");
+        Assert.Equal(2, Object.FindObjectsOfType<CObstacleMovement>().Length);
+
+        run("wait 200", "click popup_continue/button_cancel", "wait 3", "click popup_result_two/button_ok");
+        Assert.Contains("coin_bonus\n      no \"+10\"", run("show"));
+        CPlayRecord record = play.play_record;
+        Assert.Equal(gold + record.homerun * 10 + record.hit_perfect_count * 5 + 10, user.gold);
     }
 
     [Fact]
