@@ -1,6 +1,6 @@
 // Stand-in for the Android Native plug-in's AdMob part (GoogleMobileAd): a banner loads on the next
-// frame (nothing is drawn); an interstitial loads on the next frame and, when shown, opens and
-// closes at once. Nothing is paid.
+// frame; showing and hiding it are GAME_LOG lines (nothing is drawn); an interstitial loads on the
+// next frame and, when shown, opens and closes at once. Nothing is paid.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,8 +22,8 @@ public class GoogleMobileAdBanner
         Refresh();
     }
 
-    public void Show() { }
-    public void Hide() { }
+    public void Show() { Debug.Log("AdMob: banner " + id + " shown"); }
+    public void Hide() { Debug.Log("AdMob: banner " + id + " hidden"); }
 
     /// Loads an ad; OnLoadedAction comes on the next frame.
     public void Refresh()

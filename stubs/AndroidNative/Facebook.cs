@@ -1,8 +1,11 @@
-// Stand-in for the Android Native plug-in's Facebook part (SPFacebook, FB_*): login as a local user,
-// app scores kept as posted, friends and app requests in lists that start empty (no server). Profile
-// images are blank textures. Answers come through the plug-in's events on the next frame; Graph API
-// calls are GAME_LOG lines.
+// Stand-in for the Android Native plug-in's Facebook part (SPFacebook, FB_*): login as a local user
+// ("local_user"); what the server holds for it is kept in Facebook.json in the save folder, read at
+// the start: {"score": the user's app score, "friends": [{"id", "name", "score" (none if the friend
+// has not played)}], "requests": [{"from_id", "from_name", "data" ("GIFT" or "INVITE")}]} (requests
+// sent to the user). Requests the user sends go to no one. Profile images are blank textures.
+// Answers come through the plug-in's events on the next frame; Graph API calls are GAME_LOG lines.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -50,11 +53,12 @@ public class FB_AppRequest
 {
     public string FromId, FromName, Data = "";
     public FB_AppRequestState State = FB_AppRequestState.Pending;
+    internal Hashtable entry;
 
     public void Delete()
     {
         State = FB_AppRequestState.Deleted;
-        SPFacebook.Instance.AppRequests.Remove(this);
+        SPFacebook.Instance.remove(this);
     }
 }
 
@@ -64,7 +68,8 @@ public class SPFacebook : SA_Singleton<SPFacebook>
     public static event Action<FB_Result> OnAuthCompleteAction, OnFriendsDataRequestCompleteAction, OnAppScoresRequestCompleteAction,
         OnAppRequestCompleteAction, OnAppRequestsLoaded;
 
-    readonly Dictionary<string, FB_Score> posted = new Dictionary<string, FB_Score>();
+    const string FILE = "Facebook";
+    Hashtable data;
 
     public bool IsLoggedIn { get; private set; }
     public string UserId { get { return IsLoggedIn ? userInfo.Id : ""; } }
@@ -73,12 +78,15 @@ public class SPFacebook : SA_Singleton<SPFacebook>
     /// App scores as last loaded: by user id, and highest first.
     public Dictionary<string, FB_Score> appScores { get; private set; } = new Dictionary<string, FB_Score>();
     public List<FB_Score> applicationScoreList { get; private set; } = new List<FB_Score>();
-    /// Requests sent to this user; none arrive here, a test may add some.
+    /// Requests sent to this user, as last loaded.
     public List<FB_AppRequest> AppRequests { get; private set; } = new List<FB_AppRequest>();
     /// The Graph API caller.
     public SPFacebook FB { get { return this; } }
 
     public void Init() { }
+
+    void Awake() { data = Engine.load_data(FILE) as Hashtable ?? new Hashtable(); }
+    IEnumerable<Hashtable> list(string key) { return (data[key] as ArrayList ?? new ArrayList()).Cast<Hashtable>(); }
 
     public void Login(params string[] scopes)
     {
@@ -103,12 +111,19 @@ public class SPFacebook : SA_Singleton<SPFacebook>
         AppRequests.Clear();
     }
 
-    public void LoadFrendsInfo(int limit) { answer(r => OnFriendsDataRequestCompleteAction?.Invoke(r)); }
+    public void LoadFrendsInfo(int limit)
+    {
+        answer(r =>
+        {
+            if (r.IsSucceeded) friendsList = list("friends").Take(limit).Select(f => new FB_UserInfo { Id = (string)f["id"], Name = (string)f["name"] }).ToList();
+            OnFriendsDataRequestCompleteAction?.Invoke(r);
+        });
+    }
 
     /// Keeps the user's score as posted (the last one counts).
     public void SubmitScore(int score)
     {
-        if (IsLoggedIn) posted[UserId] = new FB_Score { UserId = UserId, UserName = userInfo.Name, value = score };
+        if (IsLoggedIn) { data["score"] = score; Engine.save_data(FILE, data); }
     }
 
     /// The lists change when the answer comes.
@@ -118,8 +133,10 @@ public class SPFacebook : SA_Singleton<SPFacebook>
         {
             if (r.IsSucceeded)
             {
-                appScores = new Dictionary<string, FB_Score>(posted);
-                applicationScoreList = posted.Values.OrderByDescending(s => s.value).ToList();
+                var scores = list("friends").Where(f => f["score"] != null).Select(f => new FB_Score { UserId = (string)f["id"], UserName = (string)f["name"], value = Convert.ToInt32(f["score"]) }).ToList();
+                if (data["score"] != null) scores.Add(new FB_Score { UserId = UserId, UserName = userInfo.Name, value = Convert.ToInt32(data["score"]) });
+                applicationScoreList = scores.OrderByDescending(s => s.value).ToList();
+                appScores = applicationScoreList.ToDictionary(s => s.UserId);
             }
             OnAppScoresRequestCompleteAction?.Invoke(r);
         });
@@ -131,7 +148,21 @@ public class SPFacebook : SA_Singleton<SPFacebook>
         answer(r => OnAppRequestCompleteAction?.Invoke(r));
     }
 
-    public void LoadPendingRequests() { answer(r => OnAppRequestsLoaded?.Invoke(r)); }
+    public void LoadPendingRequests()
+    {
+        answer(r =>
+        {
+            if (r.IsSucceeded) AppRequests = list("requests").Select(q => new FB_AppRequest { FromId = (string)q["from_id"], FromName = (string)q["from_name"], Data = (string)q["data"], entry = q }).ToList();
+            OnAppRequestsLoaded?.Invoke(r);
+        });
+    }
+
+    internal void remove(FB_AppRequest request)
+    {
+        AppRequests.Remove(request);
+        ((ArrayList)data["requests"]).Remove(request.entry);
+        Engine.save_data(FILE, data);
+    }
 
     public void API(string query, FB_HttpMethod method, Action<FB_Result> callback)
     {

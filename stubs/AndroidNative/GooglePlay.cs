@@ -1,7 +1,9 @@
 // Stand-in for the Android Native plug-in's Google Play Games part: sign-in (GooglePlayConnection),
-// leaderboards and achievements (GooglePlayManager), kept in memory for the signed-in local player.
+// leaderboards and achievements (GooglePlayManager) of the signed-in local player, kept in
+// GooglePlay.json in the save folder: {"scores":{board:best}, "unlocked":[id], "steps":{id:n}}.
 // Answers come through the plug-in's events on the next frame; its screens are log lines (GAME_LOG).
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -71,10 +73,20 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 
     static bool connected { get { return GooglePlayConnection.Instance.IsConnected; } }
 
+    void Awake()
+    {
+        if (!(Engine.load_data("GooglePlay") is Hashtable data)) return;
+        foreach (DictionaryEntry e in (Hashtable)data["scores"]) best_scores[(string)e.Key] = Convert.ToInt64(e.Value);
+        foreach (DictionaryEntry e in (Hashtable)data["steps"]) steps[(string)e.Key] = Convert.ToInt32(e.Value);
+        unlocked.UnionWith(((ArrayList)data["unlocked"]).Cast<string>());
+    }
+
+    void save() { Engine.save_data("GooglePlay", new Hashtable { { "scores", best_scores }, { "unlocked", unlocked }, { "steps", steps } }); }
+
     /// Keeps the player's best score on the board; not signed in, nothing is kept.
     public void SubmitScoreById(string leaderboard_id, long score)
     {
-        if (connected && (!best_scores.TryGetValue(leaderboard_id, out long best) || score > best)) best_scores[leaderboard_id] = score;
+        if (connected && (!best_scores.TryGetValue(leaderboard_id, out long best) || score > best)) { best_scores[leaderboard_id] = score; save(); }
     }
 
     /// A board with no score of the player answers failed, as does any call before sign-in.
@@ -89,7 +101,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
     /// The first unlock shows Google's "achievement unlocked" note; later ones change nothing.
     public void UnlockAchievementById(string id)
     {
-        if (connected && unlocked.Add(id)) Debug.Log("Google Play: achievement unlocked " + id);
+        if (connected && unlocked.Add(id)) { Debug.Log("Google Play: achievement unlocked " + id); save(); }
     }
 
     public void IncrementAchievementById(string id, int steps)
@@ -97,6 +109,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
         if (!connected) return;
         this.steps.TryGetValue(id, out int done);
         this.steps[id] = done + steps;
+        save();
     }
 
     public void ShowAchievementsUI()

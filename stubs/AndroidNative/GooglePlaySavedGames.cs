@@ -1,8 +1,10 @@
 // Stand-in for the Android Native plug-in's Google Play saved games. This device's copy of each
-// snapshot is kept in memory, the cloud's in PlayerPrefs so it survives a restart:
-// "AN_SavedGame_<name>" = "modified ms|description base64|data base64", names under "AN_SavedGames".
-// A load that finds the two copies differ raises ActionConflict. Answers come on the next frame.
+// snapshot is kept in memory, the cloud's in GooglePlaySavedGames.json in the save folder, apart
+// from the device's PlayerPrefs: {"<name>": "modified ms|description base64|data base64"}, read at
+// each request (another device may change it). A load that finds the two copies differ raises
+// ActionConflict. Answers come on the next frame.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -43,7 +45,7 @@ public class GP_SnapshotConflict
 
 public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesManager>
 {
-    const string KEY = "AN_SavedGame_", NAMES = "AN_SavedGames";
+    const string FILE = "GooglePlaySavedGames";
 
     public static event Action<GooglePlayResult> ActionAvailableGameSavesLoaded;
     public static event Action<GP_SpanshotLoadResult> ActionGameSaveLoaded, ActionGameSaveResult;
@@ -53,13 +55,14 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
     public List<GP_SnapshotMeta> AvailableGameSaves { get; private set; } = new List<GP_SnapshotMeta>();
     readonly Dictionary<string, string> device = new Dictionary<string, string>();
 
+    static Hashtable cloud { get { return Engine.load_data(FILE) as Hashtable ?? new Hashtable(); } }
     static string not_signed_in { get { return GooglePlayConnection.Instance.IsConnected ? null : "not signed in"; } }
 
     public void LoadAvailableSavedGames()
     {
         string error = not_signed_in;
         if (error == null)
-            AvailableGameSaves = names().Select(n => decode(n, PlayerPrefs.GetString(KEY + n)).meta).OrderByDescending(m => m.LastModifiedTimestamp).ToList();
+            AvailableGameSaves = cloud.Cast<DictionaryEntry>().Select(e => decode((string)e.Key, (string)e.Value).meta).OrderByDescending(m => m.LastModifiedTimestamp).ToList();
         Engine.later(() => ActionAvailableGameSavesLoaded?.Invoke(new GooglePlayResult(error)));
     }
 
@@ -77,23 +80,22 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
 
     public void LoadSpanshotByName(string name)
     {
-        string error = not_signed_in;
-        if (error == null && !PlayerPrefs.HasKey(KEY + name)) error = "no snapshot named " + name;
+        string error = not_signed_in, copy = cloud[name] as string;
+        if (error == null && copy == null) error = "no snapshot named " + name;
         if (error != null)
         {
             Engine.later(() => ActionGameSaveLoaded?.Invoke(new GP_SpanshotLoadResult(null, error)));
             return;
         }
-        string cloud = PlayerPrefs.GetString(KEY + name);
-        if (device.TryGetValue(name, out string mine) && mine != cloud)
+        if (device.TryGetValue(name, out string mine) && mine != copy)
         {
-            var conflict = new GP_SnapshotConflict(decode(name, mine), decode(name, cloud));
+            var conflict = new GP_SnapshotConflict(decode(name, mine), decode(name, copy));
             // With no one to choose, the cloud's copy is kept.
             Engine.later(() => { if (ActionConflict != null) ActionConflict(conflict); else conflict.Resolve(conflict.ConflictingSnapshot); });
             return;
         }
-        device[name] = cloud;
-        GP_Snapshot s = decode(name, cloud);
+        device[name] = copy;
+        GP_Snapshot s = decode(name, copy);
         Engine.later(() => ActionGameSaveLoaded?.Invoke(new GP_SpanshotLoadResult(s, null)));
     }
 
@@ -108,16 +110,9 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
     {
         string name = s.meta.Title, code = encode(s);
         device[name] = code;
-        PlayerPrefs.SetString(KEY + name, code);
-        List<string> all = names();
-        if (!all.Contains(name)) PlayerPrefs.SetString(NAMES, string.Join("\n", all.Append(name)));
-        PlayerPrefs.Save();
-    }
-
-    static List<string> names()
-    {
-        string all = PlayerPrefs.GetString(NAMES);
-        return all == "" ? new List<string>() : all.Split('\n').ToList();
+        Hashtable all = cloud;
+        all[name] = code;
+        Engine.save_data(FILE, all);
     }
 
     static string encode(GP_Snapshot s)

@@ -1,11 +1,12 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
 // The option screen, the language, the cloud save and the small popups, through the host's commands.
 public class OptionTests : Fresh
 {
-    const string CLOUD = "AN_SavedGame_hrk_userinfo_d1";
+    static string cloud { get { return Path.Combine(Application.persistentDataPath, "GooglePlaySavedGames.json"); } }
 
     /// Starts (or restarts) as the host does, past the tutorial.
     static string saved { get { return CSingleton<CSaveFileManager>.Instance.load(); } }
@@ -114,15 +115,28 @@ public class OptionTests : Fresh
         start();
         run("click main/button_sound");
         upload();
-        string older = PlayerPrefs.GetString(CLOUD);
+        string older = File.ReadAllText(cloud);
         user.update_gold(500);
         upload();
         user.update_gold(500);
 
         run("click optioin/button_download", "wait 1");
-        PlayerPrefs.SetString(CLOUD, older); // another device's older copy reaches the cloud meanwhile
+        File.WriteAllText(cloud, older); // another device's older copy reaches the cloud meanwhile
         run("click popup_download/button_ok", "click popup_download_ok/button_ok", "wait 1");
         Assert.Equal(1500, user.gold);
+    }
+
+    [Fact]
+    public void a_bad_save_is_cleared_and_the_cloud_copy_still_downloads()
+    {
+        start();
+        run("click main/button_sound");
+        upload();
+        user.update_from_json_string("{\"version\":7}");
+        Assert.Equal("", saved);
+        run("click optioin/button_download", "wait 1", "click popup_download/button_ok", "click popup_download_ok/button_ok", "wait 1");
+        Assert.Contains("\"gold\":1000", saved);
+        Assert.Empty(Debug.errors);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -34,6 +35,11 @@ public class SocialTests : Fresh
         Assert.Equal(Enumerable.Range(0, table.Count).Where(i => table[i].condition <= records[table[i].achievement_type]), opened.OrderBy(i => i));
         Assert.NotEmpty(opened);
         Assert.Empty(Debug.errors);
+
+        start(); // a restart keeps the board and the friends' list
+        screen = run("click main_list/facebook/login/button", "wait 0.1", "click main/play", "wait 1", "show");
+        Assert.Contains("world \"" + best + "\"", screen);
+        Assert.Contains("name \"Player\"\n          score \"" + best + "\"", screen);
     }
 
     [Fact]
@@ -99,9 +105,10 @@ public class SocialTests : Fresh
     [Fact]
     public void a_friend_gets_one_gift_a_day_and_an_invited_friend_leaves_the_invite_list()
     {
+        File.WriteAllText(Path.Combine(Directory.CreateDirectory(Application.persistentDataPath).FullName, "Facebook.json"),
+            "{\"friends\":[{\"id\":\"f1\",\"name\":\"Ann\"},{\"id\":\"f2\",\"name\":\"Bob\"}]}");
         start();
         run("click main_list/facebook/login/button", "wait 0.1");
-        SA_Singleton<SPFacebook>.Instance.friendsList.AddRange(new[] { new FB_UserInfo { Id = "f1", Name = "Ann" }, new FB_UserInfo { Id = "f2", Name = "Bob" } });
         string invite = run("click main_list/facebook_board/button_invite", "wait 0.1", "show");
         Assert.Contains("\"Ann\"", invite);
         run("click popup_invite/Scroll View/UIGrid/slot(Clone)", "click popup_invite/button_invite", "wait 0.1");

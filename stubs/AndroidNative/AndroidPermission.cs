@@ -1,5 +1,5 @@
-// The device's runtime permissions (storage, accounts) that sharing needs. This platform has no
-// permission dialogs: nothing is denied.
+// Stand-in for the platform's runtime permission plug-in (AndroidPermission): the storage and
+// accounts permissions that sharing needs. There are no permission dialogs here: nothing is denied.
 public class AndroidPermission
 {
     public void Init()
