@@ -33,7 +33,7 @@ public class UIButtonMessage : MonoBehaviour
 
     void OnClick()
     {
-        if (!enabled || trigger != Trigger.OnClick || string.IsNullOrEmpty(functionName)) return;
+        if (!enabled || string.IsNullOrEmpty(functionName)) return;
         foreach (UIButton b in GetComponents<UIButton>()) if (!b.isEnabled) return;
         GameObject go = target != null ? target : gameObject;
         go.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
