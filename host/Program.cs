@@ -35,7 +35,10 @@ public static class HostCommands
         {
             case "quit": return null;
             case "wait":
-                Engine.run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+                float seconds;
+                if (words.Length < 2 || !float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+                    return "bad command: wait S, S in seconds\n";
+                Engine.run(seconds);
                 return "";
             case "tap":
                 Input.tap();

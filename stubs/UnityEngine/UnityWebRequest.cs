@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         Uri uri;
@@ -35,6 +35,8 @@ namespace UnityEngine.Networking
                 isDone = true;
             });
         }
+
+        public void Dispose() { content.Dispose(); }
     }
 
     public class DownloadHandler

@@ -15,5 +15,6 @@ public class StartTests : Fresh
         Assert.Contains("main_records\n", screen);
         Assert.Contains("tutorial\n", screen);
         Assert.Empty(Debug.errors);
+        Assert.Equal("bad command: wait S, S in seconds\n", run("wait"));
     }
 }

@@ -47,7 +47,7 @@ public class CPopupYouWin : MonoBehaviour
         CSingletonMonobehaviour<CFacebookManager>.Instance.rank = 0;
         CSingletonMonobehaviour<CFacebookManager>.Instance.prev_rank = 0;
 
-        SA_Singleton<SPFacebook>.Instance.FB.API(string.Format("/{0}/notifications?access_token=YOUR_APP_ID|YOUR_APP_SECRET&template=@[{1}] just passed your high score", fb_score.UserId, CSingletonMonobehaviour<CFacebookManager>.Instance.get_user_id()), FB_HttpMethod.POST, callback_you_win);
+        SA_Singleton<SPFacebook>.Instance.FB.API(string.Format("/{0}/notifications?template=@[{1}] just passed your high score", fb_score.UserId, CSingletonMonobehaviour<CFacebookManager>.Instance.get_user_id()), FB_HttpMethod.POST, callback_you_win);
     }
 
     public static void show()

@@ -53,8 +53,10 @@ public class CCloudSaveManager : CSingletonMonobehaviour<CCloudSaveManager>
         {
             CLoading.show();
             var meta = GooglePlaySavedGamesManager.Instance.AvailableGameSaves[0];
-            GooglePlaySavedGamesManager.ActionGameSaveLoaded += (GP_SpanshotLoadResult obj) => 
+            Action<GP_SpanshotLoadResult> loaded = null;
+            loaded = (GP_SpanshotLoadResult obj) => 
             {
+                GooglePlaySavedGamesManager.ActionGameSaveLoaded -= loaded;
                 CLoading.hide();
                 if (obj.IsSucceeded)
                 {
@@ -73,6 +75,7 @@ public class CCloudSaveManager : CSingletonMonobehaviour<CCloudSaveManager>
                 }
                 return;
             };
+            GooglePlaySavedGamesManager.ActionGameSaveLoaded += loaded;
             GooglePlaySavedGamesManager.Instance.LoadSpanshotByName(meta.Title);
         }
         else
@@ -123,6 +126,7 @@ public class CCloudSaveManager : CSingletonMonobehaviour<CCloudSaveManager>
     {
         // remove listner
         GooglePlaySavedGamesManager.ActionGameSaveLoaded -= android_loaded_callback;
+        GooglePlaySavedGamesManager.ActionConflict -= android_conflict_callback;
 
         CLoading.hide();
         if (res.IsSucceeded)

@@ -25,7 +25,7 @@ public class CMirotraApiManager : CSingletonMonobehaviour<CMirotraApiManager>
     {
         if (show_loading) CLoading.show();
 
-        UnityWebRequest www = UnityWebRequest.Post(server_url.TrimEnd('/') + "/" + request.path, XUtil.MiniJSON.jsonEncode(request.param), "application/json");
+        using UnityWebRequest www = UnityWebRequest.Post(server_url.TrimEnd('/') + "/" + request.path, XUtil.MiniJSON.jsonEncode(request.param), "application/json");
         www.SendWebRequest();
         while (!www.isDone) yield return null;
 
