@@ -123,6 +123,7 @@ public class CMainMode : MonoBehaviour
 
 	private Transform mode4_loading;
 	private Transform[] buffs;
+	private Action< GP_LeaderboardResult > scores_list_loaded;
 
 	void Awake()
 	{
@@ -191,7 +192,8 @@ public class CMainMode : MonoBehaviour
 
 		mode_networking_classic.score.text = string.Empty;
 		
-		GooglePlayManager.ActionScoresListLoaded += delegate( GP_LeaderboardResult obj )
+		GooglePlayManager.ActionScoresListLoaded -= scores_list_loaded;
+		GooglePlayManager.ActionScoresListLoaded += scores_list_loaded = delegate( GP_LeaderboardResult obj )
 		{
 			if ( obj.IsSucceeded == true )
 			{
@@ -281,12 +283,17 @@ public class CMainMode : MonoBehaviour
 		}
 		else
 		{
-			GooglePlayConnection.ActionPlayerConnected += delegate(  ) {
-				CSingletonMonobehaviour< CLeaderboardManager >.Instance.show();
-			};
+			GooglePlayConnection.ActionPlayerConnected -= show_leaderboard;
+			GooglePlayConnection.ActionPlayerConnected += show_leaderboard;
 
 			CSingletonMonobehaviour< CLeaderboardManager >.Instance.sign_in();
 		}
+	}
+
+	void show_leaderboard( )
+	{
+		GooglePlayConnection.ActionPlayerConnected -= show_leaderboard;
+		CSingletonMonobehaviour< CLeaderboardManager >.Instance.show();
 	}
 
 	void on_back( )

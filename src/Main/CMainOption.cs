@@ -180,7 +180,7 @@ public class CMainOption : MonoBehaviour
 
 		string recipient = "contact@support-studio.example";
 		string subject = "HOMERUNKING";
-		string bodyEscaped = "" + stDevice.ToString();
+		string bodyEscaped = Uri.EscapeDataString( stDevice.ToString() );
 		Application.OpenURL("mailto:" + recipient + "?subject=" + subject + "&body=" + bodyEscaped);
 	}
 

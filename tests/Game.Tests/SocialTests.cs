@@ -132,5 +132,17 @@ public class SocialTests : Fresh
         user.facebook_data.set_send_time("f1", DateTime.Now.Ticks - 1);
         slot.refresh(ann);
         Assert.True(gift.activeSelf);
+
+        // a slot given another friend before the first one's picture came shows the second one's
+        var bob = new FB_Score { UserId = "f2", UserName = "Bob" };
+        slot.refresh(bob);
+        run("wait 0.1");
+        Assert.Same(bob.GetProfileImage(FB_ProfileImageSize.square), slot.transform.FindChild("picture").GetComponent<UITexture>().mainTexture);
+        var row = GameObject.create_placeholder("slot").AddComponent<CFacebookInviteSlot>();
+        var cid = new FB_UserInfo { Id = "f3", Name = "Cid" };
+        row.refresh(new FB_UserInfo { Id = "f2", Name = "Bob" });
+        row.refresh(cid);
+        run("wait 0.1");
+        Assert.Same(cid.GetProfileImage(FB_ProfileImageSize.square), row.transform.FindChild("picture").GetComponent<UITexture>().mainTexture);
     }
 }

@@ -171,10 +171,8 @@ public class CMain : MonoBehaviour
         }
         else
         {
-            GooglePlayConnection.ActionPlayerConnected += () =>
-            {
-                CSingletonMonobehaviour<CLeaderboardManager>.Instance.show();
-            };
+            GooglePlayConnection.ActionPlayerConnected -= show_leaderboard;
+            GooglePlayConnection.ActionPlayerConnected += show_leaderboard;
 
             CSingletonMonobehaviour<CLeaderboardManager>.Instance.sign_in();
         }
@@ -188,13 +186,23 @@ public class CMain : MonoBehaviour
         }
         else
         {
-            GooglePlayConnection.ActionPlayerConnected += () =>
-            {
-                CSingletonMonobehaviour<CAchievementManager>.Instance.show();
-            };
+            GooglePlayConnection.ActionPlayerConnected -= show_achievements;
+            GooglePlayConnection.ActionPlayerConnected += show_achievements;
 
             CSingletonMonobehaviour<CAchievementManager>.Instance.sign_in();
         }
+    }
+
+    void show_leaderboard()
+    {
+        GooglePlayConnection.ActionPlayerConnected -= show_leaderboard;
+        CSingletonMonobehaviour<CLeaderboardManager>.Instance.show();
+    }
+
+    void show_achievements()
+    {
+        GooglePlayConnection.ActionPlayerConnected -= show_achievements;
+        CSingletonMonobehaviour<CAchievementManager>.Instance.show();
     }
 
     void on_sound()

@@ -43,7 +43,7 @@ public class MountInfoSlider
                 int level_exp = RefLevelItem.get_require_exp(item_level);
 
                 exp_level_slider.value = (float)now_exp / (float)level_exp;
-                exp_level_txt.text = string.Format("{0:N0}/{1:N0}", now_exp.ToString(), level_exp.ToString());
+                exp_level_txt.text = string.Format("{0:N0}/{1:N0}", now_exp, level_exp);
             }
         }
 

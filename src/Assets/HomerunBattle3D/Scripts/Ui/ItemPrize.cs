@@ -183,6 +183,8 @@ public class CItemPrize : MonoBehaviour {
 		}
 		else {
 			CSingletonMonobehaviour<CAdMobManager>.Instance.HideBanner();
+			button_prize.SetActive(true);
+			yield break;
 		}
 		
 		on_prize();

@@ -244,6 +244,7 @@ public class CUIManager : CSingletonMonobehaviour< CUIManager >
         this.add_object<CPopupSelectFlag>( UI_STATE.POPUP_SELECT_FLAG, "popup_select_flag" );
         this.add_object<CPopupChangeLevel>( UI_STATE.POPUP_CHANGE_LV, "popup_changelv" );
         this.add_object<CPopupChangeLevelOk>( UI_STATE.POPUP_CHANGE_LV_OK, "popup_changelv_ok" );
+        this.add_object<CPopupHack>( UI_STATE.POPUP_HACK, "popup_hack" );
         
         this.hide_all();
     }

@@ -51,7 +51,7 @@ public class CFacebookInviteSlot : MonoBehaviour
 
     void OnProfileImageLoadedComplete(FB_UserInfo user)
     {
-        picture.mainTexture = user.GetProfileImage(FB_ProfileImageSize.square);
-        fb_userinfo.OnProfileImageLoaded -= OnProfileImageLoadedComplete;
+        if (user == fb_userinfo) picture.mainTexture = user.GetProfileImage(FB_ProfileImageSize.square);
+        user.OnProfileImageLoaded -= OnProfileImageLoadedComplete;
     }
 }

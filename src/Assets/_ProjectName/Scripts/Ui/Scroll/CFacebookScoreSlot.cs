@@ -90,8 +90,8 @@ public class CFacebookScoreSlot : MonoBehaviour
 
     void OnProfileImageLoadedComplete(FB_Score user)
     {
-        picture.mainTexture = user.GetProfileImage(FB_ProfileImageSize.square);
-        fb_score.OnProfileImageLoaded -= OnProfileImageLoadedComplete;
+        if (user == fb_score) picture.mainTexture = user.GetProfileImage(FB_ProfileImageSize.square);
+        user.OnProfileImageLoaded -= OnProfileImageLoadedComplete;
 
 
     }

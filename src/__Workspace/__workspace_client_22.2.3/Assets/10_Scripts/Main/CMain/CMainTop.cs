@@ -82,7 +82,7 @@ public class CMainTop : MonoBehaviour
 			this.event_view.obj.SetActive( false );
 		}
 
-		if( 100 > input_level )
+		if( 100 > CSingleton<CUserManager>.Instance.owner.level )
 		{
 			this.num_lv.color		= Color.white;
 		}
