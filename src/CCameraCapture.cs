@@ -32,6 +32,8 @@ public class CCameraCapture : MonoBehaviour {
 
     public void capture(CAPTURE_TYPE type, int x, int y) {
 
+        if (render_texture != null) Destroy(render_texture);
+        if (screenshot_texture != null) Destroy(screenshot_texture);
         render_texture = null;
         screenshot_texture = null;
 

@@ -63,6 +63,7 @@ public class CSSpriteAni_mirotra_nocam_returntime : MonoBehaviour
 
 	public void play()
 	{
+		base.gameObject.transform.position = original_position;
 		GetComponent<Renderer>().enabled = true;
 		StopAllCoroutines();
 		StartCoroutine(play_loop());

@@ -85,6 +85,7 @@ public class CCharacterResourceManager : CSingletonMonobehaviour<CCharacterResou
 
         item_pool[refitem_idx].push(obj);
 
+        if (!glove.transform.IsChildOf(obj.transform)) return;
         glove.transform.parent = transform;
         glove.SetActive(false);
     }

@@ -16,6 +16,7 @@ namespace UnityEngine
 
         public Transform parent { get { return parent_transform; } set { SetParent(value, true); } }
         public Transform root { get { return parent_transform == null ? this : parent_transform.root; } }
+        public bool IsChildOf(Transform other) { return this == other || (parent_transform != null && parent_transform.IsChildOf(other)); }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }

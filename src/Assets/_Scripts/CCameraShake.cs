@@ -10,6 +10,9 @@ public class CCameraShake : MonoBehaviour
     [SerializeField]
     float strength = 0.1f;
 
+    Vector3 origin;     // where the camera stands when no shake runs
+    bool shaking;
+
     public void begin_shake()
     {
         StopAllCoroutines();
@@ -18,7 +21,8 @@ public class CCameraShake : MonoBehaviour
 
     IEnumerator routine_shake(Transform target)
     {
-        Vector3 origin = target.localPosition;
+        if (!shaking) origin = target.localPosition;
+        shaking = true;
         float begin = Time.time;
         while (Time.time - begin < duration)
         {
@@ -26,5 +30,6 @@ public class CCameraShake : MonoBehaviour
             yield return null;
         }
         target.localPosition = origin;
+        shaking = false;
     }
 }

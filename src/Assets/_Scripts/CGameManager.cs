@@ -242,15 +242,19 @@ public class CGameManager : CSingletonMonobehaviour<CGameManager>
         CVibrate.play();
     }
 
+    float zoom_from = -1;   // the field of view a running zoom returns to
+
     public void zoom_out()
     {
-        StopAllCoroutines();
-        StartCoroutine(routine_zoom_fov());
+        StopCoroutine("routine_zoom_fov");
+        if (zoom_from >= 0) Camera.main.fieldOfView = zoom_from;
+        StartCoroutine("routine_zoom_fov");
     }
 
     private IEnumerator routine_zoom_fov()
     {
         float from = Camera.main.fieldOfView;
+        zoom_from = from;
         float to = from + 10.0f;
         float duration = 0.5f;
         float begin = Time.time;
@@ -280,6 +284,7 @@ public class CGameManager : CSingletonMonobehaviour<CGameManager>
         }
 
         Camera.main.fieldOfView = from;
+        zoom_from = -1;
     }
     #endregion
 

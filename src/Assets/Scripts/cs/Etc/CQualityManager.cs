@@ -10,6 +10,7 @@ public class CQualityManager : CSingletonMonobehaviour<CQualityManager > {
 
 	[SerializeField] private Transform[] objects;
 	[SerializeField] private Behaviour[] components;
+	private QUALITY_TYPE quality = QUALITY_TYPE.HIGH;
 
 	public void initialize(bool low_quality) {
 		if(low_quality) {
@@ -26,11 +27,12 @@ public class CQualityManager : CSingletonMonobehaviour<CQualityManager > {
 		}
 
 		foreach(var comp in components) {
-        	comp.enabled = true;
+        	comp.enabled = quality == QUALITY_TYPE.HIGH;
 		}
 	}
 
 	void set_quality(QUALITY_TYPE type) {
+		quality = type;
 		if(type == QUALITY_TYPE.LOW) {
 			foreach(var obj in objects) {
 				obj.gameObject.SetActive(false);

@@ -170,7 +170,7 @@ public class CHitState : MonoBehaviour, IPlayState
 			float hitting_distance = trajectory_line.hit_point.z;
 
 			float h_angle = horizon_angle * Mathf.Deg2Rad;
-			float hitting_time = hitting_distance / (speed_meter_per_sec * Mathf.Cos(h_angle));
+			float hitting_time = hitting_distance / (speed_meter_per_sec * Mathf.Cos(h_angle) * Mathf.Cos(vertical_angle * Mathf.Deg2Rad));
 			
 			CSingletonMonobehaviour<CGameManager>.Instance.hit_adballoon(trajectory_line.hit_object, hitting_time);
 		}

@@ -27,8 +27,8 @@ public class RefBonusStage
 
 	public static RefBonusStage find(int account_level) {
 		for (int i = 0; i < CSingletonMonobehaviour<CTableManager>.Instance.bonus_stage.Count; ++i) {
-		    if (account_level <= CSingletonMonobehaviour<CTableManager>.Instance.bonus_stage [i].account_level) {
-				return CSingletonMonobehaviour<CTableManager>.Instance.bonus_stage [i];
+		    if (account_level < CSingletonMonobehaviour<CTableManager>.Instance.bonus_stage [i].account_level) {
+				return CSingletonMonobehaviour<CTableManager>.Instance.bonus_stage [Mathf.Max(i - 1, 0)];
 			}
 		}
 		

@@ -27,6 +27,7 @@ public class CSoundManager : CSingletonMonobehaviour<CSoundManager> {
 	private List<EffectSound> bgm_sound_list;
 	private float effect_volume;
 	private float bgm_volume;
+	private string range_id;	// the sound whose play_range runs
 
 	public float EffectVolume { get { return effect_volume; } }
 	public float BgmVolume { get { return bgm_volume; } }
@@ -98,6 +99,8 @@ public class CSoundManager : CSingletonMonobehaviour<CSoundManager> {
 
 			AudioClip clip = obj as AudioClip;
 			effect_sound.Add(id, new EffectSound(clip, false));
+			fx_sound_list.Add(effect_sound[id]);
+			effect_sound[id].source.volume = effect_volume;
 			effect_sound[id].source.Play();
 		}
 		else {
@@ -106,14 +109,17 @@ public class CSoundManager : CSingletonMonobehaviour<CSoundManager> {
 	}
 
 	public void play_range(string id, float play_length) {
+		if(range_id != null) stop(range_id);
 		StopAllCoroutines();
 		StartCoroutine(routine_play_range(id, play_length));
 	}
 
 	IEnumerator routine_play_range(string id, float play_length) {
+		range_id = id;
 		play(id);
 		yield return new WaitForSeconds(play_length);
 		stop(id);
+		range_id = null;
 	}
 
 	public void play_delayed(string id, float delay_sec) {
