@@ -63,7 +63,7 @@ public class CFacebookAppRequestSlot : MonoBehaviour
 
     void OnProfileImageLoadedComplete(FB_Score user)
     {
-        picture.mainTexture = user.GetProfileImage(FB_ProfileImageSize.square);
-        fb_userinfo.OnProfileImageLoaded -= OnProfileImageLoadedComplete;
+        if (user == fb_userinfo) picture.mainTexture = user.GetProfileImage(FB_ProfileImageSize.square);
+        user.OnProfileImageLoaded -= OnProfileImageLoadedComplete;
     }
 }
