@@ -35,8 +35,7 @@ public static class HostCommands
         {
             case "quit": return null;
             case "wait":
-                float seconds;
-                if (words.Length < 2 || !float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+                if (words.Length < 2 || !float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds))
                     return "bad command: wait S, S in seconds\n";
                 Engine.run(seconds);
                 return "";
