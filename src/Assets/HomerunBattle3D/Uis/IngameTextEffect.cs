@@ -19,21 +19,21 @@ public class CIngameTextEffect : MonoBehaviour {
 	
 	private void Awake()
 	{
-		critical = transform.FindChild("critical").GetComponent<UILabel>() as UILabel;
-		magic_ball = transform.FindChild("magic_ball").GetComponent<UILabel>() as UILabel;
-		homerun_distance = transform.FindChild("homerun_distance").GetComponent<UILabel>() as UILabel;
+		critical = transform.FindChild("critical").GetComponent<UILabel>();
+		magic_ball = transform.FindChild("magic_ball").GetComponent<UILabel>();
+		homerun_distance = transform.FindChild("homerun_distance").GetComponent<UILabel>();
 		homerun_distance.gameObject.SetActive(false);
-		txt_strike = transform.FindChild("txt_strike").GetComponent<UILabel>() as UILabel;
-		txt_hit = transform.FindChild("txt_hit").GetComponent<UILabel>() as UILabel;
-		txt_foul = transform.FindChild("txt_foul").GetComponent<UILabel>() as UILabel;
-		txt_homerun = transform.FindChild("txt_homerun").GetComponent<UISprite>() as UISprite;
-		grade_a = transform.FindChild("grade_a").GetComponent<UILabel>() as UILabel;
-		grade_b = transform.FindChild("grade_b").GetComponent<UILabel>() as UILabel;
-		grade_c = transform.FindChild("grade_c").GetComponent<UILabel>() as UILabel;
-		title_newrecord = transform.FindChild("title_newrecord").GetComponent<UISprite>() as UISprite;
-		title_newrecord_combo = transform.FindChild("title_newrecord_combo").GetComponent<UISprite>() as UISprite;
-		title_newrecord_total = CSingletonMonobehaviour<CUIManager>.Instance.get_object(UI_STATE.GAME_TOP).transform.FindChild("title_newrecord_total").GetComponent<UISprite>() as UISprite;
-		title_newrecord_score = transform.FindChild("score").FindChild("title_newrecord").GetComponent<UISprite>() as UISprite;
+		txt_strike = transform.FindChild("txt_strike").GetComponent<UILabel>();
+		txt_hit = transform.FindChild("txt_hit").GetComponent<UILabel>();
+		txt_foul = transform.FindChild("txt_foul").GetComponent<UILabel>();
+		txt_homerun = transform.FindChild("txt_homerun").GetComponent<UISprite>();
+		grade_a = transform.FindChild("grade_a").GetComponent<UILabel>();
+		grade_b = transform.FindChild("grade_b").GetComponent<UILabel>();
+		grade_c = transform.FindChild("grade_c").GetComponent<UILabel>();
+		title_newrecord = transform.FindChild("title_newrecord").GetComponent<UISprite>();
+		title_newrecord_combo = transform.FindChild("title_newrecord_combo").GetComponent<UISprite>();
+		title_newrecord_total = CSingletonMonobehaviour<CUIManager>.Instance.get_object(UI_STATE.GAME_TOP).transform.FindChild("title_newrecord_total").GetComponent<UISprite>();
+		title_newrecord_score = transform.FindChild("score").FindChild("title_newrecord").GetComponent<UISprite>();
 		
 		critical.GetComponent<UILocalize>().enabled = false;
 		magic_ball.GetComponent<UILocalize>().enabled = false;

@@ -51,11 +51,11 @@ public class CItemPrize : MonoBehaviour {
 		name = new PrizeInfo(transform.FindChild("name").FindChild("txt").GetComponent<UILabel>());
 		name_lv = new PrizeInfo(transform.FindChild("name_lv"));
 		
-		num_coin = transform.FindChild("num_coin").GetComponent<UILabel>() as UILabel;
+		num_coin = transform.FindChild("num_coin").GetComponent<UILabel>();
 		
 		button_prize = transform.FindChild("button_prize").gameObject;
-		button_auto = transform.FindChild("button_auto").GetComponent<UISprite>() as UISprite;
-		button_auto10 = transform.FindChild("button_auto10").GetComponent<UISprite>() as UISprite;
+		button_auto = transform.FindChild("button_auto").GetComponent<UISprite>();
+		button_auto10 = transform.FindChild("button_auto10").GetComponent<UISprite>();
 		
 		CUIManager.add_button_event(button_prize, base.gameObject, "on_prize");
 		CUIManager.add_button_event(button_auto.gameObject, base.gameObject, "on_auto");

@@ -23,23 +23,23 @@ public class CGame : MonoBehaviour
 
     void Awake()
     {
-        pvp = transform.FindChild("pvp").gameObject.AddComponent<CIngamePvPLeaderboard>() as CIngamePvPLeaderboard;
+        pvp = transform.FindChild("pvp").gameObject.AddComponent<CIngamePvPLeaderboard>();
 
-        var scoreboard = transform.FindChild("score") as Transform;
+        var scoreboard = transform.FindChild("score");
 
-        num_homerun = scoreboard.FindChild("num_homerun").GetComponent<UILabel>() as UILabel;
-        num_longest = scoreboard.FindChild("num_longest").GetComponent<UILabel>() as UILabel;
-        combo_count = scoreboard.gameObject.AddComponent<CIngameComboCount>() as CIngameComboCount;
+        num_homerun = scoreboard.FindChild("num_homerun").GetComponent<UILabel>();
+        num_longest = scoreboard.FindChild("num_longest").GetComponent<UILabel>();
+        combo_count = scoreboard.gameObject.AddComponent<CIngameComboCount>();
 
-        angry_gauge = transform.FindChild("angry").GetComponent<UISlider>() as UISlider;
+        angry_gauge = transform.FindChild("angry").GetComponent<UISlider>();
 
-        text_effect = gameObject.AddComponent<CIngameTextEffect>() as CIngameTextEffect;
+        text_effect = gameObject.AddComponent<CIngameTextEffect>();
 
-        button_camera_lock = transform.FindChild("button_lock").GetComponent<UIButton>() as UIButton;
-        button_pause = transform.FindChild("button_pause").GetComponent<UIButton>() as UIButton;
-        button_sound = transform.FindChild("button_sound").GetComponent<UIButton>() as UIButton;
-        button_vibe = transform.FindChild("button_vibe").GetComponent<UIButton>() as UIButton;
-        volume_control = transform.FindChild("Control").gameObject.AddComponent<CSoundVolumeControl>() as CSoundVolumeControl;
+        button_camera_lock = transform.FindChild("button_lock").GetComponent<UIButton>();
+        button_pause = transform.FindChild("button_pause").GetComponent<UIButton>();
+        button_sound = transform.FindChild("button_sound").GetComponent<UIButton>();
+        button_vibe = transform.FindChild("button_vibe").GetComponent<UIButton>();
+        volume_control = transform.FindChild("Control").gameObject.AddComponent<CSoundVolumeControl>();
 
         CUIManager.add_button_event(button_camera_lock.gameObject, this.gameObject, "on_quick_camera_lock");
         CUIManager.add_button_event(button_pause.gameObject, this.gameObject, "on_quick_pause");
@@ -266,7 +266,7 @@ public class CGame : MonoBehaviour
         ui.SetActive(false);
         ui.SetActive(true);
 
-        var number = ui.GetComponentInChildren<UILabel>() as UILabel;
+        var number = ui.GetComponentInChildren<UILabel>();
         number.text = CMirotraUtility.convert_to_comma(coin);
         number.color = color;
 

@@ -13,8 +13,8 @@ public class CCoverFlowSlot : UIWidget
 
 	void Awake()
     {
-        coverflow_color = gameObject.GetComponent<CCoverFlowColor>() as CCoverFlowColor;
-        coverflow_scale = gameObject.GetComponent<CCoverFlowScale>() as CCoverFlowScale;
+        coverflow_color = gameObject.GetComponent<CCoverFlowColor>();
+        coverflow_scale = gameObject.GetComponent<CCoverFlowScale>();
     }
 
     public void refresh()
@@ -55,7 +55,7 @@ public class CCoverFlowSlot : UIWidget
 
     public void set_offset(Vector3 pos, Vector3 rot, Vector3 scale)
     {
-        offset = this.transform.FindChild("offset") as Transform;
+        offset = this.transform.FindChild("offset");
 
         offset.localPosition = pos;
         offset.localEulerAngles = rot;
@@ -86,7 +86,7 @@ public class CCoverFlowSlot : UIWidget
         obj_.transform.localScale = Vector3.one;
 
 
-        var shadow_ = Instantiate(shadow) as GameObject;
+        var shadow_ = Instantiate(shadow);
 
         shadow_.transform.parent = this.transform;
 
@@ -98,7 +98,7 @@ public class CCoverFlowSlot : UIWidget
         foreach (var transform in obj_.GetComponentsInChildren<Transform>())
             transform.gameObject.layer = (int)LAYER.UI;
 
-        this.character = obj_.GetComponent<CCharacter>() as CCharacter;
+        this.character = obj_.GetComponent<CCharacter>();
     }
 
     public void set_enable(bool flag)

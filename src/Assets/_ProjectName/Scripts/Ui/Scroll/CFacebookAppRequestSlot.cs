@@ -14,10 +14,10 @@ public class CFacebookAppRequestSlot : MonoBehaviour
 
     void Awake()
     {
-        picture = this.transform.FindChild("picture").GetComponent<UITexture>() as UITexture;
-        name = this.transform.FindChild("name").GetComponent<UILabel>() as UILabel;
+        picture = this.transform.FindChild("picture").GetComponent<UITexture>();
+        name = this.transform.FindChild("name").GetComponent<UILabel>();
 
-        no = this.transform.FindChild("no").GetComponent<UILabel>() as UILabel;
+        no = this.transform.FindChild("no").GetComponent<UILabel>();
         object_type_gift = this.transform.FindChild("gift").gameObject;
         object_type_invite = this.transform.FindChild("iinvite").gameObject;
 

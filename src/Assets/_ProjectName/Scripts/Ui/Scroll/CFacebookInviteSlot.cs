@@ -10,9 +10,9 @@ public class CFacebookInviteSlot : MonoBehaviour
 
     void Awake()
     {
-        picture = this.transform.FindChild("picture").GetComponent<UITexture>() as UITexture;
-        name = this.transform.FindChild("name").GetComponent<UILabel>() as UILabel;
-        check = this.transform.FindChild("check").GetComponent<UISprite>() as UISprite;
+        picture = this.transform.FindChild("picture").GetComponent<UITexture>();
+        name = this.transform.FindChild("name").GetComponent<UILabel>();
+        check = this.transform.FindChild("check").GetComponent<UISprite>();
 
         CUIManager.add_button_event(this.gameObject, this.gameObject, "on_select");
     }

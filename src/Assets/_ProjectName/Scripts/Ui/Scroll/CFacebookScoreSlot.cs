@@ -15,11 +15,11 @@ public class CFacebookScoreSlot : MonoBehaviour
 
     void Awake()
     {
-        rank = this.transform.FindChild("rank").GetComponent<UILabel>() as UILabel;
+        rank = this.transform.FindChild("rank").GetComponent<UILabel>();
 
-        picture = this.transform.FindChild("picture").GetComponent<UITexture>() as UITexture;
-        name = this.transform.FindChild("name").GetComponent<UILabel>() as UILabel;
-        score = this.transform.FindChild("score").GetComponent<UILabel>() as UILabel;
+        picture = this.transform.FindChild("picture").GetComponent<UITexture>();
+        name = this.transform.FindChild("name").GetComponent<UILabel>();
+        score = this.transform.FindChild("score").GetComponent<UILabel>();
 
         mine = this.transform.FindChild("mine");
         user = this.transform.FindChild("user");
