@@ -157,7 +157,7 @@ public class CGameManager : CSingletonMonobehaviour<CGameManager>
         {
             iterationProgress = (int)ui_routine.Current;
 
-            float progress = (float)iterationProgress / 49.0f;
+            float progress = iterationProgress / 49.0f;
             progress *= 0.2f;
             progress += start_progress;
 

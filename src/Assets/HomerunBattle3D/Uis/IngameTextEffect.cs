@@ -86,7 +86,7 @@ public class CIngameTextEffect : MonoBehaviour {
 		string dist = string.Empty;
 		
 		while((Time.time - begin) < duration) {
-			int current_distance = (int)EasingUtil.linear(from, (float)distance, (Time.time - begin) / duration);
+			int current_distance = (int)EasingUtil.linear(from, distance, (Time.time - begin) / duration);
 			dist = string.Format("{0:n0}", current_distance);
 			homerun_distance.text = dist;
 			yield return null;
@@ -100,7 +100,7 @@ public class CIngameTextEffect : MonoBehaviour {
 		float begin = Time.time;
 		
 		while((Time.time - begin) < duration) {
-			int current_distance = (int)EasingUtil.linear(from, (float)distance, (Time.time - begin) / duration);
+			int current_distance = (int)EasingUtil.linear(from, distance, (Time.time - begin) / duration);
 			apply_font_size(current_distance);
 			
 			yield return new WaitForSeconds(0.033333f);
@@ -117,7 +117,7 @@ public class CIngameTextEffect : MonoBehaviour {
 		float begin = Time.time;
 		
 		while((Time.time - begin) < duration) {
-			int current_distance = (int)EasingUtil.linear(from, (float)distance, (Time.time - begin) / duration);
+			int current_distance = (int)EasingUtil.linear(from, distance, (Time.time - begin) / duration);
 			apply_font_color(current_distance);
 			
 			yield return new WaitForSeconds(0.1f);
@@ -130,7 +130,7 @@ public class CIngameTextEffect : MonoBehaviour {
 	{
 		if(distance < 1000 || duration == 0f)yield break;
 		
-		int loop = (int)(distance * (1f * 1e-2f));
+		int loop = (int)(distance * 0.01f);
 		float delay = duration / loop;
 		
 		loop = (loop < 50) ? loop : 50;
@@ -145,7 +145,7 @@ public class CIngameTextEffect : MonoBehaviour {
 	
 	private void apply_font_size(int distance)
 	{
-		int font_size = (int)(CSingletonMonobehaviour<CPlayManager>.Instance.FontSizeDefault + ((float)distance / 100f) * CSingletonMonobehaviour<CPlayManager>.Instance.FontSizePlus);
+		int font_size = (int)(CSingletonMonobehaviour<CPlayManager>.Instance.FontSizeDefault + (distance / 100f) * CSingletonMonobehaviour<CPlayManager>.Instance.FontSizePlus);
 		homerun_distance.fontSize = Mathf.Min(font_size, CSingletonMonobehaviour<CPlayManager>.Instance.FontSizeMax);
 	}
 	private void apply_font_color(int distance)

@@ -189,7 +189,7 @@ public class CGame : MonoBehaviour
 
         while (Time.time - begin < duration)
         {
-            angry_gauge.value = EasingUtil.easeOutCubic((float)from, (float)to, (Time.time - begin) / duration);
+            angry_gauge.value = EasingUtil.easeOutCubic(from, to, (Time.time - begin) / duration);
             yield return null;
         }
     }
