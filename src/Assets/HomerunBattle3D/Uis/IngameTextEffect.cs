@@ -83,12 +83,9 @@ public class CIngameTextEffect : MonoBehaviour {
 		float from = 0f;
 		float begin = Time.time;
 		
-		string dist = string.Empty;
-		
 		while((Time.time - begin) < duration) {
 			int current_distance = (int)EasingUtil.linear(from, distance, (Time.time - begin) / duration);
-			dist = string.Format("{0:n0}", current_distance);
-			homerun_distance.text = dist;
+			homerun_distance.text = string.Format("{0:n0}", current_distance);
 			yield return null;
 		}
 		
