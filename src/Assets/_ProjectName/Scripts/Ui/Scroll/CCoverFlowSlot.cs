@@ -66,24 +66,24 @@ public class CCoverFlowSlot : UIWidget
     {
         ref_item = item;
 
-        GameObject obj_ = null;
+        GameObject model = null;
 
         if (item.item_type == ITEM_TYPE.CHARACTER)
         {
             var character = CSingletonMonobehaviour<CCharacterManager>.Instance.create_character(ref_item.idx);
-            obj_ = character.gameObject;
+            model = character.gameObject;
         }
         else if (item.item_type == ITEM_TYPE.BAT)
         {
             var bat = CSingletonMonobehaviour<CCharacterManager>.Instance.create_bat(ref_item.idx);
-            obj_ = bat.gameObject;
+            model = bat.gameObject;
         }
 
-        obj_.transform.parent = this.transform.FindChild("offset");
+        model.transform.parent = this.transform.FindChild("offset");
 
-        obj_.transform.localPosition = Vector3.zero;
-        obj_.transform.localEulerAngles = Vector3.zero;
-        obj_.transform.localScale = Vector3.one;
+        model.transform.localPosition = Vector3.zero;
+        model.transform.localEulerAngles = Vector3.zero;
+        model.transform.localScale = Vector3.one;
 
 
         var shadow_ = Instantiate(shadow);
@@ -95,10 +95,10 @@ public class CCoverFlowSlot : UIWidget
         shadow_.transform.localScale = new Vector3(136, 1, 136);
 
 
-        foreach (var transform in obj_.GetComponentsInChildren<Transform>())
+        foreach (var transform in model.GetComponentsInChildren<Transform>())
             transform.gameObject.layer = (int)LAYER.UI;
 
-        this.character = obj_.GetComponent<CCharacter>();
+        this.character = model.GetComponent<CCharacter>();
     }
 
     public void set_enable(bool flag)
