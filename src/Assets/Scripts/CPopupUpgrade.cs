@@ -32,7 +32,7 @@ public class CPopupUpgrade : MonoBehaviour
 
     void on_ok()
     {
-        if (CSingleton<CUserManager>.Instance.owner.is_enough_rune(4) == false)
+        if (CSingleton<CUserManager>.Instance.owner.is_enough_rune(CUpgradeManager.COST) == false)
         {
             return;
         }

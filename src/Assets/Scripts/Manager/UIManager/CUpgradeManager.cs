@@ -15,13 +15,11 @@ public class CUpgradeManager : CSingletonMonobehaviour< CUpgradeManager >
 
     public  void    upgrade( RefItem item )
     {
-        CSingleton<CUserManager>.Instance.owner.update_rune( -4 );
+        CSingleton<CUserManager>.Instance.owner.update_rune( -COST );
 
         CSingleton<CUserManager>.Instance.owner.item_manager.set_item( item.idx, 1 );
 
-        string message      = CSingleton<CUserManager>.Instance.owner.ToString();
-
-        CSingleton<CSaveFileManager>.Instance.save( message );
+        CSingleton<CSaveFileManager>.Instance.save( CSingleton<CUserManager>.Instance.owner.ToString() );
 
         if( OnUpgradeFinished != null )
         {
