@@ -165,7 +165,7 @@ public class CItemSelect : MonoBehaviour {
 				{
 					int current_exp = CSingleton<CUserManager>.Instance.owner.item_manager.item_option_container.get_option(idx, "exp");
 					int require_exp = RefLevelItem.get_require_exp(current_level);
-					exp_level_slider.value = (float)current_exp / (float)require_exp;
+					exp_level_slider.value = (float)current_exp / require_exp;
 					exp_level_txt.text = string.Format("{0:N0}/{1:N0}", current_exp, require_exp);
 				}
 			}

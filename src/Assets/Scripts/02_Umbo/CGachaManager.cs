@@ -12,7 +12,7 @@ public class CGachaManager : CSingletonMonobehaviour<CGachaManager>
 	
 	private	void Awake()
 	{
-		gacha_object = (Instantiate(Resources.Load<GameObject>("prefabs/ui/CGachaObject")) as GameObject).GetComponent<CGachaObject>();
+		gacha_object = Instantiate(Resources.Load<GameObject>("prefabs/ui/CGachaObject")).GetComponent<CGachaObject>();
 		gacha_object.transform.localEulerAngles = new Vector3(0f, -90f, 0f);
 		set_visible(false);
 	}
@@ -81,7 +81,7 @@ public class CGachaManager : CSingletonMonobehaviour<CGachaManager>
 	{
 		//1. 캐릭터 추가
 		//인벤토리
-		CSingleton<CUserManager>.Instance.owner.item_manager.set_item(item.idx, (byte)1);
+		CSingleton<CUserManager>.Instance.owner.item_manager.set_item(item.idx, 1);
 		
 		string	log = CSingleton<CUserManager>.Instance.owner.ToString();
 		CSingleton<CSaveFileManager>.Instance.save(log);

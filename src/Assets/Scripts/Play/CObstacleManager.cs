@@ -14,7 +14,7 @@ public class CObstacleManager : CSingletonMonobehaviour<CObstacleManager>
     void Awake()
 	{
 		this.pool_obstacles = new CGameObjectpool<GameObject>(5, this.prefab_obstacle_cube, (original) => {
-			GameObject obj = (GameObject)Instantiate(original);
+			GameObject obj = Instantiate(original);
 			obj.SetActive(false);
 			return obj;
 		});

@@ -12,7 +12,7 @@ public class CMainFreeGift : MonoBehaviour {
 		no = coin.transform.FindChild("no").GetComponent<UILabel>();
 
         coin.SetActive(false);
-        ui_ef_get_coin = GameObject.Instantiate(Resources.Load<GameObject>("prefabs/ui/ui_ef_get_coin")) as GameObject;
+        ui_ef_get_coin = GameObject.Instantiate(Resources.Load<GameObject>("prefabs/ui/ui_ef_get_coin"));
         ui_ef_get_coin.transform.localEulerAngles = new Vector3(0f, -90f, 0f);
         ui_ef_get_coin.gameObject.SetActive(false);
 	}

@@ -72,7 +72,7 @@ public class CMainList : MonoBehaviour
 
         for (int i = 0; i < length; ++i)
         {
-            CFacebookScoreSlot cell = (Instantiate(original_slot) as GameObject).AddComponent<CFacebookScoreSlot>();
+            CFacebookScoreSlot cell = Instantiate(original_slot).AddComponent<CFacebookScoreSlot>();
 
             cell.transform.parent = root.transform;
             cell.transform.localPosition = new Vector3(0f, (-i) * wrap_content.itemSize);

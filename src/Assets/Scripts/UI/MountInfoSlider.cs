@@ -42,7 +42,7 @@ public class MountInfoSlider
                 int now_exp = CSingleton<CUserManager>.Instance.owner.item_manager.item_option_container.get_option(idx, "exp");
                 int level_exp = RefLevelItem.get_require_exp(item_level);
 
-                exp_level_slider.value = (float)now_exp / (float)level_exp;
+                exp_level_slider.value = (float)now_exp / level_exp;
                 exp_level_txt.text = string.Format("{0:N0}/{1:N0}", now_exp, level_exp);
             }
         }

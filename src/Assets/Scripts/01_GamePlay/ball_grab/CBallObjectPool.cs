@@ -14,7 +14,7 @@ public class CBallObjectPool : CSingletonMonobehaviour<CBallObjectPool>
 		baseball_pool = new CGameObjectpool<GameObject>(5, prefab_ball,
 			(GameObject original) =>
 			{
-				var clone = GameObject.Instantiate(original) as GameObject;
+				var clone = GameObject.Instantiate(original);
 				clone.SetActive(false);
 				return clone;
 			});
