@@ -133,11 +133,9 @@ public class CScreenshot : MonoBehaviour
             power.text = (ref_level.power + ref_power + ref_bat_power).ToString("N0");
             critical.text = string.Format("{0}%", ref_level.critical_ratio.ToString("F1"));
 
-            int idx2 = CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ITEM_TYPE.CHARACTER];
-            info_character.refresh(idx2);
+            info_character.refresh(CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ITEM_TYPE.CHARACTER]);
 
-            int bat_idx2 = CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ITEM_TYPE.BAT];
-            info_bat.refresh(bat_idx2);
+            info_bat.refresh(CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ITEM_TYPE.BAT]);
         }
     }
 

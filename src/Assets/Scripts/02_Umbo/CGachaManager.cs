@@ -83,8 +83,7 @@ public class CGachaManager : CSingletonMonobehaviour<CGachaManager>
 		//인벤토리
 		CSingleton<CUserManager>.Instance.owner.item_manager.set_item(item.idx, 1);
 		
-		string	log = CSingleton<CUserManager>.Instance.owner.ToString();
-		CSingleton<CSaveFileManager>.Instance.save(log);
+		CSingleton<CSaveFileManager>.Instance.save(CSingleton<CUserManager>.Instance.owner.ToString());
 	}
 	
 	private IEnumerator routine_prize(RefItem ref_item)

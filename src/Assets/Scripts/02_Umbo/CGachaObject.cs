@@ -37,8 +37,7 @@ public class CGachaObject : MonoBehaviour
 	
 	public	void set_item(int idx)
 	{
-		RefItem item_container = CSingletonMonobehaviour<CTableManager>.Instance.items[idx];
-		set_item(item_container);
+		set_item(CSingletonMonobehaviour<CTableManager>.Instance.items[idx]);
 	}
 
 	public	void set_item(RefItem ref_item)
@@ -86,8 +85,7 @@ public class CGachaObject : MonoBehaviour
 				Destroy(this.bat.ref_object);
 			}
 			
-			GameObject prefab = Instantiate(Resources.Load<GameObject>(("prefabs/item/" + ref_item.resource_name)));
-			GameObject go = prefab;
+			GameObject go = Instantiate(Resources.Load<GameObject>(("prefabs/item/" + ref_item.resource_name)));
 			go.transform.parent = this.bat.offset;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localEulerAngles = Vector3.zero;

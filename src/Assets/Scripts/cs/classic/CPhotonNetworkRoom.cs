@@ -220,8 +220,7 @@ public class CPhotonNetworkRoom : Photon.PunBehaviour
         }
         this.state = NETWORK_STATE.PLAYING;
 
-        CNetworkingRoom component = CUIManager.Instance.get_component<CNetworkingRoom>();
-        component.set_visible_exit_button(false);
+        CUIManager.Instance.get_component<CNetworkingRoom>().set_visible_exit_button(false);
 
         StopCoroutine("routine_game_start");
         StartCoroutine("routine_game_start", DelayStartTime);
