@@ -203,8 +203,8 @@ public class CPhotonNetworkManager : Photon.PunBehaviour
 
 		CMain.show();
 
-		int current_bat_code	= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ ITEM_TYPE.CHARACTER ];
-		CSingletonMonobehaviour<CPlayManager>.Instance.update_hitter_size( current_bat_code );
+		int character_idx	= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ ITEM_TYPE.CHARACTER ];
+		CSingletonMonobehaviour<CPlayManager>.Instance.update_hitter_size( character_idx );
 		CSingletonMonobehaviour<CPlayManager>.Instance.update_hitter_animation( ANIMATION_TYPE.MAIN_IDLE );
 
 		CSingletonMonobehaviour<CGameManager>.Instance.camera_animation( CCameraAnimation.CAMERA_ACTION.MAIN_VIEW );

@@ -424,9 +424,9 @@ public class CTableManager : CSingletonMonobehaviour<CTableManager> {
 			return default_type;
 		}
 
-		foreach(System.Enum anim_type in System.Enum.GetValues(default_type.GetType())) {
-			if(anim_type.ToString() == type_name) {
-				return anim_type;
+		foreach(System.Enum type in System.Enum.GetValues(default_type.GetType())) {
+			if(type.ToString() == type_name) {
+				return type;
 			}
 		}
 

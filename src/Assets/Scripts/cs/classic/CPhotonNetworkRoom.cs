@@ -81,9 +81,9 @@ public class CPhotonNetworkRoom : Photon.PunBehaviour
         public void refresh()
         {
             CPhotonNetworkPlayer[] players = FindObjectsOfType<CPhotonNetworkPlayer>();
-            foreach(var x in players)
+            foreach(var player in players)
             {
-                this.slots[x.slot_num].add(x.photonView.ownerId, x.photonView.owner);
+                this.slots[player.slot_num].add(player.photonView.ownerId, player.photonView.owner);
             }
         }
         public void add(int idx, PhotonPlayer owner)
