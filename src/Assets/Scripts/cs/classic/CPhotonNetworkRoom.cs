@@ -81,9 +81,9 @@ public class CPhotonNetworkRoom : Photon.PunBehaviour
         public void refresh()
         {
             CPhotonNetworkPlayer[] players = FindObjectsOfType<CPhotonNetworkPlayer>();
-            foreach(var x in players)
+            foreach(var player in players)
             {
-                this.slots[x.slot_num].add(x.photonView.ownerId, x.photonView.owner);
+                this.slots[player.slot_num].add(player.photonView.ownerId, player.photonView.owner);
             }
         }
         public void add(int idx, PhotonPlayer owner)
@@ -220,8 +220,7 @@ public class CPhotonNetworkRoom : Photon.PunBehaviour
         }
         this.state = NETWORK_STATE.PLAYING;
 
-        CNetworkingRoom component = CUIManager.Instance.get_component<CNetworkingRoom>();
-        component.set_visible_exit_button(false);
+        CUIManager.Instance.get_component<CNetworkingRoom>().set_visible_exit_button(false);
 
         StopCoroutine("routine_game_start");
         StartCoroutine("routine_game_start", DelayStartTime);
