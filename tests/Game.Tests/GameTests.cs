@@ -92,13 +92,13 @@ public class GameTests : Fresh
         float plain = speed_with(7);
         Assert.InRange(plain, 100f * 1.25f * 0.3f, 100f * 1.4f * 0.3f);
 
-        play.bwf(CPlayManager.BALL_TYPE.magic);
+        play.update_ball_type(CPlayManager.BALL_TYPE.magic);
         Assert.Equal(plain * 1.2f, speed_with(7), 2);
         play.set_latest_homerun(true);
         play.play_record.combo = 5;
         Assert.Equal(plain * 1.25f, speed_with(7), 2);
 
-        play.bwf(CPlayManager.BALL_TYPE.fastball);
+        play.update_ball_type(CPlayManager.BALL_TYPE.fastball);
         play.set_latest_homerun(false);
         play.will_consume_item_idx.Add(700002);
         Assert.Equal(plain * 1.1f, speed_with(7), 2);

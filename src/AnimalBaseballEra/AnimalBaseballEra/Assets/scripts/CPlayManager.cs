@@ -785,7 +785,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
         return 1f;
     }
 
-    public void bwf(BALL_TYPE type)
+    public void update_ball_type(BALL_TYPE type)
     {
         this.ball_type = type;
     }

@@ -43,19 +43,19 @@ public class CReadyState : MonoBehaviour, IPlayState
 
 		int type = Random.Range(0, 4);
 
-        if( type == 0 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.fastball );
-        else if ( type == 1 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.curve );
-        else if ( type == 2 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.slider );
-        else if ( type == 3 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.folk );
+        if( type == 0 ) CSingletonMonobehaviour<CPlayManager>.Instance.update_ball_type( CPlayManager.BALL_TYPE.fastball );
+        else if ( type == 1 ) CSingletonMonobehaviour<CPlayManager>.Instance.update_ball_type( CPlayManager.BALL_TYPE.curve );
+        else if ( type == 2 ) CSingletonMonobehaviour<CPlayManager>.Instance.update_ball_type( CPlayManager.BALL_TYPE.slider );
+        else if ( type == 3 ) CSingletonMonobehaviour<CPlayManager>.Instance.update_ball_type( CPlayManager.BALL_TYPE.folk );
 
         CSingletonMonobehaviour<CPlayManager>.Instance.fired_random_critical();
         if (CSingletonMonobehaviour<CPlayManager>.Instance.angry_gauge_manager.is_max_gauge() || PlayerPrefs.GetInt("t_magu") == 1)
         {
             int magic_type = Random.Range(0, 3);
 
-            if( magic_type == 0 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.magic );
-            else if ( magic_type == 1 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.magic2 );
-            else if ( magic_type == 2 ) CSingletonMonobehaviour<CPlayManager>.Instance.bwf( CPlayManager.BALL_TYPE.magic3 );
+            if( magic_type == 0 ) CSingletonMonobehaviour<CPlayManager>.Instance.update_ball_type( CPlayManager.BALL_TYPE.magic );
+            else if ( magic_type == 1 ) CSingletonMonobehaviour<CPlayManager>.Instance.update_ball_type( CPlayManager.BALL_TYPE.magic2 );
+            else if ( magic_type == 2 ) CSingletonMonobehaviour<CPlayManager>.Instance.update_ball_type( CPlayManager.BALL_TYPE.magic3 );
 
             CSingletonMonobehaviour<CPlayManager>.Instance.angry_gauge_manager.reset();
             CSingletonMonobehaviour<CEffectManager>.Instance.ref_pitcher_magic_ball_effect.play();
