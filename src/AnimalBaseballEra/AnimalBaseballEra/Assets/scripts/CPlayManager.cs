@@ -541,7 +541,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
         int bonus_gold = this.bonus_object_manager.prize_coin;
 
         float ratio = 1f;
-        if (this.will_consume_item_idx.Contains(700004) == true)
+        if (this.will_consume_item_idx.Contains((int)CONSUMABLE_TYPE.POINT) == true)
         {
             ratio = (100 + RefConsumable.get_value(CONSUMABLE_TYPE.POINT)) * 0.01f;
         }
@@ -668,7 +668,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
     public float get_critical_plus_value()
     {
         int your_critical_power_ratio = 0;
-        if (this.will_consume_item_idx.Contains(700003) == true)
+        if (this.will_consume_item_idx.Contains((int)CONSUMABLE_TYPE.CRITICAL_POWER) == true)
         {
             your_critical_power_ratio = RefConsumable.get_value(CONSUMABLE_TYPE.CRITICAL_POWER);
         }
@@ -684,7 +684,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
     public float get_magu_plus_value()
     {
         int your_anger_power_ratio = 0;
-        if ( this.will_consume_item_idx.Contains(700001) == true )
+        if ( this.will_consume_item_idx.Contains((int)CONSUMABLE_TYPE.ANGER_POWER) == true )
         {
             your_anger_power_ratio = RefConsumable.get_value(CONSUMABLE_TYPE.ANGER_POWER);
         }
@@ -723,7 +723,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
 
         float hit_plus_value = CHittingManager.Instance.get_power(hit_timing);
         int your_power_ratio = 0;
-        if ( this.will_consume_item_idx.Contains(700002) == true )
+        if ( this.will_consume_item_idx.Contains((int)CONSUMABLE_TYPE.POWER) == true )
         {
             your_power_ratio = RefConsumable.get_value(CONSUMABLE_TYPE.POWER);
         }

@@ -110,10 +110,10 @@ public class CMainStart : MonoBehaviour
 	// Use this for initialization
 	void Awake()
 	{
-		this.button_slot01			= new ConsumeItemSlot( 700002, this.transform.FindChild( "button_slot01" ) );
-		this.button_slot02			= new ConsumeItemSlot( 700003, this.transform.FindChild( "button_slot02" ) );
-		this.button_slot03			= new ConsumeItemSlot( 700001, this.transform.FindChild( "button_slot03" ) );
-		this.button_slot04			= new ConsumeItemSlot( 700004, this.transform.FindChild( "button_slot04" ) );
+		this.button_slot01			= new ConsumeItemSlot( (int)CONSUMABLE_TYPE.POWER, this.transform.FindChild( "button_slot01" ) );
+		this.button_slot02			= new ConsumeItemSlot( (int)CONSUMABLE_TYPE.CRITICAL_POWER, this.transform.FindChild( "button_slot02" ) );
+		this.button_slot03			= new ConsumeItemSlot( (int)CONSUMABLE_TYPE.ANGER_POWER, this.transform.FindChild( "button_slot03" ) );
+		this.button_slot04			= new ConsumeItemSlot( (int)CONSUMABLE_TYPE.POINT, this.transform.FindChild( "button_slot04" ) );
 
 
 		this.buffs					= new Transform[ 2 ];
