@@ -1164,7 +1164,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
 
     public void show_result()
     {        
-        ((CHitCameraWorking)Camera.main.GetComponent<CHitCameraWorking>()).stop();
+        Camera.main.GetComponent<CHitCameraWorking>().stop();
 
         //LevelUP Popup 보여주기...
         int user_level = CUserManager.Instance.owner.level;

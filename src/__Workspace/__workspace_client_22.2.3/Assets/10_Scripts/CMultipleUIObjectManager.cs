@@ -26,10 +26,10 @@ public class CMultipleUIObjectManager : CSingletonMonobehaviour<CMultipleUIObjec
 			return;
 		}
 
-		this.ui_objects.Add( key, new CGameObjectpool<GameObject>( (short)count_to_create, (GameObject)obj,
+		this.ui_objects.Add( key, new CGameObjectpool<GameObject>( count_to_create, obj,
 			delegate(GameObject original)
 			{
-				GameObject ui_obj				= Instantiate( obj ) as GameObject;
+				GameObject ui_obj				= Instantiate( obj );
 				ui_obj.transform.parent			= obj.transform.parent;
 				ui_obj.transform.localPosition	= obj.transform.localPosition;
 				ui_obj.transform.localEulerAngles	= obj.transform.localEulerAngles;
