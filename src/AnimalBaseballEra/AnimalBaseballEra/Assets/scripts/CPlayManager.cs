@@ -731,13 +731,11 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
         float magu_plus = get_magu_plus_value();
         int combo_plus = get_combo_plus_value();
 
-        float l = (get_level_power() + bat_power + char_power)
+        return (get_level_power() + bat_power + char_power)
                     * ((your_power_ratio + 100) * 0.01f)
                     * hit_plus_value
                     * ((critical_plus + magu_plus + combo_plus + 100) * 0.01f)
                     * get_speed_ratio();
-
-        return l;
     }
 
 
