@@ -63,12 +63,12 @@ public class CMainTop : MonoBehaviour
 		this.level.value		= (float)cur_exp / (float)max_exp;
 		this.num_coin.text		= CSingleton<CUserManager>.Instance.owner.gold.ToString( "N0" );
 
-		int mount_hitter_power		= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ ITEM_TYPE.BAT ];
-		int mount_hitter_accessory	= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ ITEM_TYPE.CHARACTER ];
+		int bat_idx		= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ ITEM_TYPE.BAT ];
+		int char_idx	= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ ITEM_TYPE.CHARACTER ];
 
-		int power_item		= RefItem.get_power( mount_hitter_power );						// 파워
-		int power_accessory	= RefItem.get_power( mount_hitter_accessory );					// 파워
-		this.no_power.text		= ( ref_cur_level.power + power_item + power_accessory ).ToString("N0");
+		int bat_power		= RefItem.get_power( bat_idx );						// 파워
+		int char_power		= RefItem.get_power( char_idx );					// 파워
+		this.no_power.text		= ( ref_cur_level.power + bat_power + char_power ).ToString("N0");
 
 		this.no_critical.text	= string.Format("{0}%",  ref_cur_level.critical_ratio.ToString("F1") );
 

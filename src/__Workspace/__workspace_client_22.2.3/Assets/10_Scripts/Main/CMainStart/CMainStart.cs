@@ -236,8 +236,8 @@ public class CMainStart : MonoBehaviour
 
 			CMain.show();
 
-			int hitter_size_tier	= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ ITEM_TYPE.CHARACTER ];
-			CSingletonMonobehaviour<CPlayManager>.Instance.update_hitter_size( hitter_size_tier );
+			int hitter_idx	= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ ITEM_TYPE.CHARACTER ];
+			CSingletonMonobehaviour<CPlayManager>.Instance.update_hitter_size( hitter_idx );
 			CSingletonMonobehaviour<CPlayManager>.Instance.update_hitter_animation( ANIMATION_TYPE.MAIN_IDLE );
 			CSingletonMonobehaviour<CGameManager>.Instance.camera_animation( CCameraAnimation.CAMERA_ACTION.MAIN_VIEW );
 		}
