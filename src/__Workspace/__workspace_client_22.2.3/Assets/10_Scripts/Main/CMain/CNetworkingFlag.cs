@@ -28,10 +28,9 @@ public class CNetworkingFlagNation : MonoBehaviour
 			this.name.text						= ref_nation_flag.text;
 
 			// 국가선택변수 불러오기.
-			int selected						= 0;
-			selected							= CSingletonMonobehaviour<CUIManager>.Instance.get_component<CNetworkingFlag>().select_nation_code;
+			int selected						= CSingletonMonobehaviour<CUIManager>.Instance.get_component<CNetworkingFlag>().select_nation_code;
 			// 선택된 국가인지 검사. ( 선택된 국가면 노랑색, 아니면 흰색으로 보이도록 처리. )
-			if( this.nation_code == CSingletonMonobehaviour<CUIManager>.Instance.get_component<CNetworkingFlag>().select_nation_code )
+			if( this.nation_code == selected )
 			{
 				this.button.color	= Color.yellow;
 			}
