@@ -541,7 +541,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
         int bonus_gold = this.bonus_object_manager.prize_coin;
 
         float ratio = 1f;
-        if (this.will_consume_item_idx.Contains(700004) == true)
+        if (this.will_consume_item_idx.Contains((int)CONSUMABLE_TYPE.POINT) == true)
         {
             ratio = (100 + RefConsumable.get_value(CONSUMABLE_TYPE.POINT)) * 0.01f;
         }
@@ -668,7 +668,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
     public float get_critical_plus_value()
     {
         int your_critical_power_ratio = 0;
-        if (this.will_consume_item_idx.Contains(700003) == true)
+        if (this.will_consume_item_idx.Contains((int)CONSUMABLE_TYPE.CRITICAL_POWER) == true)
         {
             your_critical_power_ratio = RefConsumable.get_value(CONSUMABLE_TYPE.CRITICAL_POWER);
         }
@@ -684,7 +684,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
     public float get_magu_plus_value()
     {
         int your_anger_power_ratio = 0;
-        if ( this.will_consume_item_idx.Contains(700001) == true )
+        if ( this.will_consume_item_idx.Contains((int)CONSUMABLE_TYPE.ANGER_POWER) == true )
         {
             your_anger_power_ratio = RefConsumable.get_value(CONSUMABLE_TYPE.ANGER_POWER);
         }
@@ -723,7 +723,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
 
         float hit_plus_value = CHittingManager.Instance.get_power(hit_timing);
         int your_power_ratio = 0;
-        if ( this.will_consume_item_idx.Contains(700002) == true )
+        if ( this.will_consume_item_idx.Contains((int)CONSUMABLE_TYPE.POWER) == true )
         {
             your_power_ratio = RefConsumable.get_value(CONSUMABLE_TYPE.POWER);
         }
@@ -731,13 +731,11 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
         float magu_plus = get_magu_plus_value();
         int combo_plus = get_combo_plus_value();
 
-        float l = (get_level_power() + bat_power + char_power)
+        return (get_level_power() + bat_power + char_power)
                     * ((your_power_ratio + 100) * 0.01f)
                     * hit_plus_value
                     * ((critical_plus + magu_plus + combo_plus + 100) * 0.01f)
                     * get_speed_ratio();
-
-        return l;
     }
 
 
@@ -785,7 +783,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
         return 1f;
     }
 
-    public void bwf(BALL_TYPE type)
+    public void update_ball_type(BALL_TYPE type)
     {
         this.ball_type = type;
     }
@@ -1164,7 +1162,7 @@ public class CPlayManager : CSingletonMonobehaviour<CPlayManager>
 
     public void show_result()
     {        
-        ((CHitCameraWorking)Camera.main.GetComponent<CHitCameraWorking>()).stop();
+        Camera.main.GetComponent<CHitCameraWorking>().stop();
 
         //LevelUP Popup 보여주기...
         int user_level = CUserManager.Instance.owner.level;

@@ -110,10 +110,10 @@ public class CMainStart : MonoBehaviour
 	// Use this for initialization
 	void Awake()
 	{
-		this.button_slot01			= new ConsumeItemSlot( 700002, this.transform.FindChild( "button_slot01" ) );
-		this.button_slot02			= new ConsumeItemSlot( 700003, this.transform.FindChild( "button_slot02" ) );
-		this.button_slot03			= new ConsumeItemSlot( 700001, this.transform.FindChild( "button_slot03" ) );
-		this.button_slot04			= new ConsumeItemSlot( 700004, this.transform.FindChild( "button_slot04" ) );
+		this.button_slot01			= new ConsumeItemSlot( (int)CONSUMABLE_TYPE.POWER, this.transform.FindChild( "button_slot01" ) );
+		this.button_slot02			= new ConsumeItemSlot( (int)CONSUMABLE_TYPE.CRITICAL_POWER, this.transform.FindChild( "button_slot02" ) );
+		this.button_slot03			= new ConsumeItemSlot( (int)CONSUMABLE_TYPE.ANGER_POWER, this.transform.FindChild( "button_slot03" ) );
+		this.button_slot04			= new ConsumeItemSlot( (int)CONSUMABLE_TYPE.POINT, this.transform.FindChild( "button_slot04" ) );
 
 
 		this.buffs					= new Transform[ 2 ];
@@ -236,8 +236,8 @@ public class CMainStart : MonoBehaviour
 
 			CMain.show();
 
-			int hitter_size_tier	= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ ITEM_TYPE.CHARACTER ];
-			CSingletonMonobehaviour<CPlayManager>.Instance.update_hitter_size( hitter_size_tier );
+			int hitter_idx	= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ ITEM_TYPE.CHARACTER ];
+			CSingletonMonobehaviour<CPlayManager>.Instance.update_hitter_size( hitter_idx );
 			CSingletonMonobehaviour<CPlayManager>.Instance.update_hitter_animation( ANIMATION_TYPE.MAIN_IDLE );
 			CSingletonMonobehaviour<CGameManager>.Instance.camera_animation( CCameraAnimation.CAMERA_ACTION.MAIN_VIEW );
 		}
