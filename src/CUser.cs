@@ -82,8 +82,8 @@ public class CUser {
         private set { _level = value ^ KEY_XOR; }
     }
     public long exp {
-        get { return _exp ^ 0x1234567; }
-        private set { _exp = value ^ 0x1234567; }
+        get { return _exp ^ KEY_XOR; }
+        private set { _exp = value ^ KEY_XOR; }
     }
     public int gold {
         get { return _gold ^ KEY_XOR; }
@@ -266,16 +266,12 @@ public class CUser {
 
     public void update_level(int level)
     {
-        int eadded_level = Mathf.Min(level, RefLevel.get_max_level());
-
-        this.level = eadded_level;
+        this.level = Mathf.Min(level, RefLevel.get_max_level());
     }
 
     public void update_exp(long add_exp)
     {
-        long eadded_exp = Math.Min(exp + add_exp, RefLevel.get_max_exp());
-
-        exp = eadded_exp;
+        exp = Math.Min(exp + add_exp, RefLevel.get_max_exp());
     }
 
     public void update_item_level(int level)
@@ -296,37 +292,27 @@ public class CUser {
 
     public void update_gold(int add_gold)
     {
-        int ea = (int)Mathf.Min(gold + (long)add_gold, int.MaxValue);
-
-        gold = ea;
+        gold = (int)Mathf.Min(gold + (long)add_gold, int.MaxValue);
     }
 
     public void update_rune(int add_rune)
     {
-        int ea = (int)Mathf.Min(rune + (long)add_rune, int.MaxValue);
-
-        rune = ea;
+        rune = (int)Mathf.Min(rune + (long)add_rune, int.MaxValue);
     }
 
     public void update_trophy(int add_trophy)
     {
-        int ea = (int)Mathf.Min(trophy + (long)add_trophy, int.MaxValue);
-
-        trophy = ea;
+        trophy = (int)Mathf.Min(trophy + (long)add_trophy, int.MaxValue);
     }
 
     public void update_trophy_total(int add_trophy)
     {
-        int ea = (int)Mathf.Min(trophy_total + (long)add_trophy, int.MaxValue);
-
-        trophy_total = ea;
+        trophy_total = (int)Mathf.Min(trophy_total + (long)add_trophy, int.MaxValue);
     }
 
     public void update_freegift_count(int add_count)
     {
-        int eadded = (int)Mathf.Min(freegift_count + (long)add_count, 5f);
-
-        freegift_count = eadded;
+        freegift_count = (int)Mathf.Min(freegift_count + (long)add_count, 5f);
     }
     public void update_freegift_cooldown_time(long time)
     {
@@ -361,31 +347,31 @@ public class CUser {
     #region play info
     public void update_best_score(int score)
     {
-        int ea = (int)Mathf.Min((long)score, int.MaxValue);
+        int new_score = (int)Mathf.Min((long)score, int.MaxValue);
 
-        if (is_best_score(ea))
+        if (is_best_score(new_score))
         {
-            best_score = ea;
+            best_score = new_score;
         }
     }
 
     public void update_best_homerun(int homerun)
     {
-        int ea = (int)Mathf.Min((long)homerun, int.MaxValue);
+        int new_homerun = (int)Mathf.Min((long)homerun, int.MaxValue);
 
-        if (is_best_homerun(ea))
+        if (is_best_homerun(new_homerun))
         {
-            best_homerun = ea;
+            best_homerun = new_homerun;
         }
     }
 
     public void update_best_distance(int distance)
     {
-        int ea = (int)Math.Min(distance, int.MaxValue);
+        int new_distance = Math.Min(distance, int.MaxValue);
 
-        if (is_best_distance(ea))
+        if (is_best_distance(new_distance))
         {
-            best_distance = ea;
+            best_distance = new_distance;
         }
     }
 
@@ -397,91 +383,73 @@ public class CUser {
             return;
         }
 
-        int ea = (int)Mathf.Min((long)combo, int.MaxValue);
+        int new_combo = (int)Mathf.Min((long)combo, int.MaxValue);
 
-        if (is_best_combo(ea))
+        if (is_best_combo(new_combo))
         {
-            best_combo = ea;
+            best_combo = new_combo;
         }
     }
 
     public void update_total_score(int add_score)
     {
-        int ea = (int)Math.Min(total_score + (long)add_score, int.MaxValue);
-
-        total_score = ea;
+        total_score = (int)Math.Min(total_score + (long)add_score, int.MaxValue);
     }
 
     public void update_total_homerun(int add_homerun)
     {
-        int ea = (int)Mathf.Min(total_homerun + (long)add_homerun, int.MaxValue);
-
-        total_homerun = ea;
+        total_homerun = (int)Mathf.Min(total_homerun + (long)add_homerun, int.MaxValue);
     }
 
     public void update_total_distance(int add_distance)
     {
-        int ea = (int)Mathf.Min(total_distance + (long)add_distance, int.MaxValue);
-
-        total_distance = ea;
+        total_distance = (int)Mathf.Min(total_distance + (long)add_distance, int.MaxValue);
     }
 
     public void update_total_combo(int add_combo)
     {
-        int ea = (int)Mathf.Min(total_combo + (long)add_combo, int.MaxValue);
-
-        total_combo = ea;
+        total_combo = (int)Mathf.Min(total_combo + (long)add_combo, int.MaxValue);
     }
 
     public void update_total_perfect(int add_perfect)
     {
-        int ea = (int)Mathf.Min(total_perfect + (long)add_perfect, int.MaxValue);
-
-        total_perfect = ea;
+        total_perfect = (int)Mathf.Min(total_perfect + (long)add_perfect, int.MaxValue);
     }
 
     public void update_total_great(int add_great)
     {
-        int ea = (int)Mathf.Min(total_great + (long)add_great, int.MaxValue);
-
-        total_great = ea;
+        total_great = (int)Mathf.Min(total_great + (long)add_great, int.MaxValue);
     }
 
     public void update_total_nice(int add_nice)
     {
-        int ea = (int)Mathf.Min(total_nice + (long)add_nice, int.MaxValue);
-
-        total_nice = ea;
+        total_nice = (int)Mathf.Min(total_nice + (long)add_nice, int.MaxValue);
     }
 
     public void update_total_hit_magic_ball(int add_hit_magic_ball)
     {
-        int ea = (int)Mathf.Min(total_hit_magic_ball + (long)add_hit_magic_ball, int.MaxValue);
-
-        total_hit_magic_ball = ea;
+        total_hit_magic_ball = (int)Mathf.Min(total_hit_magic_ball + (long)add_hit_magic_ball, int.MaxValue);
     }
 
     public void update_total_hit_critical(int add_hit_critical)
     {
-        int ea = (int)Mathf.Min(total_hit_critical + (long)add_hit_critical, int.MaxValue);
-
-        total_hit_critical = ea;
+        total_hit_critical = (int)Mathf.Min(total_hit_critical + (long)add_hit_critical, int.MaxValue);
     }
 
     public void update_mode_100_ball_best_homerun(int homerun)
     {
-        int ea = (int)Mathf.Min((long)homerun, int.MaxValue);
+        int new_homerun = (int)Mathf.Min((long)homerun, int.MaxValue);
 
-        if (is_mode_100_ball_best_homerun(ea))
-            mode_100_ball_high_score = ea;
+        if (is_mode_100_ball_best_homerun(new_homerun))
+            mode_100_ball_high_score = new_homerun;
     }
 
     public void update_mode_one_out_high_score(int homerun)
     {
-        int ea = (int)Mathf.Min((long)homerun, int.MaxValue);
+        int new_homerun = (int)Mathf.Min((long)homerun, int.MaxValue);
 
-        if (is_mode_one_out_high_score(ea))
-            mode_one_out_high_score = ea;
+        if (is_mode_one_out_high_score(new_homerun))
+            mode_one_out_high_score = new_homerun;
     }
     #endregion
 
@@ -689,8 +657,7 @@ public class CUser {
         foreach (DictionaryEntry pair in user_inventory)
         {
             int id = int.Parse(pair.Key.ToString());
-            short ea = short.Parse(pair.Value.ToString());
-            item_manager.inventory.items[id] = ea;
+            item_manager.inventory.items[id] = short.Parse(pair.Value.ToString());
         }
 
         ArrayList invite_user_ids = (ArrayList)data[key_facebook_invite_user_ids];
