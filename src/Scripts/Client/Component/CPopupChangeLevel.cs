@@ -71,7 +71,7 @@ public class CPopupChangeLevel : MonoBehaviour
 
     private void on_ok()
     {
-        if (!CSingleton<CUserManager>.Instance.owner.is_enough_rune(80)) return;
+        if (!CSingleton<CUserManager>.Instance.owner.is_enough_rune(CChangeLevelManager.COST)) return;
 
         CPopupChangeLevelOk.show();
     }
