@@ -98,8 +98,7 @@ public class CMainOption : MonoBehaviour
 	{
 		CSingleton< CUserManager >.Instance.owner.update_option_sound( CSingleton< CUserManager >.Instance.owner.option_sound );
 		
-		string result = CSingleton< CUserManager >.Instance.owner.ToString();
-		CSingleton< CSaveFileManager >.Instance.save( result );
+		CSingleton< CSaveFileManager >.Instance.save( CSingleton< CUserManager >.Instance.owner.ToString() );
 
         if ( CSingleton< CUserManager >.Instance.owner.option_sound == true )
         {
@@ -121,8 +120,7 @@ public class CMainOption : MonoBehaviour
 	{
 		CSingleton< CUserManager >.Instance.owner.update_option_low_quality( CSingleton< CUserManager >.Instance.owner.option_low_quality );
 		
-		string result = CSingleton< CUserManager >.Instance.owner.ToString();
-		CSingleton< CSaveFileManager >.Instance.save( result );
+		CSingleton< CSaveFileManager >.Instance.save( CSingleton< CUserManager >.Instance.owner.ToString() );
 
 		if ( CSingleton< CUserManager >.Instance.owner.option_low_quality == true )
 		{
@@ -215,8 +213,7 @@ public class CMainOption : MonoBehaviour
 	{
 		CSingleton< CUserManager >.Instance.owner.update_option_vibe();
 		
-		string result = CSingleton< CUserManager >.Instance.owner.ToString();
-		CSingleton< CSaveFileManager >.Instance.save( result );
+		CSingleton< CSaveFileManager >.Instance.save( CSingleton< CUserManager >.Instance.owner.ToString() );
 
 		transform.FindChild( "button_vibe" ).FindChild( "check_perfect" ).gameObject.SetActive( false );
 		transform.FindChild( "button_vibe" ).FindChild( "check_all" ).gameObject.SetActive( false );

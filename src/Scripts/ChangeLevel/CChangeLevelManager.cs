@@ -78,8 +78,7 @@ public class CChangeLevelManager : CSingletonMonobehaviour<CChangeLevelManager>
         CSingleton<CUserManager>.Instance.owner.item_manager.inventory.change(current_idx, target_idx);
 
         // 7. data save
-        string coded = CSingleton<CUserManager>.Instance.owner.ToString();
-        CSingleton<CSaveFileManager>.Instance.save(coded);
+        CSingleton<CSaveFileManager>.Instance.save(CSingleton<CUserManager>.Instance.owner.ToString());
 
         if (OnChangeLevelFinished != null)
         {

@@ -140,8 +140,7 @@ public class CCloudSaveManager : CSingletonMonobehaviour<CCloudSaveManager>
             CSingletonMonobehaviour<CPlayManager>.Instance.instance_hitter();
 
             // 로컬에 저장한다.
-            string coded = CSingleton<CUserManager>.Instance.owner.ToString();
-            CSingleton<CSaveFileManager>.Instance.save(coded);
+            CSingleton<CSaveFileManager>.Instance.save(CSingleton<CUserManager>.Instance.owner.ToString());
 
             // close all popup
             CSingletonMonobehaviour<CUIManager>.Instance.hide(UI_STATE.POPUP_CLOUD_DOWNLOAD);

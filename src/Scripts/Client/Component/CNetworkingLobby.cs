@@ -174,8 +174,7 @@ public class CNetworkingLobby : MonoBehaviour
         if (item_manager.inventory.have(700005)) {
             item_manager.decrease_item(700005);
 
-            string save_file_name = CSingleton<CUserManager>.Instance.owner.ToString();
-            CSingleton<CSaveFileManager>.Instance.save(save_file_name);
+            CSingleton<CSaveFileManager>.Instance.save(CSingleton<CUserManager>.Instance.owner.ToString());
             on_networking_room_join();
         }
     }
