@@ -12,7 +12,7 @@ public class CChangeLevelManager : CSingletonMonobehaviour<CChangeLevelManager>
     public int current_idx { get; private set; }
     public int target_idx { get; private set; }
 
-    private int num;
+    private int target_list_index;
 
     void Awake()
     {
@@ -23,7 +23,7 @@ public class CChangeLevelManager : CSingletonMonobehaviour<CChangeLevelManager>
     {
         current_idx = 0;
         highest_idx_list.Clear();
-        num = 0;
+        target_list_index = 0;
 
         // 1. idx를 받는다.
         int item_idx = CSingletonMonobehaviour<CUIManager>.Instance.get_component<CItemSelect>().coverflow.get_current_object().GetComponent<CCoverFlowSlot>().ref_item.idx;
@@ -56,18 +56,18 @@ public class CChangeLevelManager : CSingletonMonobehaviour<CChangeLevelManager>
 
         // 5. idx 리스트 확인
         current_idx = item_idx;
-        target_idx = highest_idx_list[num];
+        target_idx = highest_idx_list[target_list_index];
     }
 
     public void taget_select_right()
     {
-        num++;
-        if (highest_idx_list.Count <= num)
+        target_list_index++;
+        if (highest_idx_list.Count <= target_list_index)
         {
-            num = 0;
+            target_list_index = 0;
         }
         
-        target_idx = highest_idx_list[num];
+        target_idx = highest_idx_list[target_list_index];
     }
 
     public void change_level()
