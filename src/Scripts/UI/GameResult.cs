@@ -454,11 +454,11 @@ public class CGameResult : MonoBehaviour
 		string user_data 		= CSingleton<CUserManager>.Instance.owner.ToString();
 		CSingleton<CSaveFileManager>.Instance.save(user_data);
 		
-		int score_1 			= RefNetworkReward.get_trophy_amount(rank);
-		int score_3 			= RefNetworkReward.get_trophy_amount(rank) * 3;
+		int trophy_1 			= RefNetworkReward.get_trophy_amount(rank);
+		int trophy_3 			= RefNetworkReward.get_trophy_amount(rank) * 3;
 
 		StopAllCoroutines();
-        StartCoroutine(routine_label_count(pvp_trophy_point, score_1, score_3, 1.0f));
+        StartCoroutine(routine_label_count(pvp_trophy_point, trophy_1, trophy_3, 1.0f));
 		
 		CSingletonMonobehaviour<CUnityServiceManager>.Instance.analytics.send_event("video_ads",
 			new System.Collections.Generic.Dictionary<string, object>()
