@@ -257,7 +257,7 @@ public class CGameResult : MonoBehaviour
 		coin_bonus.text			= string.Format("+{0}", CSingletonMonobehaviour<CPlayManager>.Instance.bonus_object_manager.prize_coin.ToString("N0"));
 		coin_total.text			= CSingletonMonobehaviour<CPlayManager>.Instance.calculate_gold().ToString("N0");
 
-		bool point_item_equip	= CSingletonMonobehaviour<CPlayManager>.Instance.will_consume_item_idx.Contains(700004);
+		bool point_item_equip	= CSingletonMonobehaviour<CPlayManager>.Instance.will_consume_item_idx.Contains((int)CONSUMABLE_TYPE.POINT);
 		coin_total_item.gameObject.SetActive(point_item_equip);
 		if(point_item_equip == true)
 		{
