@@ -55,8 +55,7 @@ public class CBonusObjectManager : MonoBehaviour
 
             for (int i = 0; i < quantity; i ++)
             {
-                int a = Random.Range(0, list[type].Count);
-                CObstacleMovement obstacle = list[type][a];
+                CObstacleMovement obstacle = list[type][Random.Range(0, list[type].Count)];
                 obstacle.gameObject.SetActive(true);
                 list[type].Remove(obstacle);
             }
