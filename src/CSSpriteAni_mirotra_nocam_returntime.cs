@@ -82,30 +82,30 @@ public class CSSpriteAni_mirotra_nocam_returntime : MonoBehaviour
 	{
 		if (m_bLoop)
 		{
-			int num = (int)((Time.time - m_fTime) * framesPerSecond);
-			num %= uvAnimationTileX * uvAnimationTileY;
-			Vector2 vector = new Vector2(1f / (float)uvAnimationTileX, 1f / (float)uvAnimationTileY);
-			int num2 = num % uvAnimationTileX;
-			int num3 = num / uvAnimationTileX;
-			Vector2 value = new Vector2((float)num2 * vector.x, 1f - vector.y - (float)num3 * vector.y);
-			GetComponent<Renderer>().material.SetTextureOffset("_MainTex", value);
-			GetComponent<Renderer>().material.SetTextureScale("_MainTex", vector);
+			int index = (int)((Time.time - m_fTime) * framesPerSecond);
+			index %= uvAnimationTileX * uvAnimationTileY;
+			Vector2 size = new Vector2(1f / uvAnimationTileX, 1f / uvAnimationTileY);
+			int column = index % uvAnimationTileX;
+			int row = index / uvAnimationTileX;
+			Vector2 offset = new Vector2(column * size.x, 1f - size.y - row * size.y);
+			GetComponent<Renderer>().material.SetTextureOffset("_MainTex", offset);
+			GetComponent<Renderer>().material.SetTextureScale("_MainTex", size);
 		}
 		else
 		{
-			int num4 = (int)((Time.time - m_fTime) * framesPerSecond);
-			if (num4 > uvAnimationTileX * uvAnimationTileY - 1)
+			int index = (int)((Time.time - m_fTime) * framesPerSecond);
+			if (index > uvAnimationTileX * uvAnimationTileY - 1)
 			{
 				GetComponent<Renderer>().enabled = false;
 				return;
 			}
-			num4 %= uvAnimationTileX * uvAnimationTileY;
-			Vector2 vector2 = new Vector2(1f / (float)uvAnimationTileX, 1f / (float)uvAnimationTileY);
-			int num5 = num4 % uvAnimationTileX;
-			int num6 = num4 / uvAnimationTileX;
-			Vector2 value2 = new Vector2((float)num5 * vector2.x, 1f - vector2.y - (float)num6 * vector2.y);
-			GetComponent<Renderer>().material.SetTextureOffset("_MainTex", value2);
-			GetComponent<Renderer>().material.SetTextureScale("_MainTex", vector2);
+			index %= uvAnimationTileX * uvAnimationTileY;
+			Vector2 size = new Vector2(1f / uvAnimationTileX, 1f / uvAnimationTileY);
+			int column = index % uvAnimationTileX;
+			int row = index / uvAnimationTileX;
+			Vector2 offset = new Vector2(column * size.x, 1f - size.y - row * size.y);
+			GetComponent<Renderer>().material.SetTextureOffset("_MainTex", offset);
+			GetComponent<Renderer>().material.SetTextureScale("_MainTex", size);
 		}
 	}
 }
