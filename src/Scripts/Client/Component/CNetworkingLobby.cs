@@ -305,7 +305,7 @@ public class CNetworkingLobby : MonoBehaviour
 
             public void refresh(int nation, long rank, string user_name, long score, byte platform, byte me)
             {
-                if (me != (byte)0xFF) {
+                if (me != 0xFF) {
                     slot.spriteName = (me == 1) ? "back_rank_blue" : "back_flag";
                     this.score.color = (me == 1) ? CMirotraUtility.hexToColor("00D2FFFF") : CMirotraUtility.hexToColor("9F9F9FFF");
                 }
@@ -315,7 +315,7 @@ public class CNetworkingLobby : MonoBehaviour
                 this.rank.text = rank.ToString();
                 this.user_name.text = user_name;
                 this.score.text = score.ToString("N0");
-                this.platform.spriteName = (platform == (byte)1) ? "icon_and" : "icon_ios";
+                this.platform.spriteName = (platform == 1) ? "icon_and" : "icon_ios";
 
                 slot.gameObject.SetActive(true);
             }
@@ -370,7 +370,7 @@ public class CNetworkingLobby : MonoBehaviour
 
             public void refresh(int nation, long rank, string country_name, long point, byte me)
             {
-                if (me != (byte)0xFF) {
+                if (me != 0xFF) {
                     slot.spriteName = (me == 1) ? "back_rank_blue" : "back_flag";
                     this.point.color = (me == 1) ? CMirotraUtility.hexToColor("00D2FFFF") : CMirotraUtility.hexToColor("9F9F9FFF");
                 }
