@@ -60,11 +60,11 @@ public class CCloudSaveManager : CSingletonMonobehaviour<CCloudSaveManager>
                 CLoading.hide();
                 if (obj.IsSucceeded)
                 {
-                    long data = long.Parse(obj.Snapshot.meta.Description);
+                    long saved_ticks = long.Parse(obj.Snapshot.meta.Description);
                     // popup cloud download has been actived
                     if (CSingletonMonobehaviour<CUIManager>.Instance.get_object(UI_STATE.POPUP_CLOUD_DOWNLOAD).activeSelf)
                     {
-                        CSingletonMonobehaviour<CUIManager>.Instance.get_component<CPopupCloudDownload>().refresh(new DateTime(data).ToString(), System.Text.Encoding.UTF8.GetString(obj.Snapshot.bytes));
+                        CSingletonMonobehaviour<CUIManager>.Instance.get_component<CPopupCloudDownload>().refresh(new DateTime(saved_ticks).ToString(), System.Text.Encoding.UTF8.GetString(obj.Snapshot.bytes));
                     }
 
                     // popup cloud upload has been actived
