@@ -60,11 +60,11 @@ public class CCloudSaveManager : CSingletonMonobehaviour<CCloudSaveManager>
                 CLoading.hide();
                 if (obj.IsSucceeded)
                 {
-                    long data = long.Parse(obj.Snapshot.meta.Description);
+                    long saved_ticks = long.Parse(obj.Snapshot.meta.Description);
                     // popup cloud download has been actived
                     if (CSingletonMonobehaviour<CUIManager>.Instance.get_object(UI_STATE.POPUP_CLOUD_DOWNLOAD).activeSelf)
                     {
-                        CSingletonMonobehaviour<CUIManager>.Instance.get_component<CPopupCloudDownload>().refresh(new DateTime(data).ToString(), System.Text.Encoding.UTF8.GetString(obj.Snapshot.bytes));
+                        CSingletonMonobehaviour<CUIManager>.Instance.get_component<CPopupCloudDownload>().refresh(new DateTime(saved_ticks).ToString(), System.Text.Encoding.UTF8.GetString(obj.Snapshot.bytes));
                     }
 
                     // popup cloud upload has been actived
@@ -140,8 +140,7 @@ public class CCloudSaveManager : CSingletonMonobehaviour<CCloudSaveManager>
             CSingletonMonobehaviour<CPlayManager>.Instance.instance_hitter();
 
             // 로컬에 저장한다.
-            string coded = CSingleton<CUserManager>.Instance.owner.ToString();
-            CSingleton<CSaveFileManager>.Instance.save(coded);
+            CSingleton<CSaveFileManager>.Instance.save(CSingleton<CUserManager>.Instance.owner.ToString());
 
             // close all popup
             CSingletonMonobehaviour<CUIManager>.Instance.hide(UI_STATE.POPUP_CLOUD_DOWNLOAD);
