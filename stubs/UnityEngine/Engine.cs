@@ -225,13 +225,13 @@ namespace UnityEngine
                     if (c.stack.Count == 0) { c.done = true; break; }
                     continue;
                 }
-                object y = top.Current;
-                c.waiting = y;
+                object yielded = top.Current;
+                c.waiting = yielded;
                 c.wake_time = 0f;
                 c.wake_frame = frame_count + 1;
-                if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
-                if (y is WaitForSeconds w) c.wake_time = Time.time + w.seconds;
-                if (y is WaitForEndOfFrame && in_end_of_frame) c.waiting = null;
+                if (yielded is IEnumerator nested) { c.stack.Push(nested); continue; }
+                if (yielded is WaitForSeconds w) c.wake_time = Time.time + w.seconds;
+                if (yielded is WaitForEndOfFrame && in_end_of_frame) c.waiting = null;
                 break;
             }
         }
