@@ -103,9 +103,9 @@ namespace UnityEngine
             foreach (Component c in source.components)
             {
                 if (c is Transform || c.destroyed) continue;
-                Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
-                map[c] = cc;
-                copy.attach(cc);
+                Component component_copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                map[c] = component_copy;
+                copy.attach(component_copy);
             }
             foreach (Transform child in s.children.ToArray()) clone_tree(child.gameObject, t, map);
             return copy;
