@@ -57,8 +57,7 @@ namespace UnityEngine
                 to_start.Remove(b);
                 if (b.engine_started) continue;
                 b.engine_started = true;
-                object result = call(b, "Start", null);
-                if (result is IEnumerator routine) start_coroutine((MonoBehaviour)b, routine, null);
+                if (call(b, "Start", null) is IEnumerator routine) start_coroutine((MonoBehaviour)b, routine, null);
             }
             foreach (GameObject go in objects.ToArray())
             {
