@@ -86,10 +86,6 @@ namespace UnityEngine
             if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
             return null;
         }
-        public Component GetComponent(string type_name)
-        {
-            return components.FirstOrDefault(c => c.GetType().Name == type_name && !c.destroyed);
-        }
         public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
         /// On a placeholder that has none, T is added to the object itself, as GetComponent does.
         public T GetComponentInChildren<T>()
