@@ -52,8 +52,6 @@ namespace UnityEngine
             return Engine.start_coroutine(this, (IEnumerator)m.Invoke(this, args), method);
         }
         public void StopCoroutine(string method) { Engine.stop_coroutines(this, c => c.method == method); }
-        public void StopCoroutine(IEnumerator routine) { Engine.stop_coroutines(this, c => c.root == routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.stop_coroutines(this, c => c == routine); }
         public void StopAllCoroutines() { Engine.stop_coroutines(this, c => true); }
 
 
@@ -63,7 +61,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal string method;
         internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
         internal object waiting;

@@ -196,7 +196,7 @@ namespace UnityEngine
         internal static Coroutine start_coroutine(MonoBehaviour owner, IEnumerator routine, string method)
         {
             if (routine == null) return null;
-            var c = new Coroutine { owner = owner, root = routine, method = method };
+            var c = new Coroutine { owner = owner, method = method };
             c.stack.Push(routine);
             if (!owner.gameObject.activeInHierarchy)
             {
