@@ -15,7 +15,6 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
 
         public Transform parent { get { return parent_transform; } set { SetParent(value, true); } }
-        public Transform root { get { return parent_transform == null ? this : parent_transform.root; } }
         public bool IsChildOf(Transform other) { return this == other || (parent_transform != null && parent_transform.IsChildOf(other)); }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
@@ -78,8 +77,6 @@ namespace UnityEngine
             get { return parent_transform == null ? localScale : Vector3.Scale(parent_transform.lossyScale, localScale); }
         }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
