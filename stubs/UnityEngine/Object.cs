@@ -63,12 +63,6 @@ namespace UnityEngine
             t.rotation = rotation;
             return copy;
         }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            T copy = Instantiate(original);
-            (copy is GameObject g ? g.transform : (copy as Component).transform).SetParent(parent, false);
-            return copy;
-        }
 
         /// Clones a GameObject with its children and components; references inside the copied
         /// hierarchy point at the copies, as in Unity. Awake runs on the copy's active components.
