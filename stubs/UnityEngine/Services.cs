@@ -67,14 +67,12 @@ namespace UnityEngine
     /// A data asset; Resources.Load gives it its inspector values.
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
     }
 
     public class TextAsset : Object
     {
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
     }
 
     /// Resources.Load reads the files shipped under Resources/ (tables, Localization); a prefab,
@@ -158,7 +156,6 @@ namespace UnityEngine
         static readonly bool verbose = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_LOG"));
         public static readonly List<string> errors = new List<string>();
         public static void Log(object message) { if (verbose) Console.Error.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Log("warning: " + message); }
         public static void LogError(object message) { errors.Add(message?.ToString()); Console.Error.WriteLine("error: " + message); }
         public static void LogException(Exception e) { errors.Add(e.ToString()); Console.Error.WriteLine("exception: " + e); }
