@@ -22,7 +22,6 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public float orthographicSize { get; set; } = 1f;
         public int cullingMask { get; set; } = -1;
-        public float depth { get; set; }
         public float aspect { get { return (float)Screen.width / Screen.height; } }
         public RenderTexture targetTexture { get; set; }
         public void Render() { }
@@ -68,11 +67,8 @@ namespace UnityEngine
     public class Material : Object
     {
         public Material() { }
-        public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; }
         public Shader shader { get; set; }
         public Texture mainTexture { get; set; }
-        public Color color { get; set; } = Color.white;
         public void SetTextureOffset(string property, Vector2 v) { }
         public void SetTextureScale(string property, Vector2 v) { }
     }
@@ -118,12 +114,10 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text { get; set; } = "";
-        public Color color { get; set; } = Color.white;
     }
 
     public class AudioClip : Object
     {
-        public float length { get; set; } = 1f;
     }
     /// Keeps what a player would: the clip, volume and whether it plays.
     public class AudioSource : Behaviour
@@ -134,7 +128,6 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get; private set; }
-        public float time { get; set; }
         public void Play() { isPlaying = clip != null; }
         public void PlayDelayed(float delay) { Play(); }
         public void Stop() { isPlaying = false; }
@@ -151,8 +144,6 @@ namespace UnityEngine
     {
         string state = "";
         public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
-        public float speed { get; set; } = 1f;
-        public void Play(string name) { Play(name, 0, 0f); }
         public void Play(string name, int layer, float normalized_time) { state = name; }
         public void Stop() { state = ""; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { length = 1f, state = state }; }
