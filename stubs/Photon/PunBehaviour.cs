@@ -62,7 +62,6 @@ public class RoomOptions
 
 public class TypedLobby
 {
-    public string Name;
 }
 
 public enum DisconnectCause { }
