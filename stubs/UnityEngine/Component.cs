@@ -10,19 +10,14 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public Component GetComponent(string type_name) { return gameObject.GetComponent(type_name); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool include_inactive) { return gameObject.GetComponentsInChildren<T>(include_inactive); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
         public void SendMessage(string method) { gameObject.SendMessage(method); }
-        public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
-        public void SendMessage(string method, object value, SendMessageOptions options) { gameObject.SendMessage(method, value, options); }
     }
 
     public class Behaviour : Component
@@ -57,8 +52,6 @@ namespace UnityEngine
             return Engine.start_coroutine(this, (IEnumerator)m.Invoke(this, args), method);
         }
         public void StopCoroutine(string method) { Engine.stop_coroutines(this, c => c.method == method); }
-        public void StopCoroutine(IEnumerator routine) { Engine.stop_coroutines(this, c => c.root == routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.stop_coroutines(this, c => c == routine); }
         public void StopAllCoroutines() { Engine.stop_coroutines(this, c => true); }
 
 
@@ -68,7 +61,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal string method;
         internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
         internal object waiting;

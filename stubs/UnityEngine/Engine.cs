@@ -57,8 +57,7 @@ namespace UnityEngine
                 to_start.Remove(b);
                 if (b.engine_started) continue;
                 b.engine_started = true;
-                object result = call(b, "Start", null);
-                if (result is IEnumerator routine) start_coroutine((MonoBehaviour)b, routine, null);
+                if (call(b, "Start", null) is IEnumerator routine) start_coroutine((MonoBehaviour)b, routine, null);
             }
             foreach (GameObject go in objects.ToArray())
             {
@@ -197,7 +196,7 @@ namespace UnityEngine
         internal static Coroutine start_coroutine(MonoBehaviour owner, IEnumerator routine, string method)
         {
             if (routine == null) return null;
-            var c = new Coroutine { owner = owner, root = routine, method = method };
+            var c = new Coroutine { owner = owner, method = method };
             c.stack.Push(routine);
             if (!owner.gameObject.activeInHierarchy)
             {
@@ -225,13 +224,13 @@ namespace UnityEngine
                     if (c.stack.Count == 0) { c.done = true; break; }
                     continue;
                 }
-                object y = top.Current;
-                c.waiting = y;
+                object yielded = top.Current;
+                c.waiting = yielded;
                 c.wake_time = 0f;
                 c.wake_frame = frame_count + 1;
-                if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
-                if (y is WaitForSeconds w) c.wake_time = Time.time + w.seconds;
-                if (y is WaitForEndOfFrame && in_end_of_frame) c.waiting = null;
+                if (yielded is IEnumerator nested) { c.stack.Push(nested); continue; }
+                if (yielded is WaitForSeconds w) c.wake_time = Time.time + w.seconds;
+                if (yielded is WaitForEndOfFrame && in_end_of_frame) c.waiting = null;
                 break;
             }
         }

@@ -16,12 +16,7 @@ namespace UnityEngine
         internal bool self_active = true, asset;
         public bool placeholder;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] types) : this(name, true)
-        {
-            foreach (Type t in types) AddComponent(t);
-        }
         internal GameObject(string name, bool register)
         {
             this.name = name;
@@ -86,10 +81,6 @@ namespace UnityEngine
             if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
             return null;
         }
-        public Component GetComponent(string type_name)
-        {
-            return components.FirstOrDefault(c => c.GetType().Name == type_name && !c.destroyed);
-        }
         public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
         /// On a placeholder that has none, T is added to the object itself, as GetComponent does.
         public T GetComponentInChildren<T>()
@@ -138,7 +129,6 @@ namespace UnityEngine
             return null;
         }
         public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
         public void SendMessage(string method, object value, SendMessageOptions options)
         {

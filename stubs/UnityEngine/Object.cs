@@ -63,12 +63,6 @@ namespace UnityEngine
             t.rotation = rotation;
             return copy;
         }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            T copy = Instantiate(original);
-            (copy is GameObject g ? g.transform : (copy as Component).transform).SetParent(parent, false);
-            return copy;
-        }
 
         /// Clones a GameObject with its children and components; references inside the copied
         /// hierarchy point at the copies, as in Unity. Awake runs on the copy's active components.
@@ -103,9 +97,9 @@ namespace UnityEngine
             foreach (Component c in source.components)
             {
                 if (c is Transform || c.destroyed) continue;
-                Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
-                map[c] = cc;
-                copy.attach(cc);
+                Component component_copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                map[c] = component_copy;
+                copy.attach(component_copy);
             }
             foreach (Transform child in s.children.ToArray()) clone_tree(child.gameObject, t, map);
             return copy;
