@@ -50,16 +50,14 @@ public class CMainMode : MonoBehaviour
 
 		public void networking_on_select_mode( )
 		{
-			int state = 0;
-			state = CSingletonMonobehaviour< CApiUser >.Instance.state;
+			int state = CSingletonMonobehaviour< CApiUser >.Instance.state;
 			if ( state == 1 )
 			{
 				CPopupHack.show();
 				return;
 			}
 
-			int flag_number = 0;
-			flag_number = CSingletonMonobehaviour< CApiUser >.Instance.flag_number;
+			int flag_number = CSingletonMonobehaviour< CApiUser >.Instance.flag_number;
 
 			if ( flag_number == 0 )
 			{

@@ -445,8 +445,7 @@ public class CGameManager : CSingletonMonobehaviour<CGameManager>
         if (false == string.IsNullOrEmpty(CSingletonMonobehaviour<CPlayFabManager>.Instance.latest_version))
         {
             int versionNum = int.Parse(CSingletonMonobehaviour<CPlayFabManager>.Instance.latest_version);
-            int versionCode = 0;
-            versionCode = cso_game_settings.bundle_code_android;
+            int versionCode = cso_game_settings.bundle_code_android;
 
             if (versionCode < versionNum)
             {
