@@ -8,7 +8,7 @@ public class OptionTests : Fresh
 {
     static string cloud { get { return Path.Combine(Application.persistentDataPath, "GooglePlaySavedGames.json"); } }
 
-    /// Starts (or restarts) as the host does, past the tutorial.
+    /// The user's data as last saved.
     static string saved { get { return CSingleton<CSaveFileManager>.Instance.load(); } }
 
     static void upload()
