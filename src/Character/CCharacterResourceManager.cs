@@ -12,7 +12,7 @@ public class CCharacterResourceManager : CSingletonMonobehaviour<CCharacterResou
 
     public void initialize() {
         GameObject load_obj = Resources.Load("prefabs/Item/Item_glove_001") as GameObject;
-        glove = GameObject.Instantiate(load_obj) as GameObject;
+        glove = GameObject.Instantiate(load_obj);
         glove.SetActive(false);
 
         item_pool = new Dictionary<int, CGameObjectpool<GameObject>>();

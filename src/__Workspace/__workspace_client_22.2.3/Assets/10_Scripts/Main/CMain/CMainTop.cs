@@ -60,7 +60,7 @@ public class CMainTop : MonoBehaviour
 
 		this.num_lv.text		= ref_cur_level.level.ToString();
 		this.num_exp.text		= string.Format( "{0}/{1}", cur_exp.ToString("N0"), max_exp.ToString("N0") );
-		this.level.value		= (float)cur_exp / (float)max_exp;
+		this.level.value		= (float)cur_exp / max_exp;
 		this.num_coin.text		= CSingleton<CUserManager>.Instance.owner.gold.ToString( "N0" );
 
 		int bat_idx		= CSingleton<CUserManager>.Instance.owner.item_manager.mount_items[ ITEM_TYPE.BAT ];
